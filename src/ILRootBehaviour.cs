@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public class ILRootBehaviour : MonoBehaviour
+{
+    /// <summary> 是否属于JIT直接编译模式 </summary>
+    public bool IsJit;
+    /// <summary>
+    /// Interpreted mode matches only direct children of parentType, while JIT mode uses
+    /// IsSubclassOf and includes deeper descendants.
+    /// </summary>
+    public List<Type> GetSubclass(Type parentType) 
+    {
+        var assembly = Assembly.GetAssembly(parentType);
+        var list = new List<Type>();
+        if (IsJit)
+        {
+            foreach (var t in assembly.GetTypes())
+                if (t.IsSubclassOf(parentType))
+                    list.Add(t);
+        }
+        else
+        {
+            foreach (var t in HotFixManager.iLRuntimeAppdomain.LoadedTypes)
+            {
+                // Skips plain classes, so only types with another base, such as MonoBehaviour, are
+                // considered.
+                if (t.Value.TypeForCLR.BaseType == typeof(System.Object)) //除它以外的类型都继承了UnityEngine.MonoBehaviour
+                {
+                    continue;
+                }
+                // The cast assumes every loaded type that reaches this line is an ILType; a CLR
+                // type would give null and throw on the next line.
+                var iltype = t.Value as ILRuntime.CLR.TypeSystem.ILType;
+                // Abstract types are dropped only in interpreted mode; the JIT branch keeps them.
+                if (!iltype.CLRType.IsAbstract && t.Value.TypeForCLR.BaseType == parentType)
+                { 
+                    list.Add(iltype.CLRType.TypeForCLR);
+                }
+            }
+        }
+        return list;
+    }
+
+    public Type[] GetTypes()
+    {
+        var assembly = Assembly.GetAssembly(typeof(ILRootBehaviour));
+        return assembly.GetTypes();
+    }
+}
