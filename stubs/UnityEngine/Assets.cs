@@ -135,8 +135,18 @@ namespace UnityEngine
                     rt.anchorMin = rt.anchorMax = Vector2.zero;
                     rt.pivot = new Vector2(0.5f, 0.5f);
                     rt.sizeDelta = size / c.m_ScaleFactor;
-                    rt.localScale = new Vector3(c.m_ScaleFactor, c.m_ScaleFactor, c.m_ScaleFactor);
-                    rt.position = new Vector3(size.x / 2f, size.y / 2f, 0f);
+                    Camera cam = c.renderMode == RenderMode.ScreenSpaceCamera ? c.worldCamera : null;
+                    if (cam == null)
+                    {
+                        rt.localScale = Vector3.one * c.m_ScaleFactor;
+                        rt.position = new Vector3(size.x / 2f, size.y / 2f, 0f);
+                        continue;
+                    }
+                    // In front of the camera at planeDistance, scaled to fill its view.
+                    float h = cam.orthographic ? cam.orthographicSize : c.planeDistance * Mathf.Sin(cam.fieldOfView * Mathf.Deg2Rad / 2) / Mathf.Cos(cam.fieldOfView * Mathf.Deg2Rad / 2);
+                    rt.localScale = Vector3.one * (c.m_ScaleFactor * 2f * h / size.y);
+                    rt.rotation = cam.transform.rotation;
+                    rt.position = cam.transform.position + cam.transform.forward * c.planeDistance;
                 }
         }
         void Awake() { SyncAll(); }

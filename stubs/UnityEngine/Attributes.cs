@@ -7,6 +7,10 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public sealed partial class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)]
     public partial class TooltipAttribute : Attribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
+    [AttributeUsage(AttributeTargets.Field)]
+    public partial class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+    [AttributeUsage(AttributeTargets.Field)]
+    public partial class RangeAttribute : Attribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
     [AttributeUsage(AttributeTargets.Class)] public sealed partial class DisallowMultipleComponent : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed partial class ExecuteInEditMode : Attribute { }
     [AttributeUsage(AttributeTargets.Class)]
