@@ -2,9 +2,12 @@ using System;
 using System.Reflection;
 using UnityEngine;
 
-// Plays Unity's part: runs the start-up hooks, builds the launch scene, then runs frames of 1/60 s.
+// Plays Unity's part: runs the start-up hooks, builds the launch scene, runs frames of 1/60 s and
+// prints the scene after the last one. Argument: the number of frames (default 300).
 static class Program
 {
+    static readonly string[] CanvasNames = { "UILowestCanvas", "UIButtomCanvas", "UICanvas", "UITopCanvas", "UITop0Canvas", "UITop1Canvas" };
+
     static int Main(string[] args)
     {
         int frames = args.Length > 0 ? int.Parse(args[0]) : 300;
@@ -14,17 +17,43 @@ static class Program
         Console.WriteLine("player: launch scene built, running " + frames + " frames");
         for (int i = 0; i < frames && !Application.isQuitting; i++)
             EngineLoop.Tick(1f / 60f);
-        Console.WriteLine("player: last frame " + Time.frameCount + " at " + Time.time.ToString("F2") + " s");
+        Console.WriteLine("player: stopped after frame " + Time.frameCount + " at " + Time.time.ToString("F2") + " s");
         foreach (GameObject go in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())
             Print(go.transform, "  ");
         return 0;
     }
 
-    // The launch scene: the canvas GameRootBehaviour.Awake looks up by name.
+    // The scene object holding the root behaviour, the scene camera and the UI camera that renders one
+    // canvas per UI layer (lowest first). It is built inactive and activated last, so Awake sees every reference set, as
+    // when Unity loads a scene.
     static void BuildLaunchScene()
     {
-        var lowest = new GameObject("UILowestCanvas", typeof(RectTransform));
-        lowest.AddComponent<Canvas>();
+        var root = new GameObject("GameRoot");
+        root.SetActive(false);
+        var sceneCamera = MakeCamera("SceneCamera", root.transform, 0);
+        var uiCamera = MakeCamera("UICamera", root.transform, 1);
+        var canvases = new Canvas[CanvasNames.Length];
+        for (int i = 0; i < CanvasNames.Length; i++)
+        {
+            var go = new GameObject(CanvasNames[i], typeof(RectTransform));
+            go.transform.SetParent(root.transform, false);
+            canvases[i] = go.AddComponent<Canvas>();
+            canvases[i].renderMode = RenderMode.ScreenSpaceCamera;
+            canvases[i].sortingOrder = i;
+            canvases[i].worldCamera = uiCamera;
+        }
+        // GameRootBehaviour joins here: added to root with SceneCamera and the canvases assigned.
+        root.SetActive(true);
+    }
+
+    static Camera MakeCamera(string name, Transform parent, int depth)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        go.transform.localPosition = new Vector3(0, 0, -100);
+        var cam = go.AddComponent<Camera>();
+        cam.depth = depth;
+        return cam;
     }
 
     static void RunInitializers(RuntimeInitializeLoadType when)
