@@ -30,8 +30,8 @@ static class Program
     {
         var root = new GameObject("GameRoot");
         root.SetActive(false);
-        var sceneCamera = MakeCamera("SceneCamera", root.transform, 0);
-        var uiCamera = MakeCamera("UICamera", root.transform, 1);
+        var sceneCamera = MakeCamera("SceneCamera", root.transform);
+        var uiCamera = MakeCamera("UICamera", root.transform);
         var canvases = new Canvas[CanvasNames.Length];
         for (int i = 0; i < CanvasNames.Length; i++)
         {
@@ -46,14 +46,12 @@ static class Program
         root.SetActive(true);
     }
 
-    static Camera MakeCamera(string name, Transform parent, int depth)
+    static Camera MakeCamera(string name, Transform parent)
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent, false);
         go.transform.localPosition = new Vector3(0, 0, -100);
-        var cam = go.AddComponent<Camera>();
-        cam.depth = depth;
-        return cam;
+        return go.AddComponent<Camera>();
     }
 
     static void RunInitializers(RuntimeInitializeLoadType when)

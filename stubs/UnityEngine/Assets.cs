@@ -3,198 +3,145 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public enum FilterMode { Point, Bilinear, Trilinear }
+public enum RenderTextureFormat { ARGB32, Depth, ARGBHalf, Default = 7 }
+public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+
+public partial class Texture : Object
 {
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-    public enum RenderTextureFormat { ARGB32, Depth, ARGBHalf, Default = 7 }
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public virtual int width { get; set; }
+    public virtual int height { get; set; }
+    public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+}
 
-    public partial class Texture : Object
+public partial class Texture2D : Texture
+{
+    public Texture2D(int width, int height) { this.width = width; this.height = height; }
+}
+
+public partial class RenderTexture : Texture
+{
+    public RenderTextureFormat format { get; set; }
+    public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+    public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format)
     {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+        return new RenderTexture(width, height, depthBuffer) { format = format };
     }
+    public static void ReleaseTemporary(RenderTexture temp) { temp.destroyed = true; }
+}
 
-    public partial class Texture2D : Texture
+public partial class Sprite : Object
+{
+    public Texture2D texture { get; internal set; }
+    public Rect rect { get; internal set; }
+    public Vector2 pivot { get; internal set; }
+}
+
+public partial class Shader : Object
+{
+    public bool isSupported { get { return true; } }
+    /// <summary>No shaders exist here: gives a blank placeholder of that name.</summary>
+    public static Shader Find(string name) { return new Shader { name = name }; }
+}
+
+public partial class Material : Object
+{
+    readonly Dictionary<string, object> props = new Dictionary<string, object>();
+    public Shader shader { get; set; }
+    Material() { }
+    public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
+    public void SetFloat(string name, float value) { props[name] = value; }
+    public float GetFloat(string name) { return props.TryGetValue(name, out object v) && v is float f ? f : 0f; }
+}
+
+public partial class Font : Object
+{
+}
+
+public partial class TextAsset : Object
+{
+    readonly byte[] data;
+    public TextAsset() : this("") { }
+    public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
+    internal TextAsset(byte[] bytes) { data = bytes; }
+    public string text { get { return Encoding.UTF8.GetString(data); } }
+    public byte[] bytes { get { return data; } }
+    public override string ToString() { return text; }
+}
+
+// An orthographic camera looking down its forward axis.
+public sealed partial class Camera : Behaviour
+{
+    public float orthographicSize { get; set; } = 5f;
+    public float aspect { get { return (float)Screen.width / Screen.height; } }
+    /// <summary>Set only while a camera renders, which never happens here.</summary>
+    public static Camera current { get { return null; } }
+
+    public Vector3 WorldToScreenPoint(Vector3 p)
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
+        Vector3 v = transform.InverseTransformPoint(p);
+        float h = orthographicSize;
+        return new Vector3((v.x / (h * aspect) + 1f) * 0.5f * Screen.width, (v.y / h + 1f) * 0.5f * Screen.height, v.z);
     }
-
-    public partial class RenderTexture : Texture
+    public Vector3 ScreenToWorldPoint(Vector3 p)
     {
-        public RenderTextureFormat format { get; set; }
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format)
-        {
-            return new RenderTexture(width, height, depthBuffer) { format = format };
-        }
-        public static void ReleaseTemporary(RenderTexture temp) { temp.destroyed = true; }
-    }
-
-    public partial class Sprite : Object
-    {
-        public Texture2D texture { get; internal set; }
-        public Rect rect { get; internal set; }
-        public Vector2 pivot { get; internal set; }
-        public Vector4 border { get; internal set; }
-        public float pixelsPerUnit { get; internal set; } = 100f;
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture != null ? texture.name : "" };
-        }
-    }
-
-    public partial class Shader : Object
-    {
-        public bool isSupported { get { return true; } }
-        /// <summary>No shaders exist here: gives a blank placeholder of that name.</summary>
-        public static Shader Find(string name) { return new Shader { name = name }; }
-    }
-
-    public partial class Material : Object
-    {
-        readonly Dictionary<string, object> props = new Dictionary<string, object>();
-        public Shader shader { get; set; }
-        Material() { }
-        public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
-        public Material(Material source) { shader = source.shader; name = source.name; props = new Dictionary<string, object>(source.props); }
-        public void SetFloat(string name, float value) { props[name] = value; }
-        public float GetFloat(string name) { return props.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-    }
-
-    public partial class Font : Object
-    {
-        public Font() { }
-        public Font(string name) { this.name = name; }
-    }
-
-    public partial class TextAsset : Object
-    {
-        readonly byte[] data;
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
-        internal TextAsset(byte[] bytes) { data = bytes; }
-        public string text { get { return Encoding.UTF8.GetString(data); } }
-        public byte[] bytes { get { return data; } }
-        public override string ToString() { return text; }
-    }
-
-    public sealed partial class Camera : Behaviour
-    {
-        public bool orthographic { get; set; } = true;
-        public float orthographicSize { get; set; } = 5f;
-        public float fieldOfView { get; set; } = 60f;
-        public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
-        /// <summary>Set only while a camera renders, which never happens here.</summary>
-        public static Camera current { get { return null; } }
-
-        // Screen pixels from a world point: orthographic, or perspective with the point's depth in z.
-        public Vector3 WorldToScreenPoint(Vector3 p)
-        {
-            Vector3 v = transform.InverseTransformPoint(p);
-            float h = orthographic ? orthographicSize : v.z * Mathf.Sin(fieldOfView * Mathf.Deg2Rad / 2) / Mathf.Cos(fieldOfView * Mathf.Deg2Rad / 2);
-            return new Vector3((v.x / (h * aspect) + 1f) * 0.5f * Screen.width, (v.y / h + 1f) * 0.5f * Screen.height, v.z);
-        }
-        public Vector3 ScreenToWorldPoint(Vector3 p)
-        {
-            float h = orthographic ? orthographicSize : p.z * Mathf.Sin(fieldOfView * Mathf.Deg2Rad / 2) / Mathf.Cos(fieldOfView * Mathf.Deg2Rad / 2);
-            return transform.TransformPoint(new Vector3((p.x / Screen.width * 2f - 1f) * h * aspect, (p.y / Screen.height * 2f - 1f) * h, p.z));
-        }
-    }
-
-    public sealed partial class Canvas : Behaviour
-    {
-        internal static readonly List<Canvas> all = new List<Canvas>();
-        float m_ScaleFactor = 1f;
-        public RenderMode renderMode { get; set; }
-        public Camera worldCamera { get; set; }
-        public int sortingOrder { get; set; }
-        public bool overrideSorting { get; set; }
-        public float planeDistance { get; set; } = 100f;
-        public float scaleFactor { get { return m_ScaleFactor; } set { m_ScaleFactor = value; SyncAll(); } }
-        public bool isRootCanvas { get { return transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null; } }
-        public Canvas rootCanvas { get { Canvas[] l = GetComponentsInParent<Canvas>(true); return l.Length > 0 ? l[l.Length - 1] : this; } }
-
-        public Canvas() { all.Add(this); }
-
-        // A root screen-space canvas covers the screen, as Unity sizes it.
-        internal static void SyncAll()
-        {
-            all.RemoveAll(c => c.destroyed);
-            foreach (Canvas c in all.ToArray())
-                if (c.Alive && c.renderMode != RenderMode.WorldSpace && c.isRootCanvas && c.transform is RectTransform rt)
-                {
-                    Vector2 size = new Vector2(Screen.width, Screen.height);
-                    rt.anchorMin = rt.anchorMax = Vector2.zero;
-                    rt.pivot = new Vector2(0.5f, 0.5f);
-                    rt.sizeDelta = size / c.m_ScaleFactor;
-                    Camera cam = c.renderMode == RenderMode.ScreenSpaceCamera ? c.worldCamera : null;
-                    if (cam == null)
-                    {
-                        rt.localScale = Vector3.one * c.m_ScaleFactor;
-                        rt.position = new Vector3(size.x / 2f, size.y / 2f, 0f);
-                        continue;
-                    }
-                    // In front of the camera at planeDistance, scaled to fill its view.
-                    float h = cam.orthographic ? cam.orthographicSize : c.planeDistance * Mathf.Sin(cam.fieldOfView * Mathf.Deg2Rad / 2) / Mathf.Cos(cam.fieldOfView * Mathf.Deg2Rad / 2);
-                    rt.localScale = Vector3.one * (c.m_ScaleFactor * 2f * h / size.y);
-                    rt.rotation = cam.transform.rotation;
-                    rt.position = cam.transform.position + cam.transform.forward * c.planeDistance;
-                }
-        }
-        void Awake() { SyncAll(); }
-    }
-
-    public sealed partial class CanvasGroup : Behaviour
-    {
-        public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
-        public bool ignoreParentGroups { get; set; }
-    }
-
-    public partial class Graphics
-    {
-        /// <summary>Nothing is drawn here.</summary>
-        public static void Blit(Texture source, RenderTexture dest) { }
-        public static void Blit(Texture source, RenderTexture dest, Material mat, int pass = -1) { }
+        float h = orthographicSize;
+        return transform.TransformPoint(new Vector3((p.x / Screen.width * 2f - 1f) * h * aspect, (p.y / Screen.height * 2f - 1f) * h, p.z));
     }
 }
 
-namespace UnityEngine.SceneManagement
+public sealed partial class Canvas : Behaviour
 {
-    public partial struct Scene
+    internal static readonly List<Canvas> all = new List<Canvas>();
+    float m_ScaleFactor = 1f;
+    public RenderMode renderMode { get; set; }
+    public Camera worldCamera { get; set; }
+    public int sortingOrder { get; set; }
+    public float planeDistance { get; set; } = 100f;
+    public float scaleFactor { get { return m_ScaleFactor; } set { m_ScaleFactor = value; SyncAll(); } }
+    public bool isRootCanvas { get { return transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null; } }
+
+    public Canvas() { all.Add(this); }
+
+    // A root screen-space canvas covers the screen, as Unity sizes it.
+    internal static void SyncAll()
     {
-        public string name { get; internal set; }
-        public bool isLoaded { get { return true; } }
-        public bool IsValid() { return name != null; }
-        public GameObject[] GetRootGameObjects()
-        {
-            return EngineLoop.objects.FindAll(go => go.transform.parent == null).ToArray();
-        }
+        all.RemoveAll(c => c.destroyed);
+        foreach (Canvas c in all.ToArray())
+            if (c.Alive && c.renderMode != RenderMode.WorldSpace && c.isRootCanvas && c.transform is RectTransform rt)
+            {
+                Vector2 size = new Vector2(Screen.width, Screen.height);
+                rt.anchorMin = rt.anchorMax = Vector2.zero;
+                rt.pivot = new Vector2(0.5f, 0.5f);
+                rt.sizeDelta = size / c.m_ScaleFactor;
+                Camera cam = c.renderMode == RenderMode.ScreenSpaceCamera ? c.worldCamera : null;
+                if (cam == null)
+                {
+                    rt.localScale = Vector3.one * c.m_ScaleFactor;
+                    rt.position = new Vector3(size.x / 2f, size.y / 2f, 0f);
+                    continue;
+                }
+                // In front of the camera at planeDistance, scaled to fill its view.
+                rt.localScale = Vector3.one * (c.m_ScaleFactor * 2f * cam.orthographicSize / size.y);
+                rt.rotation = cam.transform.rotation;
+                rt.position = cam.transform.position + cam.transform.forward * c.planeDistance;
+            }
     }
+    void Awake() { SyncAll(); }
+}
 
-    public static partial class SceneManager
-    {
-        static Scene active = new Scene { name = "Launcher" };
-        public static Scene GetActiveScene() { return active; }
+public sealed partial class CanvasGroup : Behaviour
+{
+    public float alpha { get; set; } = 1f;
+    public bool interactable { get; set; } = true;
+    public bool blocksRaycasts { get; set; } = true;
+}
 
-        /// <summary>Single mode: destroys every object not marked DontDestroyOnLoad, then the named scene is active.</summary>
-        public static void LoadScene(string sceneName)
-        {
-            foreach (GameObject go in EngineLoop.objects.ToArray())
-                if (go.transform.parent == null && !go.dontDestroyOnLoad)
-                    Object.Destroy(go);
-            active = new Scene { name = sceneName };
-        }
-
-        internal static void Reset() { active = new Scene { name = "Launcher" }; }
-    }
+public partial class Graphics
+{
+    /// <summary>Nothing is drawn here.</summary>
+    public static void Blit(Texture source, RenderTexture dest) { }
+    public static void Blit(Texture source, RenderTexture dest, Material mat, int pass = -1) { }
 }

@@ -5,155 +5,153 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public enum HideFlags { None = 0, DontSave = 52 }
+
+public partial class Object
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+    static int nextId;
+    readonly int id = ++nextId;
+    internal bool destroyed;
+    string m_Name = "";
 
-    public partial class Object
+    public virtual string name { get { return m_Name; } set { m_Name = value ?? ""; } }
+    public HideFlags hideFlags { get; set; }
+
+    // A destroyed object, or a component never attached to a GameObject, is "null" to the code.
+    internal virtual bool Alive { get { return !destroyed; } }
+    static bool IsNull(Object o) { return ReferenceEquals(o, null) || !o.Alive; }
+
+    public static bool operator ==(Object a, Object b) { return IsNull(a) ? IsNull(b) : !IsNull(b) && ReferenceEquals(a, b); }
+    public static bool operator !=(Object a, Object b) { return !(a == b); }
+    public static implicit operator bool(Object o) { return !IsNull(o); }
+    public override bool Equals(object o) { return o is Object other ? this == other : o == null && IsNull(this); }
+    public override int GetHashCode() { return id; }
+    public override string ToString() { return IsNull(this) ? "null" : name + " (" + GetType().FullName + ")"; }
+
+    public static void Destroy(Object obj) { Destroy(obj, 0f); }
+    public static void Destroy(Object obj, float t)
     {
-        static int nextId;
-        readonly int id = ++nextId;
-        internal bool destroyed;
-        string m_Name = "";
+        if (!IsNull(obj))
+            EngineLoop.ScheduleDestroy(obj, t);
+    }
+    public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) EngineLoop.DestroyNow(obj); }
+    public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
 
-        public virtual string name { get { return m_Name; } set { m_Name = value ?? ""; } }
-        public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() { return id; }
+    public static void DontDestroyOnLoad(Object target)
+    {
+        GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+        if (go != null)
+            go.transform.root.gameObject.dontDestroyOnLoad = true;
+    }
 
-        // A destroyed object, or a component never attached to a GameObject, is "null" to the code.
-        internal virtual bool Alive { get { return !destroyed; } }
-        static bool IsNull(Object o) { return ReferenceEquals(o, null) || !o.Alive; }
+    public static T Instantiate<T>(T original) where T : Object { return (T)Copy(original, null, false, null); }
+    public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Copy(original, parent, false, null); }
+    public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Copy(original, parent, worldPositionStays, null); }
+    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Copy(original, null, true, Tuple.Create(position, rotation)); }
+    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Copy(original, parent, true, Tuple.Create(position, rotation)); }
+    public static Object Instantiate(Object original) { return Copy(original, null, false, null); }
+    public static Object Instantiate(Object original, Transform parent) { return Copy(original, parent, false, null); }
 
-        public static bool operator ==(Object a, Object b) { return IsNull(a) ? IsNull(b) : !IsNull(b) && ReferenceEquals(a, b); }
-        public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return !IsNull(o); }
-        public override bool Equals(object o) { return o is Object other ? this == other : o == null && IsNull(this); }
-        public override int GetHashCode() { return id; }
-        public override string ToString() { return IsNull(this) ? "null" : name + " (" + GetType().FullName + ")"; }
-
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t)
+    static Object Copy(Object original, Transform parent, bool worldPositionStays, Tuple<Vector3, Quaternion> place)
+    {
+        if (IsNull(original))
+            throw new ArgumentException("The Object you want to instantiate is null.");
+        GameObject src = original as GameObject ?? (original as Component)?.gameObject;
+        if (src == null)
         {
-            if (!IsNull(obj))
-                EngineLoop.ScheduleDestroy(obj, t);
+            Object plain = (Object)original.MemberwiseClone();
+            plain.destroyed = false;
+            plain.name = original.name + "(Clone)";
+            return plain;
         }
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) EngineLoop.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
-
-        public static void DontDestroyOnLoad(Object target)
+        var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+        GameObject copy = CloneTree(src, map);
+        foreach (var pair in map)
+            if (pair.Key is Component c && !(c is Transform))
+                CopyFields(c, (Component)pair.Value, map);
+        copy.name = src.name + "(Clone)";
+        copy.transform.SetParent(parent, worldPositionStays);
+        if (place != null)
         {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null)
-                go.transform.root.gameObject.dontDestroyOnLoad = true;
+            copy.transform.position = place.Item1;
+            copy.transform.rotation = place.Item2;
         }
+        copy.building = false;
+        if (copy.activeInHierarchy)
+            copy.Activate();
+        return (Object)map[original];
+    }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Copy(original, null, false, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Copy(original, parent, false, null); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Copy(original, parent, worldPositionStays, null); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Copy(original, null, true, Tuple.Create(position, rotation)); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Copy(original, parent, true, Tuple.Create(position, rotation)); }
-        public static Object Instantiate(Object original) { return Copy(original, null, false, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Copy(original, parent, false, null); }
-
-        static Object Copy(Object original, Transform parent, bool worldPositionStays, Tuple<Vector3, Quaternion> place)
+    static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
+    {
+        var go = new GameObject(src.name, src.transform is RectTransform, false);
+        go.building = true;
+        go.layer = src.layer;
+        go.tag = src.tag;
+        go.m_ActiveSelf = src.m_ActiveSelf;
+        go.transform.CopyLocal(src.transform);
+        map[src] = go;
+        map[src.transform] = go.transform;
+        foreach (Component c in src.components)
         {
-            if (IsNull(original))
-                throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-            if (src == null)
-            {
-                Object plain = (Object)original.MemberwiseClone();
-                plain.destroyed = false;
-                plain.name = original.name + "(Clone)";
-                return plain;
-            }
-            var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            GameObject copy = CloneTree(src, map);
-            foreach (var pair in map)
-                if (pair.Key is Component c && !(c is Transform))
-                    CopyFields(c, (Component)pair.Value, map);
-            copy.name = src.name + "(Clone)";
-            copy.transform.SetParent(parent, worldPositionStays);
-            if (place != null)
-            {
-                copy.transform.position = place.Item1;
-                copy.transform.rotation = place.Item2;
-            }
-            copy.building = false;
-            if (copy.activeInHierarchy)
-                copy.Activate();
-            return (Object)map[original];
+            if (c is Transform)
+                continue;
+            Component nc = go.Attach(c.GetType());
+            if (c is Behaviour b)
+                ((Behaviour)nc).m_Enabled = b.m_Enabled;
+            map[c] = nc;
         }
-
-        static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
+        foreach (Transform child in src.transform)
         {
-            var go = new GameObject(src.name, src.transform is RectTransform, false);
-            go.building = true;
-            go.layer = src.layer;
-            go.tag = src.tag;
-            go.m_ActiveSelf = src.m_ActiveSelf;
-            go.transform.CopyLocal(src.transform);
-            map[src] = go;
-            map[src.transform] = go.transform;
-            foreach (Component c in src.components)
-            {
-                if (c is Transform)
-                    continue;
-                Component nc = go.Attach(c.GetType());
-                if (c is Behaviour b)
-                    ((Behaviour)nc).m_Enabled = b.m_Enabled;
-                map[c] = nc;
-            }
-            foreach (Transform child in src.transform)
-            {
-                GameObject cc = CloneTree(child.gameObject, map);
-                cc.building = false;
-                cc.transform.SetParent(go.transform, false);
-            }
-            return go;
+            GameObject cc = CloneTree(child.gameObject, map);
+            cc.building = false;
+            cc.transform.SetParent(go.transform, false);
         }
+        return go;
+    }
 
-        // Copies the fields Unity would serialize (no statics, delegates or [NonSerialized]), remapping references
-        // into the copied tree; lists/arrays get their own copy, [Serializable] plain classes are copied by value.
-        internal static void CopyFields(object from, object to, Dictionary<object, object> map)
-        {
-            for (Type t = from.GetType(); t != null && !IsEngineBase(t); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsDefined(typeof(NonSerializedAttribute)) && !typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly)
-                        f.SetValue(to, CopyValue(f.GetValue(from), map));
-        }
+    // Copies the fields Unity would serialize (no statics, delegates or [NonSerialized]), remapping references
+    // into the copied tree; lists/arrays get their own copy, [Serializable] plain classes are copied by value.
+    internal static void CopyFields(object from, object to, Dictionary<object, object> map)
+    {
+        for (Type t = from.GetType(); t != null && !IsEngineBase(t); t = t.BaseType)
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!f.IsDefined(typeof(NonSerializedAttribute)) && !typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly)
+                    f.SetValue(to, CopyValue(f.GetValue(from), map));
+    }
 
-        static bool IsEngineBase(Type t)
-        {
-            return t == typeof(object) || t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour);
-        }
+    static bool IsEngineBase(Type t)
+    {
+        return t == typeof(object) || t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour);
+    }
 
-        static object CopyValue(object v, Dictionary<object, object> map)
+    static object CopyValue(object v, Dictionary<object, object> map)
+    {
+        if (v == null || v is string || v.GetType().IsPrimitive || v.GetType().IsEnum)
+            return v;
+        if (v is Object o)
+            return map.TryGetValue(o, out object m) ? m : o;
+        Type t = v.GetType();
+        if (v is Array a)
         {
-            if (v == null || v is string || v.GetType().IsPrimitive || v.GetType().IsEnum)
-                return v;
-            if (v is Object o)
-                return map.TryGetValue(o, out object m) ? m : o;
-            Type t = v.GetType();
-            if (v is Array a)
-            {
-                Array na = Array.CreateInstance(t.GetElementType(), a.Length);
-                for (int i = 0; i < a.Length; i++)
-                    na.SetValue(CopyValue(a.GetValue(i), map), i);
-                return na;
-            }
-            if (v is IList list && t.IsGenericType)
-            {
-                IList nl = (IList)Activator.CreateInstance(t);
-                foreach (object e in list)
-                    nl.Add(CopyValue(e, map));
-                return nl;
-            }
-            if (t.IsValueType || !t.IsDefined(typeof(SerializableAttribute), false) || typeof(Delegate).IsAssignableFrom(t) || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
-                return v;
-            object copy = Activator.CreateInstance(t, true);
-            CopyFields(v, copy, map);
-            return copy;
+            Array na = Array.CreateInstance(t.GetElementType(), a.Length);
+            for (int i = 0; i < a.Length; i++)
+                na.SetValue(CopyValue(a.GetValue(i), map), i);
+            return na;
         }
+        if (v is IList list && t.IsGenericType)
+        {
+            IList nl = (IList)Activator.CreateInstance(t);
+            foreach (object e in list)
+                nl.Add(CopyValue(e, map));
+            return nl;
+        }
+        if (t.IsValueType || !t.IsDefined(typeof(SerializableAttribute), false) || typeof(Delegate).IsAssignableFrom(t) || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
+            return v;
+        object copy = Activator.CreateInstance(t, true);
+        CopyFields(v, copy, map);
+        return copy;
     }
 }
