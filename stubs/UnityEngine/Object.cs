@@ -112,13 +112,14 @@ public partial class Object
         return go;
     }
 
-    // Copies the fields Unity would serialize (no statics, delegates or [NonSerialized]), remapping references
-    // into the copied tree; lists/arrays get their own copy, [Serializable] plain classes are copied by value.
+    // Copies the fields Unity serializes (instance, not readonly or [NonSerialized], of a serializable type) at any
+    // access level, remapping references into the copied tree; lists/arrays get their own copy and [Serializable]
+    // classes are copied by value. Other fields keep what the constructor gave, as in Unity.
     internal static void CopyFields(object from, object to, Dictionary<object, object> map)
     {
-        for (Type t = from.GetType(); t != null && !IsEngineBase(t); t = t.BaseType)
+        for (Type t = from.GetType(); !IsEngineBase(t); t = t.BaseType)
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                if (!f.IsDefined(typeof(NonSerializedAttribute)) && !typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly)
+                if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && Serializable(f.FieldType))
                     f.SetValue(to, CopyValue(f.GetValue(from), map));
     }
 
@@ -127,12 +128,23 @@ public partial class Object
         return t == typeof(object) || t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour);
     }
 
+    static bool Serializable(Type t)
+    {
+        if (t.IsArray)
+            return Serializable(t.GetElementType());
+        if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            return Serializable(t.GetGenericArguments()[0]);
+        return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
+            || t.IsValueType && t.Namespace != null && t.Namespace.StartsWith("UnityEngine")
+            || !t.IsGenericType && !typeof(Delegate).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false);
+    }
+
     static object CopyValue(object v, Dictionary<object, object> map)
     {
-        if (v == null || v is string || v.GetType().IsPrimitive || v.GetType().IsEnum)
-            return v;
         if (v is Object o)
             return map.TryGetValue(o, out object m) ? m : o;
+        if (v == null || v is string || v.GetType().IsValueType)
+            return v;
         Type t = v.GetType();
         if (v is Array a)
         {
@@ -141,16 +153,15 @@ public partial class Object
                 na.SetValue(CopyValue(a.GetValue(i), map), i);
             return na;
         }
-        if (v is IList list && t.IsGenericType)
+        if (v is IList list)
         {
             IList nl = (IList)Activator.CreateInstance(t);
             foreach (object e in list)
                 nl.Add(CopyValue(e, map));
             return nl;
         }
-        if (t.IsValueType || !t.IsDefined(typeof(SerializableAttribute), false) || typeof(Delegate).IsAssignableFrom(t) || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
-            return v;
-        object copy = Activator.CreateInstance(t, true);
+        object copy = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+            ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
         CopyFields(v, copy, map);
         return copy;
     }
