@@ -15,7 +15,9 @@ static class Program
         BuildLaunchScene();
         RunInitializers(RuntimeInitializeLoadType.AfterSceneLoad);
         Console.WriteLine("player: launch scene built, running " + frames + " frames");
-        for (int i = 0; i < frames && !Application.isQuitting; i++)
+        bool quit = false;
+        Application.quitting += () => quit = true;
+        for (int i = 0; i < frames && !quit; i++)
             EngineLoop.Tick(1f / 60f);
         Console.WriteLine("player: stopped after frame " + Time.frameCount + " at " + Time.time.ToString("F2") + " s");
         foreach (GameObject go in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())

@@ -31,14 +31,12 @@ public static partial class Application
         set { persistent = value; }
     }
 
+    /// <summary>Sends OnApplicationQuit and raises quitting; the player then stops running frames.</summary>
     public static void Quit()
     {
         EngineLoop.Broadcast("OnApplicationQuit");
         quitting?.Invoke();
-        isQuitting = true;
     }
-    /// <summary>Set by Quit; the player stops running frames.</summary>
-    public static bool isQuitting { get; private set; }
 
     internal static void Log(string message, LogType type)
     {
@@ -52,7 +50,6 @@ public static partial class Application
         version = "1.0";
         targetFrameRate = -1;
         runInBackground = false;
-        isQuitting = false;
         persistent = null;
         logMessageReceived = null;
         quitting = null;
