@@ -190,7 +190,7 @@ public class FTree
         FNode ptr = null;
         while (index < chs.Length)
         {
-            char ch = chs[index++];
+            char ch = char.ToLower(chs[index++]);
             if (ptr == null)
             {
                 ptr = FTreeHelper.BinaryInsert(ch, this.childs);
@@ -248,7 +248,7 @@ public class FTree
         var newString = word;
         bool result = false;
         result |= FilterWord(word, ref newString);
-        result |= FilterWordFilterNoSense(word, ref newString);
+        result |= FilterWordFilterNoSense(newString, ref newString);
 
         return newString;
     }

@@ -56,11 +56,11 @@ namespace Mars.Core
             {
                 sb.Append('"').Append((string)v).Append('"');
             }
-            else if (v is Dbase)
+            else if (v is Dictionary<string, object>)
             {
                 sb.Append('{');
                 bool first = true;
-                foreach (var kv in (Dbase)v)
+                foreach (var kv in (Dictionary<string, object>)v)
                 {
                     if (!first)
                         sb.Append(", ");
