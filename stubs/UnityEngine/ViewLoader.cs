@@ -4,7 +4,7 @@
 // "type" is a simple or full type name; "fields" sets fields (any access, base classes too) or else properties.
 // Values: numbers, strings, bools; [x,y(,z,w)] vectors, rects [x,y,w,h]; colours [r,g,b,a] or "#RRGGBB(AA)";
 // enums by name; "@" (the root) or "@A/B" (path from the root) for the GameObject or its component of the
-// field's type; JSON arrays for arrays/lists; JSON objects for plain classes; a string for an art type
+// field's type ("@A/B:Type" for a named component type); JSON arrays for arrays/lists; JSON objects for plain classes; a string for an art type
 // (Sprite, Texture, AudioClip, Font, Material ...) makes a blank placeholder of that name.
 // A non-view asset is {"asset":"AudioClip","name":"click","length":0.5}. A TextAsset is any file's bytes.
 // A loaded view is an inactive template outside the scene; Object.Instantiate copies it into the scene.
@@ -205,6 +205,13 @@ internal static class ViewLoader
             string s = v.GetString();
             if (!s.StartsWith("@"))
                 return Placeholder(t, s);
+            // "@A/B:Text" names the object's component of that type, for fields typed Object.
+            int colon = s.IndexOf(':');
+            if (colon > 0)
+            {
+                t = ResolveType(s.Substring(colon + 1));
+                s = s.Substring(0, colon);
+            }
             Transform tr = s.Length == 1 ? root.transform : root.transform.Find(s.Substring(1));
             if (tr == null)
                 Debug.LogWarning(file + ": no object " + s);
