@@ -179,3 +179,41 @@ public class TimeMgrTests
         DateMgr.Game = null;
     }
 }
+
+[Collection("Engine")]
+public class MarsCoreLogTests
+{
+    static List<string> Capture()
+    {
+        UnityEngine.EngineLoop.Reset();
+        var logs = new List<string>();
+        UnityEngine.Application.logMessageReceived += (c, s, t) => { lock (logs) logs.Add(t + ": " + c); };
+        return logs;
+    }
+
+    [Fact]
+    public void ThreadUtilSendsAThreadsExceptionToLogMgr()
+    {
+        var logs = Capture();
+        var th = ThreadUtil.NewBg("worker", () => throw new InvalidOperationException("boom"));
+        Assert.True(th.IsBackground);
+        th.Start();
+        Assert.True(th.Join(5000));
+        Assert.Contains(logs, l => l.StartsWith("Exception: ") && l.Contains("boom"));
+    }
+
+    [Fact]
+    public void TimeDebuggerWarnsOnlyPastItsThreshold()
+    {
+        var logs = Capture();
+        var td = new TimeDebugger("TimerMgr");
+        Action cb = () => System.Threading.Thread.Sleep(30);
+        td.Begin();
+        cb();
+        td.End(cb, "slow", 10000);
+        Assert.Empty(logs);
+        td.End(cb, "slow", 10);
+        Assert.Single(logs);
+        Assert.StartsWith("Warning: TimerMgr: slow", logs[0]);
+    }
+}
