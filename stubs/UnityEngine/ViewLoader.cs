@@ -4,8 +4,9 @@
 // "type" is a simple or full type name; "fields" sets fields (any access, base classes too) or else properties.
 // Values: numbers, strings, bools; [x,y(,z,w)] vectors, rects [x,y,w,h]; colours [r,g,b,a] or "#RRGGBB(AA)";
 // enums by name; "@" (the root) or "@A/B" (path from the root) for the GameObject or its component of the
-// field's type; JSON arrays for arrays/lists; JSON objects for plain classes; a string for an art type
-// (Sprite, Texture, AudioClip, Font, Material ...) makes a blank placeholder of that name.
+// field's type ("@A/B:Text" names the component type, for a field of type Object); JSON arrays for arrays
+// and lists; JSON objects for plain classes; a string for an art type (Sprite, Texture, AudioClip, Font,
+// Material ...) makes a blank placeholder of that name.
 // A non-view asset is {"asset":"AudioClip","name":"click","length":0.5}. A TextAsset is any file's bytes.
 // A loaded view is an inactive template outside the scene; Object.Instantiate copies it into the scene.
 using System;
@@ -205,10 +206,14 @@ internal static class ViewLoader
             string s = v.GetString();
             if (!s.StartsWith("@"))
                 return Placeholder(t, s);
-            Transform tr = s.Length == 1 ? root.transform : root.transform.Find(s.Substring(1));
+            int colon = s.IndexOf(':');
+            if (colon > 0)
+                t = ResolveType(s.Substring(colon + 1)) ?? t;
+            string path = colon > 0 ? s.Substring(1, colon - 1) : s.Substring(1);
+            Transform tr = path.Length == 0 ? root.transform : root.transform.Find(path);
             if (tr == null)
                 Debug.LogWarning(file + ": no object " + s);
-            return tr == null ? null : t == typeof(GameObject) ? tr.gameObject : t.IsAssignableFrom(typeof(GameObject)) ? tr.gameObject : (object)tr.gameObject.GetComponent(t);
+            return tr == null ? null : t.IsAssignableFrom(typeof(GameObject)) ? tr.gameObject : (object)tr.gameObject.GetComponent(t);
         }
         if (v.ValueKind == JsonValueKind.Array)
         {
