@@ -19,6 +19,8 @@ static class Program
         Application.quitting += () => quit = true;
         for (int i = 0; i < frames && !quit; i++)
             EngineLoop.Tick(1f / 60f);
+        if (!quit)
+            Application.Quit();
         Console.WriteLine("player: stopped after frame " + Time.frameCount + " at " + Time.time.ToString("F2") + " s");
         foreach (GameObject go in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())
             Print(go.transform, "  ");
