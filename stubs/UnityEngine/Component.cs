@@ -13,7 +13,6 @@ public partial class Component : Object
     public GameObject gameObject { get { return m_GameObject; } }
     public Transform transform { get { return m_GameObject?.transform; } }
     public override string name { get { return m_GameObject?.name; } set { if (m_GameObject != null) m_GameObject.name = value; } }
-    public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 
     public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
     public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }

@@ -96,7 +96,8 @@ internal static class ViewLoader
         return obj is GameObject go && typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : null;
     }
 
-    // Exact path first, then the last part of the name without case, then (for a TextAsset) any extension.
+    // <path>.json with the file name matched without case (a ".prefab"-like extension dropped); for a
+    // TextAsset a file of any extension comes first.
     static string FindFile(string dir, string path, bool anyExtension)
     {
         string full = Path.Combine(dir, path);
