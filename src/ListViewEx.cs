@@ -942,7 +942,8 @@ public class ListViewEx : MonoBehaviour {
                 int colIndex = dataIndex / PerRowCount;
                 int rowIndex = dataIndex % PerRowCount;
                 float x = colIndex * ItemWidth + (colIndex == 0 ? 0f : (colIndex * ItemSpaceX));
-                float y = rowIndex * ItemHeight - (rowIndex == 0 ? 0f : rowIndex * ItemSpaceY) + yInit;
+                // Rows run down from the top row at yInit: row r sits at yInit - r * (ItemHeight + ItemSpaceY).
+                float y = yInit - rowIndex * (ItemHeight + ItemSpaceY);
                 item.itemTrans.anchoredPosition3D = new Vector3(x, y, 0f);
                 animItems.Add(item.itemTrans);
                 dataIndex++;
@@ -1024,7 +1025,7 @@ public class ListViewEx : MonoBehaviour {
         } else if (scroll.horizontal) {
             if (frist.dataIndex % PerRowCount == 0) {
                 x = frist.itemTrans.anchoredPosition.x - (ItemSpaceX + ItemWidth);
-                y = (PerRowCount - 1) * (ItemHeight + ItemSpaceY) + GetHorizontalItemStartYPos();
+                y = GetHorizontalItemStartYPos() - (PerRowCount - 1) * (ItemHeight + ItemSpaceY);
             } else {
                 x = frist.itemTrans.anchoredPosition.x;
                 y = frist.itemTrans.anchoredPosition.y + (ItemSpaceY + ItemHeight);
@@ -1056,7 +1057,7 @@ public class ListViewEx : MonoBehaviour {
                 y = GetHorizontalItemStartYPos();
             } else {
                 x = last.itemTrans.anchoredPosition.x;
-                y = last.itemTrans.anchoredPosition.y + ItemSpaceY + ItemHeight;
+                y = last.itemTrans.anchoredPosition.y - (ItemSpaceY + ItemHeight);
             }
         }
         return new Vector2(x, y);
