@@ -7,7 +7,7 @@ public class DropTextMgr
     // 不碰撞抛物线初速度
     public Dictionary<int,float> Parabolas = new Dictionary<int, float>
     {
-        {1,5.5f},{2,5.8f},{3,6.1f},{4,6.4f},{5,6.7f},{6,5.5f},{7,5.8f},{8,5.1f},{9,6.4f},{10,6.7f}
+        {1,5.5f},{2,5.8f},{3,6.1f},{4,6.4f},{5,6.7f},{6,5.5f},{7,5.8f},{8,6.1f},{9,6.4f},{10,6.7f}
     };
 
     /// <summary>

@@ -293,8 +293,8 @@ public class UIText : MonoBehaviour
     public const string BLACKSTRING = "<color=#000000>{0}</color>";
     public const string BLACK = "<color=#000000>";
 
-    public const string LIGHTBLACKSTRING = "<color=#000000>{0}</color>";
-    public const string LIGHTBLACK = "<color=#000000>";
+    public const string LIGHTBLACKSTRING = "<color=#614A18>{0}</color>";
+    public const string LIGHTBLACK = "<color=#614A18>";
 
     public const string GREENSTRING = "<color=#007841>{0}</color>";
     public const string GREEN = "<color=#007841>";
