@@ -253,7 +253,7 @@ public class FlipTweenBehaviour : UnityEngine.EventSystems.UIBehaviour
     {
         if (this.m_Sequence != null)
         {
-            this.m_Sequence.Complete();
+            this.m_Sequence.Complete(true);
         }
     }
 
