@@ -23,7 +23,7 @@ using UnityEngine.Purchasing;
 using cn.sharesdk.unity3d;
 using UnityEngine.Video;
 
-public class ILRootBehaviour : UnityBehaviour
+public partial class ILRootBehaviour : UnityBehaviour
 {
     [HideInInspector]
     public string AssemblyPath = string.Empty;
@@ -128,23 +128,6 @@ public class ILRootBehaviour : UnityBehaviour
             return appdomain.LoadedTypes.Values.Select(x => x.ReflectionType).ToArray();
         }
         return null;
-    }
-
-    public List<Type> GetSubclass(Type type)
-    {
-        List<Type> list = new List<Type>();
-        Type[] tattr = GetTypes();
-        if (tattr != null)
-        {
-            foreach (var Type in tattr)
-            {
-                if (Type.IsSubclassOf(type) && !Type.IsAbstract)
-                {
-                    list.Add(Type);
-                }
-            }
-        }
-        return list;
     }
 
     protected void OnHotFixLoaded()

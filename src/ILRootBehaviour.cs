@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-public class ILRootBehaviour : MonoBehaviour
+public partial class ILRootBehaviour : UnityBehaviour
 {
-    /// <summary> 是否属于JIT直接编译模式 </summary>
-    public bool IsJit;
     /// <summary>
     /// Interpreted mode matches only direct children of parentType, while JIT mode uses
     /// IsSubclassOf and includes deeper descendants.
@@ -23,7 +21,7 @@ public class ILRootBehaviour : MonoBehaviour
         }
         else
         {
-            foreach (var t in HotFixManager.iLRuntimeAppdomain.LoadedTypes)
+            foreach (var t in appdomain.LoadedTypes)
             {
                 // Skips plain classes, so only types with another base, such as MonoBehaviour, are
                 // considered.
@@ -42,11 +40,5 @@ public class ILRootBehaviour : MonoBehaviour
             }
         }
         return list;
-    }
-
-    public Type[] GetTypes()
-    {
-        var assembly = Assembly.GetAssembly(typeof(ILRootBehaviour));
-        return assembly.GetTypes();
     }
 }

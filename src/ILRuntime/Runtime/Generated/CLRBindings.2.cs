@@ -11,8 +11,7 @@ namespace ILRuntime.Runtime.Generated
     unsafe partial class HedgehogTeam_EasyTouch_QuickPinch_Binding
     {
         /// <summary>
-        /// Registers reflection getters and setters plus stack copy and assign bindings for both
-        /// pinch limits, so script code reads and writes them without boxing through reflection.
+        /// Registers reflection getters and setters for both pinch limits.
         /// </summary>
         public static void Register(ILRuntime.Runtime.Enviorment.AppDomain app)
         {
@@ -23,11 +22,9 @@ namespace ILRuntime.Runtime.Generated
             field = type.GetField("limitMax", flag);
             app.RegisterCLRFieldGetter(field, get_limitMax_0);
             app.RegisterCLRFieldSetter(field, set_limitMax_0);
-            app.RegisterCLRFieldBinding(field, CopyToStack_limitMax_0, AssignFromStack_limitMax_0);
             field = type.GetField("limitMin", flag);
             app.RegisterCLRFieldGetter(field, get_limitMin_1);
             app.RegisterCLRFieldSetter(field, set_limitMin_1);
-            app.RegisterCLRFieldBinding(field, CopyToStack_limitMin_1, AssignFromStack_limitMin_1);
 
 
         }
@@ -62,9 +59,7 @@ namespace ILRuntime.Runtime.Generated
     unsafe partial class HttpGetBytes_Binding
     {
         /// <summary>
-        /// Maps the getters Error, IsDone and Progress, the Bytes field and the two-argument
-        /// constructor; the interpreted default for the timeout does not apply, so script code must
-        /// pass both constructor arguments.
+        /// Maps the getter Error and the Bytes field.
         /// </summary>
         public static void Register(ILRuntime.Runtime.Enviorment.AppDomain app)
         {
@@ -78,12 +73,6 @@ namespace ILRuntime.Runtime.Generated
             // leaves GetMethod returning null here.
             method = type.GetMethod("get_Error", flag, null, args, null);
             app.RegisterCLRMethodRedirection(method, get_Error_0);
-            args = new Type[]{};
-            method = type.GetMethod("get_IsDone", flag, null, args, null);
-            app.RegisterCLRMethodRedirection(method, get_IsDone_1);
-            args = new Type[]{};
-            method = type.GetMethod("get_Progress", flag, null, args, null);
-            app.RegisterCLRMethodRedirection(method, get_Progress_2);
 
             // Bytes is a public field, not a property, so it gets field bindings rather than a
             // method redirection.
@@ -92,10 +81,6 @@ namespace ILRuntime.Runtime.Generated
             app.RegisterCLRFieldSetter(field, set_Bytes_0);
             app.RegisterCLRFieldBinding(field, CopyToStack_Bytes_0, AssignFromStack_Bytes_0);
 
-            args = new Type[]{typeof(System.String), typeof(System.Int32)};
-            // The lookup matches only the exact parameter list of string then int.
-            method = type.GetConstructor(flag, null, args, null);
-            app.RegisterCLRMethodRedirection(method, Ctor_0);
         }
 
 
@@ -172,16 +157,9 @@ namespace ILRuntime.Runtime.Generated
             field = type.GetField("IsDone", flag);
             app.RegisterCLRFieldGetter(field, get_IsDone_0);
             app.RegisterCLRFieldSetter(field, set_IsDone_0);
-            app.RegisterCLRFieldBinding(field, CopyToStack_IsDone_0, AssignFromStack_IsDone_0);
             field = type.GetField("Progress", flag);
             app.RegisterCLRFieldGetter(field, get_Progress_1);
             app.RegisterCLRFieldSetter(field, set_Progress_1);
-            app.RegisterCLRFieldBinding(field, CopyToStack_Progress_1, AssignFromStack_Progress_1);
-
-            // Constructor lookup needs url, final path, temporary path and timeout in that order.
-            args = new Type[]{typeof(System.String), typeof(System.String), typeof(System.String), typeof(System.Int32)};
-            method = type.GetConstructor(flag, null, args, null);
-            app.RegisterCLRMethodRedirection(method, Ctor_0);
         }
 
 
@@ -221,7 +199,7 @@ namespace ILRuntime.Runtime.Generated
     unsafe partial class IapHelper_Binding
     {
         /// <summary>
-        /// Redirects IsInitialized, GetProduct and PurchaseFinish so purchase flow can be driven
+        /// Redirects GetProduct and PurchaseFinish so purchase flow can be driven
         /// from script code.
         /// </summary>
         public static void Register(ILRuntime.Runtime.Enviorment.AppDomain app)
@@ -230,9 +208,6 @@ namespace ILRuntime.Runtime.Generated
             MethodBase method;
             Type[] args;
             Type type = typeof(global::IapHelper);
-            args = new Type[]{};
-            method = type.GetMethod("get_IsInitialized", flag, null, args, null);
-            app.RegisterCLRMethodRedirection(method, get_IsInitialized_0);
             args = new Type[]{typeof(System.String)};
             method = type.GetMethod("GetProduct", flag, null, args, null);
             app.RegisterCLRMethodRedirection(method, GetProduct_1);
@@ -314,7 +289,6 @@ namespace ILRuntime.Runtime.Generated
             field = type.GetField("IsJit", flag);
             app.RegisterCLRFieldGetter(field, get_IsJit_0);
             app.RegisterCLRFieldSetter(field, set_IsJit_0);
-            app.RegisterCLRFieldBinding(field, CopyToStack_IsJit_0, AssignFromStack_IsJit_0);
         }
 
 

@@ -18,13 +18,6 @@ namespace ILRuntime.Runtime.Generated
             MethodBase method;
             Type[] args;
             Type type = typeof(DropText);
-            // The types must match the parameter list of CreateArtNumer exactly and in order, or
-            // GetMethod finds no overload to redirect.
-            args = new Type[]{typeof(System.Int64), typeof(UnityEngine.Vector3), typeof(System.Int32), typeof(UnityEngine.Color), typeof(System.Boolean), typeof(UnityEngine.Transform), typeof(UnityEngine.Canvas)};
-            method = type.GetMethod("CreateArtNumer", flag, null, args, null);
-            // Script calls to this method then run CreateArtNumer_0 directly instead of going
-            // through reflection.
-            app.RegisterCLRMethodRedirection(method, CreateArtNumer_0);
         }
     }
 }

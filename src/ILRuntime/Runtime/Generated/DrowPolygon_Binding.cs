@@ -36,7 +36,7 @@ namespace ILRuntime.Runtime.Generated
         /// </summary>
         public static unsafe void Register(ILRuntime.Runtime.Enviorment.AppDomain app)
         {
-            System.Reflection.BindingFlags flag = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+            System.Reflection.BindingFlags flag = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
             FieldInfo field;
             Type[] args;
             Type type = typeof(DrowPolygon);
@@ -44,15 +44,12 @@ namespace ILRuntime.Runtime.Generated
             field = type.GetField("fill", flag);
             app.RegisterCLRFieldGetter(field, get_fill_0);
             app.RegisterCLRFieldSetter(field, set_fill_0);
-            app.RegisterCLRFieldBinding(field, CopyToStack_fill_0, AssignFromStack_fill_0);
             field = type.GetField("sides", flag);
             app.RegisterCLRFieldGetter(field, get_sides_1);
             app.RegisterCLRFieldSetter(field, set_sides_1);
-            app.RegisterCLRFieldBinding(field, CopyToStack_sides_1, AssignFromStack_sides_1);
             field = type.GetField("thickness", flag);
             app.RegisterCLRFieldGetter(field, get_thickness_2);
             app.RegisterCLRFieldSetter(field, set_thickness_2);
-            app.RegisterCLRFieldBinding(field, CopyToStack_thickness_2, AssignFromStack_thickness_2);
             // This field is capitalised, unlike the three before it. The lookup string must keep
             // that case.
             field = type.GetField("VerticesDistances", flag);

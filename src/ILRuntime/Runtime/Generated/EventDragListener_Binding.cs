@@ -37,7 +37,7 @@ namespace ILRuntime.Runtime.Generated
         /// </summary>
         public static unsafe void Register(ILRuntime.Runtime.Enviorment.AppDomain app)
         {
-            System.Reflection.BindingFlags flag = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+            System.Reflection.BindingFlags flag = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
             FieldInfo field;
             Type[] args;
             Type type = typeof(EventDragListener);

@@ -27,7 +27,7 @@ namespace ILRuntime.Runtime.Generated
         /// </summary>
         public static unsafe void Register(ILRuntime.Runtime.Enviorment.AppDomain app)
         {
-            System.Reflection.BindingFlags flag = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+            System.Reflection.BindingFlags flag = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
             FieldInfo field;
             Type[] args;
             Type type = typeof(EventPointerListener);
@@ -36,7 +36,6 @@ namespace ILRuntime.Runtime.Generated
             field = type.GetField("ignoreDragginClick", flag);
             app.RegisterCLRFieldGetter(field, get_ignoreDragginClick_0);
             app.RegisterCLRFieldSetter(field, set_ignoreDragginClick_0);
-            app.RegisterCLRFieldBinding(field, CopyToStack_ignoreDragginClick_0, AssignFromStack_ignoreDragginClick_0);
             field = type.GetField("onPointerClick", flag);
             app.RegisterCLRFieldGetter(field, get_onPointerClick_1);
             app.RegisterCLRFieldSetter(field, set_onPointerClick_1);

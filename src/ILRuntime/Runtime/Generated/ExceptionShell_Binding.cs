@@ -29,7 +29,7 @@ namespace ILRuntime.Runtime.Generated
         }
         public static unsafe void Register(ILRuntime.Runtime.Enviorment.AppDomain app)
         {
-            System.Reflection.BindingFlags flag = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+            System.Reflection.BindingFlags flag = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
             MethodBase method;
             FieldInfo field;
             Type[] args;

@@ -14,7 +14,7 @@ namespace ILRuntime.Runtime.Generated
     internal partial class Mars_Core_PacketReader_Binding
     {
         /// <summary>
-        /// Redirects each public PacketReader member to a handler below, so interpreted scripts
+        /// Redirects public PacketReader members to the handlers below, so interpreted scripts
         /// call the native code directly instead of going through reflection. Every name and
         /// parameter list must match an existing overload exactly. Otherwise GetMethod returns null
         /// and that registration fails.
@@ -26,11 +26,8 @@ namespace ILRuntime.Runtime.Generated
             BindingFlags flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly;
             Type type = typeof(PacketReader);
 
-            app.RegisterCLRMethodRedirection(type.GetMethod("get_Length", flags, null, Type.EmptyTypes, null), get_Length_0);
-            app.RegisterCLRMethodRedirection(type.GetMethod("get_Seek", flags, null, Type.EmptyTypes, null), get_Seek_1);
             app.RegisterCLRMethodRedirection(type.GetMethod("GetArray", flags, null, Type.EmptyTypes, null), GetArray_2);
             app.RegisterCLRMethodRedirection(type.GetMethod("Read", flags, null, new Type[] { typeof(string) }, null), Read_3);
-            app.RegisterCLRMethodRedirection(type.GetMethod("ReadBool", flags, null, Type.EmptyTypes, null), ReadBool_4);
             app.RegisterCLRMethodRedirection(type.GetMethod("ReadBuffer", flags, null, Type.EmptyTypes, null), ReadBuffer_5);
             app.RegisterCLRMethodRedirection(type.GetMethod("ReadBuffer2", flags, null, Type.EmptyTypes, null), ReadBuffer2_6);
             app.RegisterCLRMethodRedirection(type.GetMethod("ReadBuffer4", flags, null, Type.EmptyTypes, null), ReadBuffer4_7);
@@ -38,26 +35,12 @@ namespace ILRuntime.Runtime.Generated
             // Both ReadDbase overloads are registered separately, and each must be told apart by
             // its exact parameter types.
             app.RegisterCLRMethodRedirection(type.GetMethod("ReadDbase", flags, null, new Type[] { typeof(Dbase), typeof(string[]), typeof(string[]) }, null), ReadDbase_9);
-            app.RegisterCLRMethodRedirection(type.GetMethod("ReadDouble", flags, null, Type.EmptyTypes, null), ReadDouble_10);
-            app.RegisterCLRMethodRedirection(type.GetMethod("ReadInt16", flags, null, Type.EmptyTypes, null), ReadInt16_11);
-            app.RegisterCLRMethodRedirection(type.GetMethod("ReadInt32", flags, null, Type.EmptyTypes, null), ReadInt32_12);
-            app.RegisterCLRMethodRedirection(type.GetMethod("ReadInt64", flags, null, Type.EmptyTypes, null), ReadInt64_13);
-            app.RegisterCLRMethodRedirection(type.GetMethod("ReadInt8", flags, null, Type.EmptyTypes, null), ReadInt8_14);
             app.RegisterCLRMethodRedirection(type.GetMethod("ReadString", flags, null, Type.EmptyTypes, null), ReadString_15);
             app.RegisterCLRMethodRedirection(type.GetMethod("ReadString2", flags, null, Type.EmptyTypes, null), ReadString2_16);
             app.RegisterCLRMethodRedirection(type.GetMethod("ReadString4", flags, null, Type.EmptyTypes, null), ReadString4_17);
-            app.RegisterCLRMethodRedirection(type.GetMethod("ReadUint16", flags, null, Type.EmptyTypes, null), ReadUint16_18);
-            app.RegisterCLRMethodRedirection(type.GetMethod("ReadUint32", flags, null, Type.EmptyTypes, null), ReadUint32_19);
-            app.RegisterCLRMethodRedirection(type.GetMethod("ReadUint64", flags, null, Type.EmptyTypes, null), ReadUint64_20);
-            app.RegisterCLRMethodRedirection(type.GetMethod("ReadUint8", flags, null, Type.EmptyTypes, null), ReadUint8_21);
             app.RegisterCLRMethodRedirection(type.GetMethod("ReadVarLenBuffer", flags, null, Type.EmptyTypes, null), ReadVarLenBuffer_22);
-            app.RegisterCLRMethodRedirection(type.GetMethod("ReadVarLenInt32", flags, null, Type.EmptyTypes, null), ReadVarLenInt32_23);
-            app.RegisterCLRMethodRedirection(type.GetMethod("ReadVarLenInt64", flags, null, Type.EmptyTypes, null), ReadVarLenInt64_24);
             app.RegisterCLRMethodRedirection(type.GetMethod("ReadVarLenString", flags, null, Type.EmptyTypes, null), ReadVarLenString_25);
-            app.RegisterCLRMethodRedirection(type.GetMethod("ReadVarLenUint32", flags, null, Type.EmptyTypes, null), ReadVarLenUint32_26);
-            app.RegisterCLRMethodRedirection(type.GetMethod("ReadVarLenUint64", flags, null, Type.EmptyTypes, null), ReadVarLenUint64_27);
             app.RegisterCLRMethodRedirection(type.GetConstructor(flags, null, new Type[] { typeof(byte[]) }, null), Ctor_0);
-            app.RegisterCLRMethodRedirection(type.GetConstructor(flags, null, new Type[] { typeof(byte[]), typeof(int), typeof(int) }, null), Ctor_1);
         }
 
         /// <summary>

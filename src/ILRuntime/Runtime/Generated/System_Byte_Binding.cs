@@ -10,8 +10,7 @@ namespace ILRuntime.Runtime.Generated
         }
 
         /// <summary>
-        /// Binds byte.Parse(string, NumberStyles) and the byte[] factory. The Parse_0 body is
-        /// defined in another part of this partial class.
+        /// Binds the byte[] factory.
         /// </summary>
         public static void Register(ILRuntime.Runtime.Enviorment.AppDomain app)
         {
@@ -19,9 +18,6 @@ namespace ILRuntime.Runtime.Generated
             System.Reflection.MethodBase methodBase = null;
             System.Type[] types = null;
             System.Type realClass = typeof(byte);
-            types = new System.Type[] { typeof(System.String), typeof(System.Globalization.NumberStyles) };
-            methodBase = realClass.GetMethod("Parse", bindingFlags, null, types, null);
-            app.RegisterCLRMethodRedirection(methodBase, Parse_0);
             app.RegisterCLRCreateArrayInstance(realClass, s => new byte[s]);
         }
     }

@@ -15,8 +15,7 @@ namespace ILRuntime.Runtime.Generated
         }
 
         /// <summary>
-        /// Binds the Char members that scripts use: Equals, the IsDigit/IsLetter/IsLetterOrDigit
-        /// classifiers, ToString, and the char[] factory.
+        /// Binds the Char members that scripts use: ToString and the char[] factory.
         /// </summary>
         public static void Register(ILRuntime.Runtime.Enviorment.AppDomain app)
         {
@@ -24,20 +23,6 @@ namespace ILRuntime.Runtime.Generated
             System.Reflection.MethodBase methodBase = null;
             System.Type[] types = null;
             System.Type realClass = typeof(System.Char);
-            types = new System.Type[] { typeof(System.Char) };
-            methodBase = realClass.GetMethod("Equals", bindingFlags, null, types, null);
-            app.RegisterCLRMethodRedirection(methodBase, Equals_0);
-            // Each lookup takes a fresh types array. The shape is the same, but the bindings do
-            // not share one mutable array.
-            types = new System.Type[] { typeof(System.Char) };
-            methodBase = realClass.GetMethod("IsDigit", bindingFlags, null, types, null);
-            app.RegisterCLRMethodRedirection(methodBase, IsDigit_1);
-            types = new System.Type[] { typeof(System.Char) };
-            methodBase = realClass.GetMethod("IsLetter", bindingFlags, null, types, null);
-            app.RegisterCLRMethodRedirection(methodBase, IsLetter_2);
-            types = new System.Type[] { typeof(System.Char) };
-            methodBase = realClass.GetMethod("IsLetterOrDigit", bindingFlags, null, types, null);
-            app.RegisterCLRMethodRedirection(methodBase, IsLetterOrDigit_3);
             // The empty types array picks the parameterless instance ToString, not the static
             // ToString(char).
             types = new System.Type[] { };
@@ -63,6 +48,11 @@ namespace ILRuntime.Runtime.Generated
             // The receiver slot is reused for the resulting string, which leaves the stack depth
             // unchanged.
             return ILIntepreter.PushObject(ret, mStack, result_of_this_method);
+        }
+
+        static unsafe System.Char GetInstance(ILRuntime.Runtime.Enviorment.AppDomain __domain, StackObject* ptr_of_this_method, IList<object> __mStack)
+        {
+            return (System.Char)typeof(System.Char).CheckCLRTypes(StackObject.ToObject(ptr_of_this_method, __domain, __mStack));
         }
     }
 }

@@ -28,18 +28,6 @@ namespace ILRuntime.Runtime.Generated
             // itself, so inherited members are not picked up here.
             BindingFlags flag  = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly;
             {
-                MethodBase mb = mi.GetMethod("Add", flag, null, new Type[]{typeof(System.Int32), typeof(global::System.Action<global::ILRuntime.Runtime.Intepreter.ILTypeInstance,global::Mars.Core.Dbase>)}, null);
-                app.RegisterCLRMethodRedirection(mb, Add_0);
-                
-            }
-
-            {
-                MethodBase mb = mi.GetMethod("get_Item", flag, null, new Type[]{typeof(System.Int32)}, null);
-                app.RegisterCLRMethodRedirection(mb, get_Item_1);
-                
-            }
-
-            {
                 MethodBase mb = mi.GetConstructor(flag, null, new Type[]{}, null);
                 app.RegisterCLRMethodRedirection(mb, Ctor_0);
                 

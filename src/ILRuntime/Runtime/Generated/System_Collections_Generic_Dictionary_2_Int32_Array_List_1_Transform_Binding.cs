@@ -38,12 +38,6 @@ namespace ILRuntime.Runtime.Generated
             }
 
             {
-                MethodBase mb = mi.GetMethod("TryGetValue", flag, null, new Type[]{typeof(System.Int32[]), typeof(global::System.Collections.Generic.List<global::UnityEngine.Transform>).MakeByRefType()}, null);
-                app.RegisterCLRMethodRedirection(mb, TryGetValue_2);
-                
-            }
-
-            {
                 MethodBase mb = mi.GetConstructor(flag, null, new Type[]{}, null);
                 app.RegisterCLRMethodRedirection(mb, Ctor_0);
                 

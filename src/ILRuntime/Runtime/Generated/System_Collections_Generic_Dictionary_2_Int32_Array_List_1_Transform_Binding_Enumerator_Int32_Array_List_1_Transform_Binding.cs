@@ -30,12 +30,6 @@ namespace ILRuntime.Runtime.Generated
                 
             }
 
-            {
-                MethodBase mb = mi.GetMethod("MoveNext", flag, null, new Type[]{}, null);
-                app.RegisterCLRMethodRedirection(mb, MoveNext_1);
-                
-            }
-
             // Lets the interpreter create a default enumerator value without reflection, for
             // example when a script declares a local of this type before assigning it.
             app.RegisterCLRCreateDefaultInstance(mi, () => default(System.Collections.Generic.Dictionary<System.Int32[], System.Collections.Generic.List<global::UnityEngine.Transform>>.Enumerator));
@@ -69,6 +63,13 @@ namespace ILRuntime.Runtime.Generated
             // Before MoveNext has returned true, Current is a default pair whose key and value are
             // both null.
             return ILIntepreter.PushObject(__ret, __mStack, result_of_this_method);
+        }
+
+        static unsafe void WriteBackInstance(ILRuntime.Runtime.Enviorment.AppDomain __domain, StackObject* ptr_of_this_method, IList<object> __mStack, ref System.Collections.Generic.Dictionary<System.Int32[], System.Collections.Generic.List<global::UnityEngine.Transform>>.Enumerator instance_of_this_method)
+        {
+            ptr_of_this_method = ILIntepreter.GetObjectAndResolveReference(ptr_of_this_method);
+            if (ptr_of_this_method->ObjectType == ObjectTypes.Object)
+                __mStack[ptr_of_this_method->Value] = instance_of_this_method;
         }
     }
 }

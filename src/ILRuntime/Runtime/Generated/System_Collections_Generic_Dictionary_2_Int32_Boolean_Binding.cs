@@ -25,24 +25,6 @@ namespace ILRuntime.Runtime.Generated
             var mi = typeof(global::System.Collections.Generic.Dictionary<System.Int32, System.Boolean>);
             BindingFlags flag  = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly;
             {
-                MethodBase mb = mi.GetMethod("Add", flag, null, new Type[]{typeof(System.Int32), typeof(System.Boolean)}, null);
-                app.RegisterCLRMethodRedirection(mb, Add_0);
-                
-            }
-
-            {
-                MethodBase mb = mi.GetMethod("ContainsKey", flag, null, new Type[]{typeof(System.Int32)}, null);
-                app.RegisterCLRMethodRedirection(mb, ContainsKey_1);
-                
-            }
-
-            {
-                MethodBase mb = mi.GetMethod("set_Item", flag, null, new Type[]{typeof(System.Int32), typeof(System.Boolean)}, null);
-                app.RegisterCLRMethodRedirection(mb, set_Item_2);
-                
-            }
-
-            {
                 MethodBase mb = mi.GetConstructor(flag, null, new Type[]{}, null);
                 app.RegisterCLRMethodRedirection(mb, Ctor_0);
                 

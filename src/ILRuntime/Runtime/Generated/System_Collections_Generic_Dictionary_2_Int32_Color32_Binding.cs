@@ -25,24 +25,6 @@ namespace ILRuntime.Runtime.Generated
             var mi = typeof(global::System.Collections.Generic.Dictionary<System.Int32, global::UnityEngine.Color32>);
             BindingFlags flag  = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly;
             {
-                MethodBase mb = mi.GetMethod("Add", flag, null, new Type[]{typeof(System.Int32), typeof(global::UnityEngine.Color32)}, null);
-                app.RegisterCLRMethodRedirection(mb, Add_0);
-                
-            }
-
-            {
-                MethodBase mb = mi.GetMethod("ContainsKey", flag, null, new Type[]{typeof(System.Int32)}, null);
-                app.RegisterCLRMethodRedirection(mb, ContainsKey_1);
-                
-            }
-
-            {
-                MethodBase mb = mi.GetMethod("get_Item", flag, null, new Type[]{typeof(System.Int32)}, null);
-                app.RegisterCLRMethodRedirection(mb, get_Item_2);
-                
-            }
-
-            {
                 MethodBase mb = mi.GetConstructor(flag, null, new Type[]{}, null);
                 app.RegisterCLRMethodRedirection(mb, Ctor_0);
                 

@@ -17,31 +17,12 @@ namespace ILRuntime.Runtime.Generated
     internal partial class System_Collections_Generic_Dictionary_2_Int32_Dbase_Binding
     {
         /// <summary>
-        /// Int32 to Dbase map. It exposes Count, Keys, Values and enumeration along with Add and
-        /// ContainsKey.
+        /// Int32 to Dbase map. It exposes Keys, Values and enumeration.
         /// </summary>
         public static unsafe void Register( ILRuntime.Runtime.Enviorment.AppDomain app )
         {
             var mi = typeof(global::System.Collections.Generic.Dictionary<System.Int32, global::Mars.Core.Dbase>);
             BindingFlags flag  = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly;
-            {
-                MethodBase mb = mi.GetMethod("Add", flag, null, new Type[]{typeof(System.Int32), typeof(global::Mars.Core.Dbase)}, null);
-                app.RegisterCLRMethodRedirection(mb, Add_0);
-                
-            }
-
-            {
-                MethodBase mb = mi.GetMethod("ContainsKey", flag, null, new Type[]{typeof(System.Int32)}, null);
-                app.RegisterCLRMethodRedirection(mb, ContainsKey_1);
-                
-            }
-
-            {
-                MethodBase mb = mi.GetMethod("get_Count", flag, null, new Type[]{}, null);
-                app.RegisterCLRMethodRedirection(mb, get_Count_2);
-                
-            }
-
             {
                 MethodBase mb = mi.GetMethod("get_Keys", flag, null, new Type[]{}, null);
                 app.RegisterCLRMethodRedirection(mb, get_Keys_3);

@@ -141,19 +141,6 @@ namespace ILRuntime.Runtime.Generated
             args = new Type[] { typeof(System.Object) };
             method = type.GetMethod("Init", flag, null, args, null);
             app.RegisterCLRMethodRedirection(method, Init_4);
-            // Argument order here must match the order the matching redirection pops its slots.
-            args = new Type[] { typeof(System.Action<System.Object>), typeof(System.Single), typeof(System.Object) };
-            method = type.GetMethod("InvokeScript", flag, null, args, null);
-            app.RegisterCLRMethodRedirection(method, InvokeScript_5);
-            args = new Type[] { typeof(System.Action<System.Object>), typeof(System.Single), typeof(System.Single), typeof(System.Object) };
-            method = type.GetMethod("InvokeScriptRepeating", flag, null, args, null);
-            app.RegisterCLRMethodRedirection(method, InvokeScriptRepeating_6);
-            args = new Type[] { };
-            method = type.GetMethod("IsScriptInvoking", flag, null, args, null);
-            app.RegisterCLRMethodRedirection(method, IsScriptInvoking_7);
-            args = new Type[] { typeof(System.Action<System.Object>) };
-            method = type.GetMethod("IsScriptInvoking", flag, null, args, null);
-            app.RegisterCLRMethodRedirection(method, IsScriptInvoking_8);
         }
     }
 }

@@ -25,26 +25,15 @@ namespace ILRuntime.Runtime.Generated
             // Each lookup takes an exact parameter list; if an overload with a PlatformType
             // argument changes its signature, GetMethod returns null for that entry.
             args = new Type[]{typeof(cn.sharesdk.unity3d.PlatformType)};
-            method = type.GetMethod("Authorize", flag, null, args, null);
-            // Authorize_0, GetUserInfo_3 and IsClientValid_5 are declared in another part of this
-            // partial class.
-            app.RegisterCLRMethodRedirection(method, Authorize_0);
-            args = new Type[]{typeof(cn.sharesdk.unity3d.PlatformType)};
             method = type.GetMethod("CancelAuthorize", flag, null, args, null);
             app.RegisterCLRMethodRedirection(method, CancelAuthorize_1);
             args = new Type[]{typeof(cn.sharesdk.unity3d.PlatformType)};
             method = type.GetMethod("GetAuthInfo", flag, null, args, null);
             app.RegisterCLRMethodRedirection(method, GetAuthInfo_2);
-            args = new Type[]{typeof(cn.sharesdk.unity3d.PlatformType)};
-            method = type.GetMethod("GetUserInfo", flag, null, args, null);
-            app.RegisterCLRMethodRedirection(method, GetUserInfo_3);
 
             args = new Type[]{typeof(cn.sharesdk.unity3d.DevInfoSet)};
             method = type.GetMethod("Init", flag, null, args, null);
             app.RegisterCLRMethodRedirection(method, Init_4);
-            args = new Type[]{typeof(cn.sharesdk.unity3d.PlatformType)};
-            method = type.GetMethod("IsClientValid", flag, null, args, null);
-            app.RegisterCLRMethodRedirection(method, IsClientValid_5);
 
             // Each handler field gets a getter and setter for reflection-style access, plus stack
             // copy and assign hooks the interpreter uses when it reads or writes the field
