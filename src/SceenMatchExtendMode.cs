@@ -25,16 +25,16 @@ public class SceenMatchExtendMode : MonoBehaviour
 	{
 		int width = Screen.width;
 		int height = Screen.height;
-		if (lastSceenHeight == height && lastSceenWidth == height)
+		if (lastSceenHeight == height && lastSceenWidth == width)
 		{
 			return;
 		}
-		lastSceenWidth = height;
+		lastSceenWidth = width;
 		lastSceenHeight = height;
 		
 		float standardPhoneNumberRatio = 16F / 9F;
 		
-		Vector2 screnSize = new Vector2(height, width);
+		Vector2 screnSize = new Vector2(width, height);
 		// A virtual screen size, when present, replaces the real screen size.
 		if (VirtualScreen.I != null)
 		{

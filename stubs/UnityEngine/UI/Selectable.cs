@@ -1,0 +1,81 @@
+// Stands in for UnityEngine.UI.Selectable and Button: interactable, transition and target graphic;
+// a press selects the object in the current EventSystem, a left click on a Button invokes onClick.
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public partial class Selectable : UIBehaviour, IPointerDownHandler
+    {
+        public enum Transition
+        {
+            None,
+            ColorTint,
+            SpriteSwap,
+            Animation
+        }
+
+        [SerializeField] private Transition m_Transition = Transition.ColorTint;
+        [SerializeField] private bool m_Interactable = true;
+        [SerializeField] private Graphic m_TargetGraphic;
+
+        public Transition transition
+        {
+            get { return m_Transition; }
+            set { m_Transition = value; }
+        }
+
+        public bool interactable
+        {
+            get { return m_Interactable; }
+            set { m_Interactable = value; }
+        }
+
+        public Graphic targetGraphic
+        {
+            get { return m_TargetGraphic; }
+            set { m_TargetGraphic = value; }
+        }
+
+        public Image image
+        {
+            get { return m_TargetGraphic as Image; }
+            set { m_TargetGraphic = value; }
+        }
+
+        public virtual bool IsInteractable()
+        {
+            return m_Interactable;
+        }
+
+        public virtual void OnPointerDown(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left)
+                return;
+            if (IsInteractable() && EventSystem.current != null)
+                EventSystem.current.SetSelectedGameObject(gameObject, eventData);
+        }
+    }
+
+    public partial class Button : Selectable, IPointerClickHandler
+    {
+        public partial class ButtonClickedEvent : UnityEvent { }
+
+        [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick
+        {
+            get { return m_OnClick; }
+            set { m_OnClick = value; }
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left)
+                return;
+            if (!IsActive() || !IsInteractable())
+                return;
+            m_OnClick.Invoke();
+        }
+    }
+}

@@ -1,0 +1,37 @@
+// Stands in for UnityEngine.UI.Toggle: isOn raises onValueChanged only when the value changes; a
+// left click flips it.
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public partial class Toggle : Selectable, IPointerClickHandler
+    {
+        public partial class ToggleEvent : UnityEvent<bool> { }
+
+        public ToggleEvent onValueChanged = new ToggleEvent();
+
+        [SerializeField] private bool m_IsOn;
+
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set
+            {
+                if (m_IsOn == value)
+                    return;
+                m_IsOn = value;
+                onValueChanged.Invoke(m_IsOn);
+            }
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left)
+                return;
+            if (!IsActive() || !IsInteractable())
+                return;
+            isOn = !isOn;
+        }
+    }
+}
