@@ -101,6 +101,7 @@ namespace UnityEngine.UI
             if (!IsActive())
                 return;
             m_VertsDirty = true;
+            CanvasUpdateRegistry.RegisterCanvasElementForGraphicRebuild(this);
         }
 
         public virtual void SetMaterialDirty()
@@ -108,6 +109,7 @@ namespace UnityEngine.UI
             if (!IsActive())
                 return;
             m_MaterialDirty = true;
+            CanvasUpdateRegistry.RegisterCanvasElementForGraphicRebuild(this);
         }
 
         public void RegisterDirtyLayoutCallback(UnityAction action)
@@ -134,7 +136,7 @@ namespace UnityEngine.UI
             base.OnDisable();
         }
 
-        // In Unity the canvas update registry calls this before rendering; here the caller does.
+        // The canvas update registry calls this at the end of the frame for a dirty graphic.
         public virtual void Rebuild(CanvasUpdate update)
         {
             if (update != CanvasUpdate.PreRender)

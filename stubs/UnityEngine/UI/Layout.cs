@@ -1,6 +1,6 @@
 // Stands in for the UnityEngine.UI layout types the code reads: ILayoutElement, LayoutElement,
 // LayoutGroup with GridLayoutGroup (cells placed as Unity does, without padding), LayoutRebuilder
-// (rebuilds run at once) and LayoutUtility's preferred sizes.
+// (marked layouts rebuild at the end of the frame) and LayoutUtility's preferred sizes.
 using System;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
@@ -254,8 +254,7 @@ namespace UnityEngine.UI
                 ForceRebuildLayoutImmediate(layoutRoot.GetChild(i) as RectTransform);
         }
 
-        // Unity queues the rebuild of the topmost chain of layout groups above rect for the end of
-        // the frame; here it runs at once.
+        // Queues the topmost chain of layout groups above rect for a rebuild at the end of the frame.
         public static void MarkLayoutForRebuild(RectTransform rect)
         {
             if (rect == null)
@@ -264,7 +263,7 @@ namespace UnityEngine.UI
             for (var parent = rect.parent as RectTransform; parent != null && HasGroup(parent); parent = parent.parent as RectTransform)
                 layoutRoot = parent;
             if (layoutRoot != null)
-                ForceRebuildLayoutImmediate(layoutRoot);
+                CanvasUpdateRegistry.RegisterLayoutRoot(layoutRoot);
         }
 
         private static bool HasGroup(RectTransform rect)
