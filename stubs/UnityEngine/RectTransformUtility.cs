@@ -1,5 +1,5 @@
-// Stands in for UnityEngine.RectTransformUtility: screen points to and from a RectTransform's plane,
-// through a camera or, with none, a screen-space overlay canvas (world units are screen pixels).
+// Stands in for UnityEngine.RectTransformUtility: screen points onto a RectTransform's plane, through
+// a camera or, with none, a screen-space overlay canvas (world units are screen pixels).
 namespace UnityEngine
 {
     public static partial class RectTransformUtility
@@ -34,13 +34,6 @@ namespace UnityEngine
         {
             Vector2 localPoint;
             return ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out localPoint) && rect.rect.Contains(localPoint);
-        }
-
-        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
-        {
-            if (cam == null)
-                return new Vector2(worldPoint.x, worldPoint.y);
-            return cam.WorldToScreenPoint(worldPoint);
         }
     }
 }

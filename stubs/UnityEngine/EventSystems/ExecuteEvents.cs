@@ -8,7 +8,7 @@ namespace UnityEngine.EventSystems
     {
         public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
 
-        public static T ValidateEventData<T>(BaseEventData data) where T : class
+        private static T ValidateEventData<T>(BaseEventData data) where T : class
         {
             if ((data as T) == null)
                 throw new System.ArgumentException(string.Format("Invalid type: {0} passed to event expecting {1}", data.GetType(), typeof(T)));
@@ -66,21 +66,6 @@ namespace UnityEngine.EventSystems
             for (Transform t = root == null ? null : root.transform; t != null; t = t.parent)
             {
                 if (Execute(t.gameObject, eventData, callbackFunction))
-                    return t.gameObject;
-            }
-            return null;
-        }
-
-        public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler
-        {
-            return GetEventList<T>(go).Count > 0;
-        }
-
-        public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
-        {
-            for (Transform t = root == null ? null : root.transform; t != null; t = t.parent)
-            {
-                if (CanHandleEvent<T>(t.gameObject))
                     return t.gameObject;
             }
             return null;

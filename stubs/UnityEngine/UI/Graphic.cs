@@ -117,11 +117,6 @@ namespace UnityEngine.UI
             m_OnDirtyLayoutCallback += action;
         }
 
-        public void UnregisterDirtyLayoutCallback(UnityAction action)
-        {
-            m_OnDirtyLayoutCallback -= action;
-        }
-
         protected override void OnEnable()
         {
             base.OnEnable();

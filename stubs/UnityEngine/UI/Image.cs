@@ -17,7 +17,6 @@ namespace UnityEngine.UI
         [SerializeField] private Sprite m_Sprite;
         [SerializeField] private Type m_Type = Type.Simple;
         [SerializeField] private float m_FillAmount = 1.0f;
-        private Sprite m_OverrideSprite;
 
         public Sprite sprite
         {
@@ -33,12 +32,7 @@ namespace UnityEngine.UI
 
         public Sprite overrideSprite
         {
-            get { return m_OverrideSprite == null ? sprite : m_OverrideSprite; }
-            set
-            {
-                m_OverrideSprite = value;
-                SetAllDirty();
-            }
+            get { return sprite; }
         }
 
         public Type type

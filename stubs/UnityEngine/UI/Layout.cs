@@ -36,14 +36,14 @@ namespace UnityEngine.UI
         [SerializeField] private float m_FlexibleHeight = -1;
         [SerializeField] private int m_LayoutPriority = 1;
 
-        public virtual bool ignoreLayout { get { return m_IgnoreLayout; } set { m_IgnoreLayout = value; SetDirty(); } }
-        public virtual float minWidth { get { return m_MinWidth; } set { m_MinWidth = value; SetDirty(); } }
-        public virtual float minHeight { get { return m_MinHeight; } set { m_MinHeight = value; SetDirty(); } }
-        public virtual float preferredWidth { get { return m_PreferredWidth; } set { m_PreferredWidth = value; SetDirty(); } }
-        public virtual float preferredHeight { get { return m_PreferredHeight; } set { m_PreferredHeight = value; SetDirty(); } }
-        public virtual float flexibleWidth { get { return m_FlexibleWidth; } set { m_FlexibleWidth = value; SetDirty(); } }
-        public virtual float flexibleHeight { get { return m_FlexibleHeight; } set { m_FlexibleHeight = value; SetDirty(); } }
-        public virtual int layoutPriority { get { return m_LayoutPriority; } set { m_LayoutPriority = value; SetDirty(); } }
+        public virtual bool ignoreLayout { get { return m_IgnoreLayout; } }
+        public virtual float minWidth { get { return m_MinWidth; } }
+        public virtual float minHeight { get { return m_MinHeight; } }
+        public virtual float preferredWidth { get { return m_PreferredWidth; } }
+        public virtual float preferredHeight { get { return m_PreferredHeight; } }
+        public virtual float flexibleWidth { get { return m_FlexibleWidth; } }
+        public virtual float flexibleHeight { get { return m_FlexibleHeight; } }
+        public virtual int layoutPriority { get { return m_LayoutPriority; } }
 
         public virtual void CalculateLayoutInputHorizontal() { }
         public virtual void CalculateLayoutInputVertical() { }
@@ -58,11 +58,6 @@ namespace UnityEngine.UI
         {
             SetDirty();
             base.OnDisable();
-        }
-
-        protected override void OnTransformParentChanged()
-        {
-            SetDirty();
         }
 
         protected void SetDirty()
@@ -151,8 +146,6 @@ namespace UnityEngine.UI
         [SerializeField] private Constraint m_Constraint = Constraint.Flexible;
         [SerializeField] private int m_ConstraintCount = 2;
 
-        public Corner startCorner { get { return m_StartCorner; } set { m_StartCorner = value; SetDirty(); } }
-        public Axis startAxis { get { return m_StartAxis; } set { m_StartAxis = value; SetDirty(); } }
         public Vector2 cellSize { get { return m_CellSize; } set { m_CellSize = value; SetDirty(); } }
         public Vector2 spacing { get { return m_Spacing; } set { m_Spacing = value; SetDirty(); } }
         public Constraint constraint { get { return m_Constraint; } set { m_Constraint = value; SetDirty(); } }
@@ -194,10 +187,10 @@ namespace UnityEngine.UI
                 cellCountY = cellSize.y + spacing.y <= 0 ? int.MaxValue : Math.Max(1, (int)Math.Floor((height + spacing.y + 0.001f) / (cellSize.y + spacing.y)));
             }
 
-            int cornerX = (int)startCorner % 2;
-            int cornerY = (int)startCorner / 2;
+            int cornerX = (int)m_StartCorner % 2;
+            int cornerY = (int)m_StartCorner / 2;
             int cellsPerMainAxis, actualCellCountX, actualCellCountY;
-            if (startAxis == Axis.Horizontal)
+            if (m_StartAxis == Axis.Horizontal)
             {
                 cellsPerMainAxis = cellCountX;
                 actualCellCountX = Math.Clamp(cellCountX, 1, count);
@@ -213,7 +206,7 @@ namespace UnityEngine.UI
             for (int i = 0; i < count; i++)
             {
                 int positionX, positionY;
-                if (startAxis == Axis.Horizontal)
+                if (m_StartAxis == Axis.Horizontal)
                 {
                     positionX = i % cellsPerMainAxis;
                     positionY = i / cellsPerMainAxis;
@@ -280,13 +273,8 @@ namespace UnityEngine.UI
             return Math.Max(GetLayoutProperty(rect, e => e.minWidth, 0), GetLayoutProperty(rect, e => e.preferredWidth, 0));
         }
 
-        public static float GetPreferredHeight(RectTransform rect)
-        {
-            return Math.Max(GetLayoutProperty(rect, e => e.minHeight, 0), GetLayoutProperty(rect, e => e.preferredHeight, 0));
-        }
-
         // The largest non-negative value among the enabled layout elements of the highest priority.
-        public static float GetLayoutProperty(RectTransform rect, System.Func<ILayoutElement, float> property, float defaultValue)
+        private static float GetLayoutProperty(RectTransform rect, System.Func<ILayoutElement, float> property, float defaultValue)
         {
             if (rect == null)
                 return 0;

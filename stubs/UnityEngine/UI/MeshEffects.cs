@@ -90,18 +90,13 @@ namespace UnityEngine.UI
             }
         }
 
-        protected void ApplyShadow(List<UIVertex> verts, Color32 color, int start, int end, float x, float y)
-        {
-            ApplyShadowZeroAlloc(verts, color, start, end, x, y);
-        }
-
         public override void ModifyMesh(VertexHelper vh)
         {
             if (!IsActive())
                 return;
             var output = new List<UIVertex>();
             vh.GetUIVertexStream(output);
-            ApplyShadow(output, effectColor, 0, output.Count, effectDistance.x, effectDistance.y);
+            ApplyShadowZeroAlloc(output, effectColor, 0, output.Count, effectDistance.x, effectDistance.y);
             vh.Clear();
             vh.AddUIVertexTriangleStream(output);
         }

@@ -44,11 +44,8 @@ namespace UnityEngine.UI
         public RectTransform content { get { return m_Content; } set { m_Content = value; } }
         public bool horizontal { get { return m_Horizontal; } set { m_Horizontal = value; } }
         public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
-        public MovementType movementType { get { return m_MovementType; } set { m_MovementType = value; } }
-        public bool inertia { get { return m_Inertia; } set { m_Inertia = value; } }
-        public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
-        public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-        public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
+        public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } }
+        public Vector2 velocity { get { return m_Velocity; } }
 
         protected RectTransform viewRect
         {
@@ -84,11 +81,6 @@ namespace UnityEngine.UI
             m_PrevPosition = m_Content.anchoredPosition;
             m_PrevViewBounds = m_ViewBounds;
             m_PrevContentBounds = m_ContentBounds;
-        }
-
-        public virtual void StopMovement()
-        {
-            m_Velocity = Vector2.zero;
         }
 
         public virtual void OnInitializePotentialDrag(PointerEventData eventData)

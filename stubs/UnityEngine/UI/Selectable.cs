@@ -31,12 +31,6 @@ namespace UnityEngine.UI
             set { m_Interactable = value; }
         }
 
-        public Graphic targetGraphic
-        {
-            get { return m_TargetGraphic; }
-            set { m_TargetGraphic = value; }
-        }
-
         public Image image
         {
             get { return m_TargetGraphic as Image; }
@@ -66,7 +60,6 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick
         {
             get { return m_OnClick; }
-            set { m_OnClick = value; }
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)

@@ -7,17 +7,12 @@ namespace UnityEngine
     public partial struct UIVertex
     {
         public Vector3 position;
-        public Vector3 normal;
-        public Vector4 tangent;
         public Color32 color;
         public Vector4 uv0;
-        public Vector4 uv1;
 
         public static UIVertex simpleVert = new UIVertex
         {
             position = Vector3.zero,
-            normal = new Vector3(0f, 0f, -1f),
-            tangent = new Vector4(1f, 0f, 0f, -1f),
             color = new Color32(255, 255, 255, 255)
         };
     }
@@ -25,7 +20,7 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-    public partial class VertexHelper : System.IDisposable
+    public partial class VertexHelper
     {
         private readonly List<UIVertex> m_Vertices = new List<UIVertex>();
         private readonly List<int> m_Indices = new List<int>();
@@ -35,30 +30,10 @@ namespace UnityEngine.UI
             get { return m_Vertices.Count; }
         }
 
-        public int currentIndexCount
-        {
-            get { return m_Indices.Count; }
-        }
-
         public void Clear()
         {
             m_Vertices.Clear();
             m_Indices.Clear();
-        }
-
-        public void Dispose()
-        {
-            Clear();
-        }
-
-        public void PopulateUIVertex(ref UIVertex vertex, int i)
-        {
-            vertex = m_Vertices[i];
-        }
-
-        public void SetUIVertex(UIVertex vertex, int i)
-        {
-            m_Vertices[i] = vertex;
         }
 
         public void AddVert(Vector3 position, Color32 color, Vector2 uv0)
