@@ -95,7 +95,9 @@ public class HttpGetBytes : IEnumerator
             if (_data == null || _data.Length < 1)
                 return false;
             receivedLength += _dataLength;
-            data = _data;
+            int kept = data == null ? 0 : data.Length;
+            Array.Resize(ref data, kept + _dataLength);
+            Array.Copy(_data, 0, data, kept, _dataLength);
             return true;
         }
 
@@ -113,7 +115,6 @@ public class HttpGetBytes : IEnumerator
 
         protected override void CompleteContent()
         {
-            data = null;
         }
     }
 

@@ -327,13 +327,13 @@ namespace Mars.Core
             // The top two bits of the first byte select the width. 11 means 8 bytes with 62
             // payload bits, 10 means 4 bytes, 01 means 2 bytes, and 00 means a single byte holding
             // values 0 to 63.
+            UInt64 low = (UInt64)(lenBuf[0] & 0x3f);
             if ((lenBuf[0] & 0xc0) == 0xc0)
             {
-                // The masked first byte becomes the low byte for BitConverter, so on a
-                // little-endian platform the value is stored least significant byte first. For
-                // 0xC1 followed by seven zero bytes, the result is 1.
+                // The masked first byte holds the six lowest bits and the next seven bytes, least
+                // significant first, the bits above them. For 0xC1 followed by seven zero bytes,
+                // the result is 1.
                 lenBuf = new byte[] {
-                    (byte) (lenBuf[0] & 0x3f),
                     _datas[this._seek++],
                     _datas[this._seek++],
                     _datas[this._seek++],
@@ -341,27 +341,24 @@ namespace Mars.Core
                     _datas[this._seek++],
                     _datas[this._seek++],
                     _datas[this._seek++],
+                    0
                 };
-                return BitConverter.ToUInt64(lenBuf, 0);
+                return low | BitConverter.ToUInt64(lenBuf, 0) << 6;
             }
             else if ((lenBuf[0] & 0x80) == 0x80)
             {
                 lenBuf = new byte[] {
-                    (byte) (lenBuf[0] & ~0x80),
                     _datas[this._seek++],
                     _datas[this._seek++],
-                    _datas[this._seek++]
+                    _datas[this._seek++],
+                    0
                 };
-                return BitConverter.ToUInt32(lenBuf, 0);
+                return low | (UInt64)BitConverter.ToUInt32(lenBuf, 0) << 6;
             }
             else if ((lenBuf[0] & 0x40) == 0x40)
             {
-                lenBuf = new byte[] {
-                    (byte) (lenBuf[0] & 0x3f),
-                    _datas[this._seek++]
-                };
-                // For 0x41, 0x02 the result is 0x0201, which is 513.
-                return BitConverter.ToUInt16(lenBuf, 0);
+                // For 0x41, 0x02 the result is 1 + (2 << 6), which is 129.
+                return low | (UInt64)_datas[this._seek++] << 6;
             }
             else
             {

@@ -1,0 +1,56 @@
+// Stands in for UnityEngine.Networking.DownloadHandler and DownloadHandlerScript: the callbacks UnityWebRequest feeds on the frame loop.
+namespace UnityEngine.Networking
+{
+    public partial class DownloadHandler
+    {
+        protected virtual bool ReceiveData(byte[] data, int dataLength)
+        {
+            return true;
+        }
+
+        protected virtual void ReceiveContentLengthHeader(ulong contentLength)
+        {
+        }
+
+        /// <summary>
+        /// A negative value lets UnityWebRequest work the progress out from the bytes received.
+        /// </summary>
+        protected virtual float GetProgress()
+        {
+            return -1f;
+        }
+
+        protected virtual void CompleteContent()
+        {
+        }
+
+        protected virtual byte[] GetData()
+        {
+            return null;
+        }
+
+        internal bool Receive(byte[] data, int dataLength)
+        {
+            return ReceiveData(data, dataLength);
+        }
+
+        internal void ReceiveLength(ulong contentLength)
+        {
+            ReceiveContentLengthHeader(contentLength);
+        }
+
+        internal float Progress()
+        {
+            return GetProgress();
+        }
+
+        internal void Complete()
+        {
+            CompleteContent();
+        }
+    }
+
+    public partial class DownloadHandlerScript : DownloadHandler
+    {
+    }
+}
