@@ -15,7 +15,7 @@ namespace Mars.Core
     {
         // Framing, both ways: a uint32 little-endian length of the rest of the frame, an int32
         // cookie (0 for a message that is not a reply), a uint16 message id, then the body.
-        public const int HeaderSize = 6;
+        private const int HeaderSize = 6;
 
         public static event Action<RpcConnection, bool, object> OnConnectionLost;
         public static event Action<RpcConnection, int, ushort, Dbase> OnMsgArrived;
