@@ -214,6 +214,7 @@ public static partial class Mathf
     public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
     public static float Clamp01(float v) { return v < 0f ? 0f : v > 1f ? 1f : v; }
     public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+    public static float Repeat(float t, float length) { return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length); }
 }
 
 public static partial class Random
