@@ -63,14 +63,17 @@ public class SdkTests
         var answers = new List<string>();
         SocialUtility.Authenticate((ok, msg) => answers.Add("first " + ok));
         SocialUtility.Authenticate((ok, msg) => answers.Add("second " + ok));
-        ((LocalUser)Social.localUser).Answer(false, "no sign-in service");
+        Assert.Empty(answers);
 
+        EngineLoop.Tick(0.1f);
+        EngineLoop.Tick(0.1f);
         Assert.Equal(new[] { "first False" }, answers);
         Assert.False(SocialUtility.Authenticated);
         Assert.Same(Social.Active, SocialUtility.SocialPlatform);
 
+        ((LocalUser)SocialUtility.LocalUser).SignsIn = true;
         SocialUtility.Authenticate((ok, msg) => answers.Add("third " + ok));
-        ((LocalUser)SocialUtility.LocalUser).Answer(true, null);
+        EngineLoop.Tick(0.1f);
         Assert.Equal("third True", answers[1]);
         Assert.True(SocialUtility.Authenticated);
     }

@@ -1,5 +1,5 @@
 // Stands in for Unity's Social API (Social, ISocialPlatform, ILocalUser, the Local platform): there is no sign-in
-// service here; an Authenticate waits until the host or a test answers it.
+// service here; Authenticate is answered on the next frame, not signed in unless a test sets SignsIn.
 using System;
 using UnityEngine.SocialPlatforms;
 
@@ -39,24 +39,35 @@ namespace UnityEngine.SocialPlatforms
 
     public partial class LocalUser : ILocalUser
     {
+        /// <summary>The answer the next frame gives; not signed in unless a test sets it.</summary>
+        public bool SignsIn;
+
         Action<bool, string> pending;
+        Answerer answerer;
 
         public bool authenticated { get; private set; }
 
         public void Authenticate(Action<bool, string> callback)
         {
             pending += callback;
+            if (answerer == null)
+            {
+                answerer = new GameObject("[Social]").AddComponent<Answerer>();
+                answerer.user = this;
+            }
         }
 
-        /// <summary>Answers the waiting Authenticate calls, each once.</summary>
-        public void Answer(bool signedIn, string message)
+        class Answerer : MonoBehaviour
         {
-            authenticated = signedIn;
-            var callback = pending;
-            pending = null;
-            if (callback != null)
+            internal LocalUser user;
+
+            void Update()
             {
-                callback(signedIn, message);
+                Destroy(gameObject);
+                user.authenticated = user.SignsIn;
+                var callback = user.pending;
+                user.pending = null;
+                callback(user.SignsIn, user.SignsIn ? null : "no sign-in service");
             }
         }
     }
