@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using ILRuntime.CLR.TypeSystem;
 using ILRuntime.Runtime.Intepreter;
 using ILRuntime.Runtime.Stack;
-using Mars.Core;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -26,7 +26,6 @@ public class HostClosureTests
     {
         EngineLoop.Reset();
         Application.platform = platform;
-        GConfig.I.Root = AppContext.BaseDirectory;
         var host = new GameObject("host").AddComponent<ScriptHost>();
         host.ScriptName = "ScriptRoot";
         host.AssemblyPath = "scripts/ScriptAssembly.dll";
@@ -42,7 +41,15 @@ public class HostClosureTests
     [Fact]
     public void FastModeConstructsTheRootOfThisAssembly()
     {
-        // TODO
+        EngineLoop.Reset();
+        new GameObject("UILowestCanvas").AddComponent<Canvas>();
+        var behaviour = new GameObject("GameRoot").AddComponent<GameRootBehaviour>();
+
+        EngineLoop.Tick(0.02f);
+
+        Assert.True(behaviour.IsJit);
+        var onUpdate = (Action)typeof(GameRootBehaviour).GetField("OnUpdateEvents", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(behaviour);
+        Assert.Contains(onUpdate.GetInvocationList(), d => d.Target is GameRoot);
     }
 
     [Fact]
