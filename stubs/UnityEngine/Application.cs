@@ -1,11 +1,10 @@
-// Stands in for UnityEngine's Application, Screen, Input, Debug and PlayerPrefs: settable state and console output.
+// Stands in for UnityEngine's Application, Screen, Input, and Debug: settable state and console output.
 using System;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine;
 
-public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
+public enum RuntimePlatform { WindowsPlayer = 2, IPhonePlayer = 8, Android = 11 }
 public enum LogType { Error, Assert, Warning, Log, Exception }
 
 public static partial class Application
@@ -18,12 +17,7 @@ public static partial class Application
     public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
     public static bool isEditor { get { return false; } }
     public static bool isPlaying { get { return true; } }
-    public static string version { get; set; } = "1.0";
-    public static int targetFrameRate { get; set; } = -1;
-    public static bool runInBackground { get; set; }
-    public static string dataPath { get { return AppContext.BaseDirectory; } }
     public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-    public static string temporaryCachePath { get { return Directory.CreateDirectory(Path.Combine(persistentDataPath, "Cache")).FullName; } }
     /// <summary>A folder of this process under the temp dir (settable), created on first use.</summary>
     public static string persistentDataPath
     {
@@ -47,9 +41,6 @@ public static partial class Application
     internal static void Reset()
     {
         platform = RuntimePlatform.WindowsPlayer;
-        version = "1.0";
-        targetFrameRate = -1;
-        runInBackground = false;
         persistent = null;
         logMessageReceived = null;
         quitting = null;
@@ -74,47 +65,26 @@ public static partial class Screen
 
 public static partial class Input
 {
-    static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3];
-    public static Vector3 mousePosition { get; set; }
-    public static bool GetMouseButton(int button) { return held[button]; }
+    static readonly bool[] held = new bool[3], down = new bool[3];
     public static bool GetMouseButtonDown(int button) { return down[button]; }
-    public static bool GetMouseButtonUp(int button) { return up[button]; }
 
-    /// <summary>Presses or releases a mouse button; Down/Up read true until the end of the next frame.</summary>
+    /// <summary>Presses or releases a mouse button; a press reads as Down until the end of the next frame.</summary>
     public static void SetMouseButton(int button, bool pressed)
     {
-        if (held[button] == pressed)
-            return;
+        down[button] |= pressed && !held[button];
         held[button] = pressed;
-        (pressed ? down : up)[button] = true;
     }
 
-    internal static void EndFrame() { Array.Clear(down); Array.Clear(up); }
-    internal static void Reset() { EndFrame(); Array.Clear(held); mousePosition = Vector3.zero; }
+    internal static void EndFrame() { Array.Clear(down); }
+    internal static void Reset() { EndFrame(); Array.Clear(held); }
 }
 
 public static partial class Debug
 {
     public static void Log(object message) { Application.Log(Str(message), LogType.Log); }
-    public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
     public static void LogWarning(object message) { Application.Log(Str(message), LogType.Warning); }
     public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
     public static void LogError(object message) { Application.Log(Str(message), LogType.Error); }
     public static void LogException(Exception exception) { Application.Log(exception.ToString(), LogType.Exception); }
     static string Str(object o) { return o == null ? "Null" : o.ToString(); }
-}
-
-public static partial class PlayerPrefs
-{
-    static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
-    public static void SetInt(string key, int value) { prefs[key] = value; }
-    public static void SetFloat(string key, float value) { prefs[key] = value; }
-    public static void SetString(string key, string value) { prefs[key] = value; }
-    public static int GetInt(string key, int defaultValue = 0) { return prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-    public static float GetFloat(string key, float defaultValue = 0f) { return prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-    public static string GetString(string key, string defaultValue = "") { return prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-    public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-    public static void DeleteKey(string key) { prefs.Remove(key); }
-    public static void DeleteAll() { prefs.Clear(); }
-    public static void Save() { }
 }

@@ -1,4 +1,4 @@
-// Stands in for Unity's art and rendering types as blank placeholders that keep what is set (Texture, Sprite, Material, Shader, Font, TextAsset, Camera, Canvas, CanvasGroup, Graphics) and for SceneManagement.
+// Stands in for Unity's art and rendering types as blank placeholders that keep what is set (Texture, Sprite, Material, Shader, Font, Camera, Canvas, Graphics).
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -16,10 +16,7 @@ public partial class Texture : Object
     public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
 }
 
-public partial class Texture2D : Texture
-{
-    public Texture2D(int width, int height) { this.width = width; this.height = height; }
-}
+public partial class Texture2D : Texture { }
 
 public partial class RenderTexture : Texture
 {
@@ -60,17 +57,6 @@ public partial class Font : Object
 {
 }
 
-public partial class TextAsset : Object
-{
-    readonly byte[] data;
-    public TextAsset() : this("") { }
-    public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
-    internal TextAsset(byte[] bytes) { data = bytes; }
-    public string text { get { return Encoding.UTF8.GetString(data); } }
-    public byte[] bytes { get { return data; } }
-    public override string ToString() { return text; }
-}
-
 // An orthographic camera looking down its forward axis.
 public sealed partial class Camera : Behaviour
 {
@@ -95,12 +81,9 @@ public sealed partial class Camera : Behaviour
 public sealed partial class Canvas : Behaviour
 {
     internal static readonly List<Canvas> all = new List<Canvas>();
-    float m_ScaleFactor = 1f;
     public RenderMode renderMode { get; set; }
     public Camera worldCamera { get; set; }
     public int sortingOrder { get; set; }
-    public float planeDistance { get; set; } = 100f;
-    public float scaleFactor { get { return m_ScaleFactor; } set { m_ScaleFactor = value; SyncAll(); } }
     public bool isRootCanvas { get { return transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null; } }
 
     public Canvas() { all.Add(this); }
@@ -115,28 +98,21 @@ public sealed partial class Canvas : Behaviour
                 Vector2 size = new Vector2(Screen.width, Screen.height);
                 rt.anchorMin = rt.anchorMax = Vector2.zero;
                 rt.pivot = new Vector2(0.5f, 0.5f);
-                rt.sizeDelta = size / c.m_ScaleFactor;
+                rt.sizeDelta = size;
                 Camera cam = c.renderMode == RenderMode.ScreenSpaceCamera ? c.worldCamera : null;
                 if (cam == null)
                 {
-                    rt.localScale = Vector3.one * c.m_ScaleFactor;
+                    rt.localScale = Vector3.one;
                     rt.position = new Vector3(size.x / 2f, size.y / 2f, 0f);
                     continue;
                 }
-                // In front of the camera at planeDistance, scaled to fill its view.
-                rt.localScale = Vector3.one * (c.m_ScaleFactor * 2f * cam.orthographicSize / size.y);
+                // 100 units in front of the camera, scaled to fill its view.
+                rt.localScale = Vector3.one * (2f * cam.orthographicSize / size.y);
                 rt.rotation = cam.transform.rotation;
-                rt.position = cam.transform.position + cam.transform.forward * c.planeDistance;
+                rt.position = cam.transform.position + cam.transform.forward * 100f;
             }
     }
     void Awake() { SyncAll(); }
-}
-
-public sealed partial class CanvasGroup : Behaviour
-{
-    public float alpha { get; set; } = 1f;
-    public bool interactable { get; set; } = true;
-    public bool blocksRaycasts { get; set; } = true;
 }
 
 public partial class Graphics

@@ -22,7 +22,6 @@ public partial class Component : Object
     public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
     public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
     public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-    public T[] GetComponentsInParent<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInParent<T>(includeInactive); }
 }
 
 public partial class Behaviour : Component
@@ -90,11 +89,9 @@ public partial class MonoBehaviour : Behaviour
     }
     public void StopCoroutine(Coroutine routine) { if (routine != null) EngineLoop.StopCoroutines(this, routine); }
     public void StopCoroutine(IEnumerator routine) { if (routine != null) EngineLoop.StopCoroutines(this, routine); }
-    public void StopAllCoroutines() { EngineLoop.StopCoroutines(this, null); }
 
     public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
     public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
     public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
     public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
-    public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
 }

@@ -72,7 +72,6 @@ public static partial class EngineLoop
         Screen.Reset();
         Application.Reset();
         Input.Reset();
-        PlayerPrefs.DeleteAll();
         Resources.Reset();
         Canvas.all.Clear();
         UnityEngine.SceneManagement.SceneManager.Reset();
@@ -123,7 +122,6 @@ public static partial class EngineLoop
         invokes.Add(new InvokeEntry { owner = b, name = name, time = Time.time + time, rate = rate });
     }
     internal static void CancelInvoke(MonoBehaviour b, string name) { invokes.RemoveAll(i => i.owner == b && (name == null || i.name == name)); }
-    internal static bool IsInvoking(MonoBehaviour b, string name) { return invokes.Exists(i => i.owner == b && i.name == name); }
 
     internal static Coroutine StartCoroutine(Behaviour owner, IEnumerator routine)
     {
@@ -174,8 +172,6 @@ public static partial class EngineLoop
         c.wait = y;
         if (y is WaitForSeconds w)
             c.until = Time.time + w.seconds;
-        else if (y is WaitForSecondsRealtime r)
-            c.until = Time.realtimeSinceStartup + r.seconds;
         if (y is Coroutine child && child.done)
             Step(c);
     }
@@ -194,8 +190,7 @@ public static partial class EngineLoop
             object w = c.wait;
             bool ready = endOfFrame ? w is WaitForEndOfFrame
                 : w is WaitForSeconds ? Time.time >= c.until
-                : w is WaitForSecondsRealtime ? Time.realtimeSinceStartup >= c.until
-                : w is AsyncOperation op ? op.isDone
+                    : w is AsyncOperation op ? op.isDone
                 : !(w is Coroutine || w is WaitForEndOfFrame) && c.frame < Time.frameCount;
             if (ready)
                 Step(c);
@@ -274,12 +269,6 @@ public sealed partial class WaitForSeconds : YieldInstruction
     public WaitForSeconds(float seconds) { this.seconds = seconds; }
 }
 
-public partial class WaitForSecondsRealtime : YieldInstruction
-{
-    internal readonly float seconds;
-    public WaitForSecondsRealtime(float time) { seconds = time; }
-}
-
 public sealed partial class WaitForEndOfFrame : YieldInstruction { }
 
 public partial class AsyncOperation : YieldInstruction
@@ -296,7 +285,6 @@ public static partial class Time
     public static float realtimeSinceStartup { get { return unscaledTime; } }
     public static int frameCount { get; private set; }
     public static float timeScale { get; set; } = 1f;
-    public static float fixedDeltaTime { get; set; } = 0.02f;
 
     internal static void Advance(float seconds)
     {
@@ -312,6 +300,5 @@ public static partial class Time
         time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
         frameCount = 0;
         timeScale = 1f;
-        fixedDeltaTime = 0.02f;
     }
 }

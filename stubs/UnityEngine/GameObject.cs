@@ -119,14 +119,12 @@ public sealed partial class GameObject : Object
     public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
     public T[] GetComponentsInChildren<T>(bool includeInactive) { var l = new List<T>(); Collect(this, typeof(T), true, includeInactive, l); return l.ToArray(); }
 
-    public T GetComponentInParent<T>() { var l = GetComponentsInParent<T>(false); return l.Length > 0 ? l[0] : default(T); }
-    public T[] GetComponentsInParent<T>(bool includeInactive = false)
+    public T GetComponentInParent<T>()
     {
         var l = new List<T>();
-        for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            if (includeInactive || t.m_GameObject.activeInHierarchy)
-                Collect(t.m_GameObject, typeof(T), false, true, l);
-        return l.ToArray();
+        for (Transform t = m_Transform; t != null && l.Count == 0; t = t.m_Parent)
+            Collect(t.m_GameObject, typeof(T), false, false, l);
+        return l.Count > 0 ? l[0] : default(T);
     }
 
     static void Collect<T>(GameObject go, Type type, bool deep, bool includeInactive, List<T> into)

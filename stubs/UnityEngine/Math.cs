@@ -1,4 +1,4 @@
-// Stands in for UnityEngine's value types and math: Vector2/3/4, Quaternion, Matrix4x4, Color, Color32, Rect, Bounds, Mathf, Random.
+// Stands in for UnityEngine's value types and math: Vector2/3/4, Quaternion, Matrix4x4, Color, Color32, Rect, Bounds, Mathf.
 using System;
 
 namespace UnityEngine;
@@ -140,11 +140,6 @@ public partial struct Color
     public static Color red { get { return new Color(1, 0, 0, 1); } }
     public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
     public static Color clear { get { return new Color(0, 0, 0, 0); } }
-    public static Color Lerp(Color a, Color b, float t)
-    {
-        t = Mathf.Clamp01(t);
-        return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-    }
     public static bool operator ==(Color a, Color b) { return a.Equals((object)b); }
     public static bool operator !=(Color a, Color b) { return !(a == b); }
     public override bool Equals(object obj) { return obj is Color o && r == o.r && g == o.g && b == o.b && a == o.a; }
@@ -215,12 +210,4 @@ public static partial class Mathf
     public static float Clamp01(float v) { return v < 0f ? 0f : v > 1f ? 1f : v; }
     public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
     public static float Repeat(float t, float length) { return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length); }
-}
-
-public static partial class Random
-{
-    static readonly System.Random rng = new System.Random();
-    public static float value { get { return (float)rng.NextDouble(); } }
-    public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-    public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 }

@@ -36,8 +36,6 @@ public partial class Object
         if (!IsNull(obj))
             EngineLoop.ScheduleDestroy(obj, t);
     }
-    public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) EngineLoop.DestroyNow(obj); }
-    public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
 
     public static void DontDestroyOnLoad(Object target)
     {
@@ -46,15 +44,10 @@ public partial class Object
             go.transform.root.gameObject.dontDestroyOnLoad = true;
     }
 
-    public static T Instantiate<T>(T original) where T : Object { return (T)Copy(original, null, false, null); }
-    public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Copy(original, parent, false, null); }
-    public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Copy(original, parent, worldPositionStays, null); }
-    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Copy(original, null, true, Tuple.Create(position, rotation)); }
-    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Copy(original, parent, true, Tuple.Create(position, rotation)); }
-    public static Object Instantiate(Object original) { return Copy(original, null, false, null); }
-    public static Object Instantiate(Object original, Transform parent) { return Copy(original, parent, false, null); }
+    public static T Instantiate<T>(T original) where T : Object { return (T)Copy(original, null); }
+    public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Copy(original, parent); }
 
-    static Object Copy(Object original, Transform parent, bool worldPositionStays, Tuple<Vector3, Quaternion> place)
+    static Object Copy(Object original, Transform parent)
     {
         if (IsNull(original))
             throw new ArgumentException("The Object you want to instantiate is null.");
@@ -72,12 +65,7 @@ public partial class Object
             if (pair.Key is Component c && !(c is Transform))
                 CopyFields(c, (Component)pair.Value, map);
         copy.name = src.name + "(Clone)";
-        copy.transform.SetParent(parent, worldPositionStays);
-        if (place != null)
-        {
-            copy.transform.position = place.Item1;
-            copy.transform.rotation = place.Item2;
-        }
+        copy.transform.SetParent(parent, false);
         copy.building = false;
         if (copy.activeInHierarchy)
             copy.Activate();

@@ -7,7 +7,7 @@
 // field's type ("@A/B:Text" names the component type, for a field of type Object); JSON arrays for arrays
 // and lists; JSON objects for plain classes; a string for an art type (Sprite, Texture, AudioClip, Font,
 // Material ...) makes a blank placeholder of that name.
-// A non-view asset is {"asset":"AudioClip","name":"click","length":0.5}. A TextAsset is any file's bytes.
+// A non-view asset is {"asset":"AudioClip","name":"click","length":0.5}.
 // A loaded view is an inactive template outside the scene; Object.Instantiate copies it into the scene.
 using System;
 using System.Collections;
@@ -69,53 +69,38 @@ internal static class ViewLoader
 
     internal static Object Load(string dir, string path, Type type, Dictionary<string, Object> cache)
     {
-        string file = FindFile(dir, path, type == typeof(TextAsset));
+        string file = FindFile(dir, path);
         if (file == null)
             return null;
-        bool text = type == typeof(TextAsset) || !file.EndsWith(".json", StringComparison.OrdinalIgnoreCase);
-        if (!cache.TryGetValue(file + text, out Object obj))
+        if (!cache.TryGetValue(file, out Object obj))
         {
-            if (text)
-                obj = new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) };
-            else
+            using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file));
+            JsonElement root = doc.RootElement;
+            if (root.TryGetProperty("asset", out JsonElement at))
             {
-                using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file));
-                JsonElement root = doc.RootElement;
-                if (root.TryGetProperty("asset", out JsonElement at))
-                {
-                    obj = Placeholder(ResolveType(at.GetString()), null);
-                    SetMembers(obj, root, null, file);
-                }
-                else
-                    obj = BuildView(root, file);
+                obj = Placeholder(ResolveType(at.GetString()), null);
+                SetMembers(obj, root, null, file);
             }
-            cache[file + text] = obj;
+            else
+                obj = BuildView(root, file);
+            cache[file] = obj;
         }
         if (type.IsInstanceOfType(obj))
             return obj;
         return obj is GameObject go && typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : null;
     }
 
-    // <path>.json with the file name matched without case (a ".prefab"-like extension dropped); for a
-    // TextAsset a file of any extension comes first.
-    static string FindFile(string dir, string path, bool anyExtension)
+    // <path>.json with the file name matched without case (a ".prefab"-like extension dropped).
+    static string FindFile(string dir, string path)
     {
         string full = Path.Combine(dir, path);
         string folder = Path.GetDirectoryName(full), stem = Path.GetFileName(full);
         if (!Directory.Exists(folder))
             return null;
-        string found = null;
         foreach (string f in Directory.GetFiles(folder))
-        {
-            string n = Path.GetFileName(f);
-            if (string.Equals(n, stem + ".json", StringComparison.OrdinalIgnoreCase))
-                found = found ?? f;
-            else if (anyExtension && string.Equals(Path.GetFileNameWithoutExtension(n), stem, StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(Path.GetFileName(f), stem + ".json", StringComparison.OrdinalIgnoreCase))
                 return f;
-        }
-        if (found == null && stem.Contains('.'))
-            return FindFile(dir, Path.ChangeExtension(path, null), anyExtension);
-        return found;
+        return stem.Contains('.') ? FindFile(dir, Path.ChangeExtension(path, null)) : null;
     }
 
     static GameObject BuildView(JsonElement root, string file)
