@@ -22,13 +22,10 @@ namespace cn.sharesdk.unity3d
 
     public partial class WeChat
     {
-        public string AppId;
-        public string AppSecret;
     }
 
     public partial class DevInfoSet
     {
-        public WeChat wechat;
     }
 
     public partial class ShareSDK : MonoBehaviour

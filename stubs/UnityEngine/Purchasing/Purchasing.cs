@@ -98,13 +98,6 @@ namespace UnityEngine.Purchasing
             this.list = list;
         }
 
-        public Product[] all { get { return list.ToArray(); } }
-
-        public Product WithID(string id)
-        {
-            return list.Find(p => p.definition.id == id);
-        }
-
         public Product WithStoreSpecificID(string id)
         {
             return list.Find(p => p.definition.storeSpecificId == id);
