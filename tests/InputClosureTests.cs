@@ -75,6 +75,14 @@ public class InputClosureTests
         Assert.Equal(new Vector2(18, 10), (Vector2)cam.localPosition);
         movable.SetCameraPosition(new Vector2(39, 39), false);
         Assert.Equal(new Vector2(35, 35), (Vector2)cam.localPosition);
+
+        // Followed: the camera glides; a target stepping back while still in view leaves the glide be.
+        cam.localPosition = new Vector3(10, 10, 0);
+        movable.SetCameraPosition(new Vector2(20, 10), true);
+        movable.SetCameraPosition(new Vector2(14, 10), true);
+        for (int i = 0; i < 5; i++)
+            EngineLoop.Tick(0.1f);
+        Assert.Equal(new Vector2(18, 10), (Vector2)cam.localPosition);
     }
 
     [Fact]
