@@ -11,12 +11,15 @@ namespace UnityEngine.UI
         private static readonly List<RectTransform> s_LayoutRoots = new List<RectTransform>();
         private static readonly List<Graphic> s_Graphics = new List<Graphic>();
         private static MonoBehaviour s_Waiter;
+        private static int s_WaiterFrame;
 
+        // A wait still pending from an earlier frame was stopped with its owner's coroutines.
         private static void Schedule(MonoBehaviour owner)
         {
-            if (s_Waiter != null && s_Waiter.isActiveAndEnabled)
+            if (s_Waiter != null && s_Waiter.isActiveAndEnabled && Time.frameCount <= s_WaiterFrame + 1)
                 return;
             s_Waiter = owner;
+            s_WaiterFrame = Time.frameCount;
             owner.StartCoroutine(EndOfFrame());
         }
 
