@@ -162,6 +162,29 @@ public class InputTests
     }
 
     [Fact]
+    public void DragWithoutAreaOrCameraOnlyForwards()
+    {
+        EngineLoop.Reset();
+        var canvas = new GameObject("canvas", typeof(RectTransform)).AddComponent<Canvas>();
+        var area = Rect("area", canvas.transform, new Vector2(200, 200)).gameObject.AddComponent<DragAreaBehaviour>();
+        var obj = Rect("obj", area.transform, new Vector2(20, 20)).gameObject.AddComponent<DragObjectBehaviour>();
+        var drags = 0;
+        obj.onDrag.AddListener(e => drags++);
+        EngineLoop.Tick(0.02f);
+
+        Vector2 local;
+        Assert.False(area.GetPosition(new Vector2(960, 540), out local));
+        Assert.Equal(Vector2.zero, local);
+        var data = Pointer(0, 0);
+        ExecuteEvents.Execute(obj.gameObject, data, ExecuteEvents.beginDragHandler);
+        data.position = new Vector2(50, 50);
+        ExecuteEvents.Execute(obj.gameObject, data, ExecuteEvents.dragHandler);
+        Assert.False(obj.IsDraging);
+        Assert.Equal(1, drags);
+        Assert.Equal(Vector2.zero, ((RectTransform)obj.transform).anchoredPosition);
+    }
+
+    [Fact]
     public void DragOnAChildScrollsTheParentScrollRect()
     {
         EngineLoop.Reset();
