@@ -219,6 +219,11 @@ namespace DG.Tweening
         {
             foreach (Tween t in tweens.ToArray())
             {
+                // As DOTween's safe mode: a tween whose target was destroyed is killed.
+                if (t.target is UnityEngine.Object o && o == null)
+                {
+                    t.killed = true;
+                }
                 if (!t.killed && t.playing && t.Advance(dt) >= 0f)
                 {
                     t.End();
