@@ -290,6 +290,22 @@ public class ControlTests : IDisposable
     }
 
     [Fact]
+    public void ButtonGroup_ShowsOneOfThePair()
+    {
+        var go = new GameObject("Group", typeof(RectTransform));
+        var group = go.AddComponent<ButtonGroup>();
+        group.Actived = Child(go, "On").transform;
+        group.Deactived = Child(go, "Off").transform;
+        // SetActiveEx hides by scaling to zero
+        group.SetEnabled(false);
+        Assert.Equal(Vector3.zero, group.Actived.localScale);
+        Assert.Equal(Vector3.one, group.Deactived.localScale);
+        group.SetEnabled(true);
+        Assert.Equal(Vector3.one, group.Actived.localScale);
+        Assert.Equal(Vector3.zero, group.Deactived.localScale);
+    }
+
+    [Fact]
     public void UIAdaptComponentSize_CopiesTheOtherSizeEachFrame()
     {
         var a = new GameObject("A", typeof(RectTransform));
