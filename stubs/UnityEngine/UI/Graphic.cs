@@ -27,7 +27,6 @@ namespace UnityEngine.UI
         [SerializeField] private bool m_RaycastTarget = true;
 
         private bool m_VertsDirty;
-        private bool m_MaterialDirty;
         private UnityAction m_OnDirtyLayoutCallback;
 
         public virtual Color color
@@ -57,7 +56,6 @@ namespace UnityEngine.UI
                 if (m_Material == value)
                     return;
                 m_Material = value;
-                SetMaterialDirty();
             }
         }
 
@@ -84,7 +82,6 @@ namespace UnityEngine.UI
         {
             SetLayoutDirty();
             SetVerticesDirty();
-            SetMaterialDirty();
         }
 
         public virtual void SetLayoutDirty()
@@ -101,14 +98,6 @@ namespace UnityEngine.UI
             if (!IsActive())
                 return;
             m_VertsDirty = true;
-            CanvasUpdateRegistry.RegisterCanvasElementForGraphicRebuild(this);
-        }
-
-        public virtual void SetMaterialDirty()
-        {
-            if (!IsActive())
-                return;
-            m_MaterialDirty = true;
             CanvasUpdateRegistry.RegisterCanvasElementForGraphicRebuild(this);
         }
 
@@ -141,7 +130,6 @@ namespace UnityEngine.UI
                 UpdateGeometry();
                 m_VertsDirty = false;
             }
-            m_MaterialDirty = false;
         }
 
         protected virtual void UpdateGeometry()
@@ -193,11 +181,6 @@ namespace UnityEngine
     public partial class CanvasRenderer : Component
     {
         private List<UIVertex> m_Vertices = new List<UIVertex>();
-
-        public int vertexCount
-        {
-            get { return m_Vertices.Count; }
-        }
 
         public void SetVertices(List<UIVertex> vertices)
         {

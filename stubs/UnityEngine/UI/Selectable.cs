@@ -34,7 +34,6 @@ namespace UnityEngine.UI
         public Image image
         {
             get { return m_TargetGraphic as Image; }
-            set { m_TargetGraphic = value; }
         }
 
         public virtual bool IsInteractable()
