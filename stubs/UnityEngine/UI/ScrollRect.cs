@@ -45,7 +45,6 @@ namespace UnityEngine.UI
         public bool horizontal { get { return m_Horizontal; } set { m_Horizontal = value; } }
         public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
         public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } }
-        public Vector2 velocity { get { return m_Velocity; } }
 
         protected RectTransform viewRect
         {
