@@ -12,8 +12,6 @@ namespace ILRuntime.Runtime.Generated
         }
         public static unsafe void Register(ILRuntime.Runtime.Enviorment.AppDomain app)
         {
-            // These flags are passed to every lookup below, so a member is found only if it
-            // matches them.
             System.Reflection.BindingFlags flag = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
             MethodBase method;
             Type[] args;
