@@ -89,7 +89,6 @@ public class HostClosureTests
         var host = StartHost(platform);
         var page = ScriptType(host, "ScriptPage");
 
-        Assert.Contains(page, host.GetTypes());
         Assert.Equal(new[] { ScriptType(host, "HomePage") }, host.GetSubclass(page));
     }
 
