@@ -3,8 +3,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-// Needs GameRootBehaviour / GameMain (the compile closure) and VirtualScreen: Tests.csproj leaves it
-// out until the lead enables it.
+// Needs GameRootBehaviour (the compile closure).
 [Collection("Engine")]
 public class InputClosureTests
 {
@@ -133,28 +132,5 @@ public class InputClosureTests
         var root = Root();
         root.UICanvas = new GameObject("ui").AddComponent<Canvas>();
         Assert.Same(root.UICanvas, MatchUtils.GetWidgetCanvas(widget));
-    }
-
-    [Fact]
-    public void SceenMatchUsesWidthThenHeight()
-    {
-        EngineLoop.Reset();
-        Screen.SetResolution(1080, 2400, false);
-        var cam = new GameObject("cam").AddComponent<Camera>();
-        cam.orthographicSize = 6.4f;
-        cam.gameObject.AddComponent<SceenMatchExtendMode>();
-        EngineLoop.Tick(0.02f);
-        Assert.Equal(3.6f, Platform.HalfOfScreenWidth, 3);
-        Assert.Equal(8f, Platform.HalfOfScreenHeight, 3);
-        Assert.Equal(8f, cam.orthographicSize, 3);
-
-        Screen.SetResolution(1920, 1080, false);
-        var wide = new GameObject("wide").AddComponent<Camera>();
-        wide.orthographicSize = 6.4f;
-        wide.gameObject.AddComponent<SceenMatchExtendMode>();
-        EngineLoop.Tick(0.02f);
-        Assert.Equal(6.4f, Platform.HalfOfScreenHeight, 3);
-        Assert.Equal(6.4f * 1920 / 1080, Platform.HalfOfScreenWidth, 3);
-        Assert.Equal(6.4f, wide.orthographicSize, 3);
     }
 }

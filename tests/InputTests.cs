@@ -299,4 +299,27 @@ public class InputTests
         Assert.Equal(2, ends);
         Assert.Equal(wheel.MinSpeed, wheel.Speed);
     }
+
+    [Fact]
+    public void SceenMatchUsesWidthThenHeight()
+    {
+        EngineLoop.Reset();
+        Screen.SetResolution(1080, 2400, false);
+        var cam = new GameObject("cam").AddComponent<Camera>();
+        cam.orthographicSize = 6.4f;
+        cam.gameObject.AddComponent<SceenMatchExtendMode>();
+        EngineLoop.Tick(0.02f);
+        Assert.Equal(3.6f, Platform.HalfOfScreenWidth, 3);
+        Assert.Equal(8f, Platform.HalfOfScreenHeight, 3);
+        Assert.Equal(8f, cam.orthographicSize, 3);
+
+        Screen.SetResolution(1920, 1080, false);
+        var wide = new GameObject("wide").AddComponent<Camera>();
+        wide.orthographicSize = 6.4f;
+        wide.gameObject.AddComponent<SceenMatchExtendMode>();
+        EngineLoop.Tick(0.02f);
+        Assert.Equal(6.4f, Platform.HalfOfScreenHeight, 3);
+        Assert.Equal(6.4f * 1920 / 1080, Platform.HalfOfScreenWidth, 3);
+        Assert.Equal(6.4f, wide.orthographicSize, 3);
+    }
 }
