@@ -430,4 +430,116 @@ public class ListTests
         EngineLoop.Tick(0.2f);
         Assert.Equal(10f, go.transform.localPosition.y, 3);
     }
+
+    static RectTransform Rect(string name, Transform parent, float w, float h)
+    {
+        var rt = (RectTransform)new GameObject(name, typeof(RectTransform)).transform;
+        rt.SetParent(parent, false);
+        rt.sizeDelta = new Vector2(w, h);
+        return rt;
+    }
+
+    [Fact]
+    public void RectTransformUtilsMeasuresAndMovesRects()
+    {
+        EngineLoop.Reset();
+        var root = Rect("Root", null, 400, 400);
+        var a = Rect("A", root, 100, 50);
+        a.localScale = new Vector3(2, 2, 1);
+        a.localPosition = new Vector3(10, 20, 0);
+        Assert.Equal(new UnityEngine.Rect(-90, -30, 200, 100), a.WorldRect());
+        var b = Rect("B", root, 20, 20);
+        b.localPosition = new Vector3(115, 0, 0);
+        Assert.True(a.Overlaps(b));
+        b.localPosition = new Vector3(125, 0, 0);
+        Assert.False(a.Overlaps(b));
+        // Mirrored, B spans 95..115 only once its negative width is turned round.
+        b.localScale = new Vector3(-1, 1, 1);
+        b.localPosition = new Vector3(105, 0, 0);
+        Assert.False(a.Overlaps(b));
+        Assert.True(a.Overlaps(b, true));
+        root.position = new Vector3(500, 300, 0);
+        Assert.Equal(new Vector3(510, 320, 0), a.GetCenterPosition());
+        Assert.Equal(new Vector3(510, 320, 0), a.gameObject.GetCenterPosition());
+
+        a.gameObject.SetParent(b.gameObject, true);
+        Assert.Same(b, a.parent);
+        Assert.Equal(new Vector3(510, 320, 0), a.GetCenterPosition());
+        a.SetParent(root.gameObject, false);
+        Assert.Equal(new Vector3(95, 20, 0), a.localPosition);
+
+        a.SetActiveEx(false);
+        Assert.Equal(Vector3.zero, a.localScale);
+        Assert.True(a.gameObject.activeSelf);
+        a.gameObject.SetActiveEx(true);
+        Assert.Equal(Vector3.one, a.localScale);
+        a.SetActive2(false);
+        Assert.False(a.gameObject.activeSelf);
+        a.gameObject.SetActive2(true);
+        Assert.True(a.gameObject.activeSelf);
+
+        var grid = a.gameObject.AddComponent<GridLayoutGroup>();
+        var cell = Rect("Cell", a, 10, 10);
+        var hidden = Rect("Hidden", Rect("Off", a, 10, 10), 10, 10);
+        hidden.parent.gameObject.SetActive(false);
+        hidden.parent.gameObject.AddComponent<GridLayoutGroup>();
+        a.ForceRebuildLayoutImmediateChilds();
+        Assert.Equal(new Vector2(50, -50), cell.anchoredPosition);
+        Assert.Equal(Vector2.zero, hidden.anchoredPosition);
+
+        b.gameObject.tag = "Drop";
+        a.gameObject.tag = "Keep";
+        root.RemoveAllChild("Drop");
+        EngineLoop.Tick(0.02f);
+        Assert.Equal(new[] { "A" }, root.Cast<Transform>().Select(t => t.name));
+        root.RemoveAllChild();
+        Assert.Equal(1, root.childCount);
+        EngineLoop.Tick(0.02f);
+        Assert.Equal(0, root.childCount);
+    }
+
+    [Fact]
+    public void RectTransformUtilsSetsTextsImagesAndCallbacks()
+    {
+        EngineLoop.Reset();
+        var button = Rect("Button", null, 100, 40).gameObject.AddComponent<Button>();
+        var image = button.gameObject.AddComponent<Image>();
+        button.image = image;
+        var label = Rect("Text", button.transform, 100, 40).gameObject.AddComponent<Text>();
+        var hidden = Rect("Hidden", button.transform, 100, 40).gameObject.AddComponent<Text>();
+        hidden.gameObject.SetActive(false);
+        button.SetButtonText("one");
+        Assert.Equal("one", label.text);
+        Assert.Equal("", hidden.text);
+        button.SetButtonChildsText("two");
+        Assert.Equal("two", hidden.text);
+        button.SetButtonText2("three");
+        Assert.Equal("three", label.text);
+        image.SetImageText("four");
+        Assert.Equal("four", label.text);
+        button.transform.SetTransformChildText("five");
+        Assert.Equal("five", label.text);
+        label.SetText("six");
+        Assert.Equal("six", label.text);
+
+        button.SetImageGray();
+        Material gray = image.material;
+        Assert.Equal("UI/SetImageGray", gray.shader.name);
+        image.SetImageGray();
+        Assert.Same(gray, image.material);
+        button.transform.SetImageBlack();
+        Assert.Equal("UI/SetImageBlack", image.material.shader.name);
+        button.SetImageRaw();
+        Assert.Null(image.material);
+
+        image.SetImageSize(new Vector2(30, 20));
+        Assert.Equal(new Vector2(30, 20), ((RectTransform)image.transform).sizeDelta);
+
+        int clicks = 0;
+        image.BindImageButtonCallback(() => clicks++);
+        button.BindButtonCallback(() => clicks += 10);
+        button.onClick.Invoke();
+        Assert.Equal(11, clicks);
+        Rect("Plain", null, 1, 1).gameObject.AddComponent<Image>().BindImageButtonCallback(() => clicks++);
+    }
 }
