@@ -34,6 +34,7 @@ namespace UnityEngine.UI
         public Image image
         {
             get { return m_TargetGraphic as Image; }
+            set { m_TargetGraphic = value; }
         }
 
         public virtual bool IsInteractable()
