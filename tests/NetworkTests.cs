@@ -22,9 +22,9 @@ public class NetworkTests : IDisposable
     {
         Mars.Core.Network.Scheduler.I = new MainLooper.Schedulerex();
         int main = Thread.CurrentThread.ManagedThreadId;
-        onReply = (c, cookie, args) => Record(c, "reply " + cookie + " " + args + Main(main));
-        onMsg = (c, cookie, id, args) => Record(c, "msg " + cookie + " " + id + " " + args + Main(main));
-        onLost = (c, passive, desc) => Record(c, "lost " + passive + Main(main));
+        onReply = (c, cookie, args) => Record(c, "reply " + cookie + " " + args + OffMain(main));
+        onMsg = (c, cookie, id, args) => Record(c, "msg " + cookie + " " + id + " " + args + OffMain(main));
+        onLost = (c, passive, desc) => Record(c, "lost " + passive + OffMain(main));
         RpcConnection.OnResponseArrived += onReply;
         RpcConnection.OnMsgArrived += onMsg;
         RpcConnection.OnConnectionLost += onLost;
@@ -45,7 +45,7 @@ public class NetworkTests : IDisposable
             events.Add(e);
     }
 
-    static string Main(int main)
+    static string OffMain(int main)
     {
         return Thread.CurrentThread.ManagedThreadId == main ? "" : " off the main thread";
     }
