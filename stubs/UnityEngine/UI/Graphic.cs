@@ -1,6 +1,6 @@
-// Stands in for UnityEngine.UI.Graphic and MaskableGraphic: colour, material, raycast target,
-// dirty flags and callbacks, and Rebuild, which fills a VertexHelper through OnPopulateMesh and the
-// object's mesh effects and hands the triangle stream to the CanvasRenderer.
+// Stands in for UnityEngine.UI.Graphic and MaskableGraphic: colour, material and raycast target, the
+// enabled graphics that EventSystem.RaycastAll tests, a layout-dirty callback, and Rebuild, which
+// turns a dirty mesh into triangles (OnPopulateMesh, then the mesh modifiers) for the CanvasRenderer.
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -9,33 +9,25 @@ namespace UnityEngine.UI
 {
     public enum CanvasUpdate
     {
-        Prelayout = 0,
-        Layout = 1,
-        PostLayout = 2,
-        PreRender = 3,
-        LatePreRender = 4,
-        MaxUpdateValue = 5
+        PreRender = 3
     }
 
     public abstract partial class Graphic : UIBehaviour
     {
-        // The enabled graphics, which EventSystem.RaycastAll tests.
         internal static readonly List<Graphic> s_ActiveGraphics = new List<Graphic>();
 
         [SerializeField] private Material m_Material;
         [SerializeField] private Color m_Color = Color.white;
         [SerializeField] private bool m_RaycastTarget = true;
 
-        private bool m_VertsDirty;
-        private UnityAction m_OnDirtyLayoutCallback;
+        private bool meshDirty;
+        private UnityAction layoutDirty;
 
         public virtual Color color
         {
             get { return m_Color; }
             set
             {
-                if (m_Color == value)
-                    return;
                 m_Color = value;
                 SetVerticesDirty();
             }
@@ -47,16 +39,11 @@ namespace UnityEngine.UI
             set { m_RaycastTarget = value; }
         }
 
-        // Null until a material is set, which stands for the default UI material.
+        // Null stands for the default UI material.
         public virtual Material material
         {
             get { return m_Material; }
-            set
-            {
-                if (m_Material == value)
-                    return;
-                m_Material = value;
-            }
+            set { m_Material = value; }
         }
 
         public RectTransform rectTransform
@@ -86,24 +73,18 @@ namespace UnityEngine.UI
 
         public virtual void SetLayoutDirty()
         {
-            if (!IsActive())
-                return;
-            LayoutRebuilder.MarkLayoutForRebuild(rectTransform);
-            if (m_OnDirtyLayoutCallback != null)
-                m_OnDirtyLayoutCallback();
+            if (IsActive() && layoutDirty != null)
+                layoutDirty();
         }
 
         public virtual void SetVerticesDirty()
         {
-            if (!IsActive())
-                return;
-            m_VertsDirty = true;
-            CanvasUpdateRegistry.RegisterCanvasElementForGraphicRebuild(this);
+            meshDirty = true;
         }
 
         public void RegisterDirtyLayoutCallback(UnityAction action)
         {
-            m_OnDirtyLayoutCallback += action;
+            layoutDirty += action;
         }
 
         protected override void OnEnable()
@@ -116,50 +97,36 @@ namespace UnityEngine.UI
         protected override void OnDisable()
         {
             s_ActiveGraphics.Remove(this);
-            LayoutRebuilder.MarkLayoutForRebuild(rectTransform);
             base.OnDisable();
         }
 
-        // The canvas update registry calls this at the end of the frame for a dirty graphic.
+        // Called by whoever draws (a test here) before it reads canvasRenderer's triangles.
         public virtual void Rebuild(CanvasUpdate update)
         {
-            if (update != CanvasUpdate.PreRender)
+            if (!meshDirty)
                 return;
-            if (m_VertsDirty)
-            {
-                UpdateGeometry();
-                m_VertsDirty = false;
-            }
-        }
-
-        protected virtual void UpdateGeometry()
-        {
+            meshDirty = false;
             var vh = new VertexHelper();
-            var r = rectTransform;
-            if (r != null && r.rect.width >= 0 && r.rect.height >= 0)
-                OnPopulateMesh(vh);
-            foreach (var component in GetComponents<Component>())
+            OnPopulateMesh(vh);
+            foreach (var modifier in GetComponents<IMeshModifier>())
             {
-                var modifier = component as IMeshModifier;
-                var behaviour = component as Behaviour;
-                if (modifier != null && (behaviour == null || behaviour.isActiveAndEnabled))
+                if (!(modifier is Behaviour b) || b.isActiveAndEnabled)
                     modifier.ModifyMesh(vh);
             }
-            var stream = new List<UIVertex>();
-            vh.GetUIVertexStream(stream);
-            canvasRenderer.SetVertices(stream);
+            var triangles = new List<UIVertex>();
+            vh.GetUIVertexStream(triangles);
+            canvasRenderer.SetVertices(triangles);
         }
 
+        // One quad over the rect.
         protected virtual void OnPopulateMesh(VertexHelper vh)
         {
-            var r = GetPixelAdjustedRect();
-            var v = new Vector4(r.x, r.y, r.x + r.width, r.y + r.height);
-            Color32 color32 = color;
+            Rect r = GetPixelAdjustedRect();
             vh.Clear();
-            vh.AddVert(new Vector3(v.x, v.y), color32, new Vector2(0f, 0f));
-            vh.AddVert(new Vector3(v.x, v.w), color32, new Vector2(0f, 1f));
-            vh.AddVert(new Vector3(v.z, v.w), color32, new Vector2(1f, 1f));
-            vh.AddVert(new Vector3(v.z, v.y), color32, new Vector2(1f, 0f));
+            vh.AddVert(new Vector3(r.xMin, r.yMin), color, new Vector2(0f, 0f));
+            vh.AddVert(new Vector3(r.xMin, r.yMax), color, new Vector2(0f, 1f));
+            vh.AddVert(new Vector3(r.xMax, r.yMax), color, new Vector2(1f, 1f));
+            vh.AddVert(new Vector3(r.xMax, r.yMin), color, new Vector2(1f, 0f));
             vh.AddTriangle(0, 1, 2);
             vh.AddTriangle(2, 3, 0);
         }
