@@ -6,53 +6,36 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
+    // Invoke calls the listeners there were when it began.
     public abstract partial class UnityEventBase
     {
-        protected readonly List<System.Delegate> m_Calls = new List<System.Delegate>();
-
-        protected void Add(System.Delegate call)
-        {
-            m_Calls.Add(call);
-        }
-
-        protected void Remove(System.Delegate call)
-        {
-            m_Calls.Remove(call);
-        }
+        internal readonly List<System.Delegate> listeners = new List<System.Delegate>();
 
         public void RemoveAllListeners()
         {
-            m_Calls.Clear();
-        }
-
-        // Listeners added or removed while invoking take effect from the next Invoke, as in Unity.
-        protected System.Delegate[] PrepareInvoke()
-        {
-            return m_Calls.ToArray();
+            listeners.Clear();
         }
     }
 
     public partial class UnityEvent : UnityEventBase
     {
-        public void AddListener(UnityAction call) { Add(call); }
-        public void RemoveListener(UnityAction call) { Remove(call); }
+        public void AddListener(UnityAction call) { listeners.Add(call); }
 
         public void Invoke()
         {
-            foreach (var call in PrepareInvoke())
-                ((UnityAction)call)();
+            foreach (UnityAction call in listeners.ToArray())
+                call();
         }
     }
 
     public partial class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call) { Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { Remove(call); }
+        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
 
         public void Invoke(T0 arg0)
         {
-            foreach (var call in PrepareInvoke())
-                ((UnityAction<T0>)call)(arg0);
+            foreach (UnityAction<T0> call in listeners.ToArray())
+                call(arg0);
         }
     }
 }

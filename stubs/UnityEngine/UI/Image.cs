@@ -1,7 +1,5 @@
-// Stands in for UnityEngine.UI.Image and RawImage: sprite, override sprite, type and fill amount;
-// the mesh is one quad over the rect with the sprite's outer UV.
-using UnityEngine.Sprites;
-
+// Stands in for UnityEngine.UI.Image and RawImage: sprite, type and fill amount (0..1); the mesh is
+// the Graphic's quad over the rect.
 namespace UnityEngine.UI
 {
     public partial class Image : MaskableGraphic
@@ -21,62 +19,24 @@ namespace UnityEngine.UI
         public Sprite sprite
         {
             get { return m_Sprite; }
-            set
-            {
-                if (m_Sprite == value)
-                    return;
-                m_Sprite = value;
-                SetAllDirty();
-            }
+            set { m_Sprite = value; SetAllDirty(); }
         }
 
         public Sprite overrideSprite
         {
-            get { return sprite; }
+            get { return m_Sprite; }
         }
 
         public Type type
         {
             get { return m_Type; }
-            set
-            {
-                if (m_Type == value)
-                    return;
-                m_Type = value;
-                SetVerticesDirty();
-            }
+            set { m_Type = value; SetVerticesDirty(); }
         }
 
         public float fillAmount
         {
             get { return m_FillAmount; }
-            set
-            {
-                value = System.Math.Clamp(value, 0f, 1f);
-                if (m_FillAmount == value)
-                    return;
-                m_FillAmount = value;
-                SetVerticesDirty();
-            }
-        }
-
-        protected override void OnPopulateMesh(VertexHelper vh)
-        {
-            if (overrideSprite == null)
-            {
-                base.OnPopulateMesh(vh);
-                return;
-            }
-            var r = GetPixelAdjustedRect();
-            var uv = DataUtility.GetOuterUV(overrideSprite);
-            Color32 color32 = color;
-            vh.Clear();
-            vh.AddVert(new Vector3(r.xMin, r.yMin), color32, new Vector2(uv.x, uv.y));
-            vh.AddVert(new Vector3(r.xMin, r.yMax), color32, new Vector2(uv.x, uv.w));
-            vh.AddVert(new Vector3(r.xMax, r.yMax), color32, new Vector2(uv.z, uv.w));
-            vh.AddVert(new Vector3(r.xMax, r.yMin), color32, new Vector2(uv.z, uv.y));
-            vh.AddTriangle(0, 1, 2);
-            vh.AddTriangle(2, 3, 0);
+            set { m_FillAmount = Mathf.Clamp01(value); SetVerticesDirty(); }
         }
     }
 

@@ -1,5 +1,4 @@
-// Stands in for UnityEngine.UI.Text: text, font and size; the mesh is one quad per visible
-// character, fontSize square, left to right from the rect's top-left corner.
+// Stands in for UnityEngine.UI.Text: text, font and size, each change marking the mesh and layout dirty.
 namespace UnityEngine.UI
 {
     public partial class Text : MaskableGraphic
@@ -11,75 +10,27 @@ namespace UnityEngine.UI
         public virtual string text
         {
             get { return m_Text; }
-            set
-            {
-                if (string.IsNullOrEmpty(value))
-                {
-                    if (string.IsNullOrEmpty(m_Text))
-                        return;
-                    m_Text = "";
-                }
-                else if (m_Text != value)
-                {
-                    m_Text = value;
-                }
-                else
-                {
-                    return;
-                }
-                SetVerticesDirty();
-                SetLayoutDirty();
-            }
+            set { Change(ref m_Text, value ?? ""); }
         }
 
         public Font font
         {
             get { return m_Font; }
-            set
-            {
-                if (m_Font == value)
-                    return;
-                m_Font = value;
-                SetAllDirty();
-            }
+            set { Change(ref m_Font, value); }
         }
 
         public int fontSize
         {
             get { return m_FontSize; }
-            set
-            {
-                if (m_FontSize == value)
-                    return;
-                m_FontSize = value;
-                SetVerticesDirty();
-                SetLayoutDirty();
-            }
+            set { Change(ref m_FontSize, value); }
         }
 
-        protected override void OnPopulateMesh(VertexHelper vh)
+        private void Change<T>(ref T field, T value)
         {
-            vh.Clear();
-            var r = GetPixelAdjustedRect();
-            var quad = new UIVertex[4];
-            float x = r.xMin;
-            foreach (char c in m_Text)
-            {
-                if (!char.IsWhiteSpace(c))
-                {
-                    for (int i = 0; i < 4; i++)
-                    {
-                        quad[i] = UIVertex.simpleVert;
-                        quad[i].color = color;
-                    }
-                    quad[0].position = new Vector3(x, r.yMax);
-                    quad[1].position = new Vector3(x + m_FontSize, r.yMax);
-                    quad[2].position = new Vector3(x + m_FontSize, r.yMax - m_FontSize);
-                    quad[3].position = new Vector3(x, r.yMax - m_FontSize);
-                    vh.AddUIVertexQuad(quad);
-                }
-                x += m_FontSize;
-            }
+            if (Equals(field, value))
+                return;
+            field = value;
+            SetAllDirty();
         }
     }
 }
