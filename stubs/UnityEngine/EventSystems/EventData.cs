@@ -10,13 +10,6 @@ namespace UnityEngine.EventSystems
 
     public partial class PointerEventData : BaseEventData
     {
-        public enum InputButton
-        {
-            Left = 0,
-            Right = 1,
-            Middle = 2
-        }
-
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
         {
         }
@@ -24,7 +17,6 @@ namespace UnityEngine.EventSystems
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
         public bool dragging { get; set; }
-        public InputButton button { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
         // In Unity this comes from the raycaster module of the press raycast; here the sender sets
         // it (null is a screen-space overlay canvas).
@@ -34,8 +26,5 @@ namespace UnityEngine.EventSystems
     public partial struct RaycastResult
     {
         public GameObject gameObject;
-        public int index;
-        public int depth;
-        public Vector2 screenPosition;
     }
 }

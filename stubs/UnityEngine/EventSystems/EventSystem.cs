@@ -30,11 +30,6 @@ namespace UnityEngine.EventSystems
             m_CurrentSelected = selected;
         }
 
-        public void SetSelectedGameObject(GameObject selected, BaseEventData pointer)
-        {
-            m_CurrentSelected = selected;
-        }
-
         protected override void OnEnable()
         {
             base.OnEnable();
@@ -64,16 +59,8 @@ namespace UnityEngine.EventSystems
                 hits.Add(new KeyValuePair<Graphic, List<int>>(graphic, HierarchyOrder(graphic.transform)));
             }
             hits.Sort((a, b) => CompareOrder(b.Value, a.Value));
-            for (int i = 0; i < hits.Count; i++)
-            {
-                raycastResults.Add(new RaycastResult
-                {
-                    gameObject = hits[i].Key.gameObject,
-                    index = i,
-                    depth = hits[i].Value.Count,
-                    screenPosition = eventData.position
-                });
-            }
+            foreach (var hit in hits)
+                raycastResults.Add(new RaycastResult { gameObject = hit.Key.gameObject });
         }
 
         private static List<int> HierarchyOrder(Transform t)

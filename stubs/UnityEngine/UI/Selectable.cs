@@ -1,5 +1,5 @@
 // Stands in for UnityEngine.UI.Selectable and Button: interactable, transition and target graphic;
-// a press selects the object in the current EventSystem, a left click on a Button invokes onClick.
+// a press selects the object in the current EventSystem, a click on an interactable Button invokes onClick.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -37,17 +37,10 @@ namespace UnityEngine.UI
             set { m_TargetGraphic = value; }
         }
 
-        public virtual bool IsInteractable()
-        {
-            return m_Interactable;
-        }
-
         public virtual void OnPointerDown(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left)
-                return;
-            if (IsInteractable() && EventSystem.current != null)
-                EventSystem.current.SetSelectedGameObject(gameObject, eventData);
+            if (m_Interactable && EventSystem.current != null)
+                EventSystem.current.SetSelectedGameObject(gameObject);
         }
     }
 
@@ -64,11 +57,8 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left)
-                return;
-            if (!IsActive() || !IsInteractable())
-                return;
-            m_OnClick.Invoke();
+            if (IsActive() && interactable)
+                m_OnClick.Invoke();
         }
     }
 }

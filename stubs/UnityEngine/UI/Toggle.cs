@@ -1,5 +1,5 @@
 // Stands in for UnityEngine.UI.Toggle: isOn raises onValueChanged only when the value changes; a
-// left click flips it.
+// click on an interactable toggle flips it.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -27,11 +27,8 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left)
-                return;
-            if (!IsActive() || !IsInteractable())
-                return;
-            isOn = !isOn;
+            if (IsActive() && interactable)
+                isOn = !isOn;
         }
     }
 }
