@@ -219,7 +219,7 @@ namespace DG.Tweening
         {
             foreach (Tween t in tweens.ToArray())
             {
-                // As DOTween's safe mode: a tween whose target was destroyed is killed.
+                // A tween whose target was destroyed is killed.
                 if (t.target is UnityEngine.Object o && o == null)
                 {
                     t.killed = true;
