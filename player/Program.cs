@@ -32,10 +32,11 @@ public static class Program
     }
 
     // The scene object holding the root behaviour, the scene camera and the UI camera that renders one
-    // canvas per UI layer (lowest first). It is built inactive and activated last, so Awake sees every reference set, as
-    // when Unity loads a scene.
+    // canvas per UI layer (lowest first), beside the scene's EventSystem. It is built inactive and activated last, so
+    // Awake sees every reference set, as when Unity loads a scene.
     public static GameRootBehaviour BuildLaunchScene()
     {
+        new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
         var root = new GameObject("GameRoot");
         root.SetActive(false);
         var sceneCamera = MakeCamera("SceneCamera", root.transform);

@@ -112,6 +112,25 @@ public class ListTests
     }
 
     [Fact]
+    public void ListViewExShortDataAfterAScrollStartsAtTheViewsTop()
+    {
+        EngineLoop.Reset();
+        var list = MakeList(true);
+        var content = (RectTransform)list.ContentTrans;
+        list.SetData(Enumerable.Range(0, 25).ToList());
+        list.GoToBottom();
+        Assert.Equal(2200f, content.anchoredPosition.y, 2);
+
+        list.SetData(Enumerable.Range(0, 2).ToList());
+        Assert.Equal(0f, content.anchoredPosition.y, 2);
+        var view = new Vector3[4];
+        var first = new Vector3[4];
+        ((RectTransform)list.transform).GetWorldCorners(view);
+        ((RectTransform)list.GetItemByIndex(0).transform).GetWorldCorners(first);
+        Assert.Equal(view[1].y, first[1].y, 2);
+    }
+
+    [Fact]
     public void ListViewExGoesToSteps()
     {
         EngineLoop.Reset();

@@ -79,6 +79,26 @@ public class SdkTests
     }
 
     [Fact]
+    public void AuthenticateRetriedFromTheFailureCallbackIsAnsweredOnALaterFrame()
+    {
+        EngineLoop.Reset();
+        Social.Active = new Local();
+        var answers = new List<string>();
+        SocialUtility.Authenticate((ok, msg) =>
+        {
+            answers.Add("first " + ok);
+            SocialUtility.Authenticate((retried, m) => answers.Add("retry " + retried));
+        });
+        EngineLoop.Tick(0.1f);
+        Assert.Equal(new[] { "first False" }, answers);
+        EngineLoop.Tick(0.1f);
+        Assert.Equal(new[] { "first False", "retry False" }, answers);
+        SocialUtility.Authenticate((ok, msg) => answers.Add("later " + ok));
+        EngineLoop.Tick(0.1f);
+        Assert.Equal("later False", answers[2]);
+    }
+
+    [Fact]
     public void SocialIsAvailableOnlyOnDevices()
     {
         EngineLoop.Reset();

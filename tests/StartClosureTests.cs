@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Mars.Core;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -77,6 +78,20 @@ public class StartClosureTests : System.IDisposable
             EngineLoop.Tick(1f / 60f);
         Assert.Equal(1f, fill.fillAmount, 3);
         Assert.False(dlg.activeSelf);
+    }
+
+    [Fact]
+    public void AClickInTheStartedSceneHandsTheScenesSelectedObjectToItsHandler()
+    {
+        Launch();
+        var target = new GameObject("Target");
+        EventSystem.current.SetSelectedGameObject(target);
+        Assert.Equal("EventSystem", EventSystem.current.name);
+        var got = new List<GameObject>();
+        new GameObject("Click").AddComponent<UIClick>().RegisterClickEvent(got.Add);
+        Input.SetMouseButton(0, true);
+        EngineLoop.Tick(1f / 60f);
+        Assert.Equal(new[] { target }, got);
     }
 
     [Fact]

@@ -64,6 +64,7 @@ namespace UnityEngine.SocialPlatforms
             void Update()
             {
                 Destroy(gameObject);
+                user.answerer = null;
                 user.authenticated = user.SignsIn;
                 var callback = user.pending;
                 user.pending = null;

@@ -24,7 +24,7 @@ namespace UnityEngine.UI
         public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } }
 
         // 0 puts the content's left (bottom) edge on the view's, 1 its right (top) edge; an axis
-        // where the content does not outgrow the view reads 0 and is not moved.
+        // where the content does not outgrow the view reads 0.
         public Vector2 normalizedPosition
         {
             get
@@ -67,10 +67,13 @@ namespace UnityEngine.UI
             Rect view = ((RectTransform)transform).rect, inView = ContentInView();
             Vector2 hidden = inView.size - view.size;
             Vector2 pos = m_Content.anchoredPosition;
-            if (x && hidden.x > 0f)
-                pos.x += view.xMin - value.x * hidden.x - inView.xMin;
-            if (y && hidden.y > 0f)
-                pos.y += view.yMin - value.y * hidden.y - inView.yMin;
+            // A content no larger than the view hides nothing: its bounds, widened to the view around
+            // the content's pivot, start at the view's start.
+            Vector2 pivot = m_Content.pivot;
+            if (x)
+                pos.x += view.xMin - (hidden.x > 0f ? value.x : pivot.x) * hidden.x - inView.xMin;
+            if (y)
+                pos.y += view.yMin - (hidden.y > 0f ? value.y : pivot.y) * hidden.y - inView.yMin;
             m_Content.anchoredPosition = pos;
         }
 
