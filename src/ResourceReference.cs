@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -25,7 +24,7 @@ public class ResourceReference
         if (!bundles.TryGetValue(abName, out bundle) || bundle.ab == null)
         {
             bundle = new Bundle();
-            bundle.ab = AssetBundle.LoadFromFile(Path.Combine(Application.streamingAssetsPath, abName));
+            bundle.ab = AssetBundle.LoadFromFile(GFile.GetAssetBundlePath(abName));
             bundles[abName] = bundle;
         }
         bundle.reference++;
