@@ -152,14 +152,15 @@ public class AmountRegulator : MonoBehaviour
                     bool parsed = int.TryParse(amountText.text, out val);
 
                     // Text that does not parse or falls outside the bounds is put back to the
-                    // current value. In "curr/max" mode the reverted text drops the "/max" part.
+                    // current value, in the display format.
                     if (!parsed || val < MinValue || val > MaxValue)
                     {
-                        amountText.text = Value.ToString();
+                        UpdateVisuals();
                     }
                     else
                     {
                         Value = (val);
+                        UpdateVisuals();
                     }
                 }
             );
@@ -175,6 +176,7 @@ public class AmountRegulator : MonoBehaviour
         MinValue = minVal;
         MaxValue = maxVal;
         Value = initVal;
+        UpdateVisuals();
     }
 
     public void Refresh()

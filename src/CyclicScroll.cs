@@ -52,13 +52,13 @@ public class CyclicScroll : MonoBehaviour {
 
 		if (Vertical)
         {
-            var temp = (Vector2)transform.localPosition;
+            var temp = transform.localPosition;
             temp.y = Mathf.Lerp(StartValue, EndValue, currValue / Duration);
             transform.localPosition = temp;
         }
 		else
         {
-            var temp = (Vector2)transform.localPosition;
+            var temp = transform.localPosition;
             temp.x = Mathf.Lerp(StartValue, EndValue, currValue / Duration);
             transform.localPosition = temp;
         }

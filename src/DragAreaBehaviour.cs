@@ -54,8 +54,7 @@ public class DragAreaBehaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns false and a zero point when no camera is set or the conversion fails. Note that
-    /// RectTrans may still be null here if Start has not run.
+    /// Returns false and a zero point when no camera is set or the conversion fails.
     /// </summary>
     public bool GetPosition(Vector2 screenPos, out Vector2 localPos)
     {
@@ -63,6 +62,10 @@ public class DragAreaBehaviour : MonoBehaviour
         {
             localPos = Vector2.zero;
             return false;
+        }
+        if (RectTrans == null)
+        {
+            RectTrans = transform as RectTransform;
         }
 
         if (RectTransformUtility.ScreenPointToLocalPointInRectangle(RectTrans, screenPos, AttachedCamera, out localPos))

@@ -50,7 +50,8 @@ public class DropText
     {
         gameObject = depositor;
         transform = depositor.transform;
-        Canvas = canvas;
+        // Without a canvas the game's UI canvas is used.
+        Canvas = canvas != null ? canvas : GameRootBehaviour.I.UICanvas;
         Camera = Canvas.worldCamera;
         WidgetText = gameObject.GetComponent<Text>();
     }

@@ -127,5 +127,17 @@ public class FostedGlass : MonoBehaviour
         Graphics.Blit(rt, destTexture);         //在水平缓存完成后给目标图像
         RenderTexture.ReleaseTemporary(rt);     //释放水平方向缓存
     }
+
+    /// <summary>
+    /// The material is not saved with the scene, so it is freed here and made again on the next
+    /// render.
+    /// </summary>
+    void OnDisable()
+    {
+        if (material)
+        {
+            DestroyImmediate(material);
+        }
+    }
     #endregion
 }

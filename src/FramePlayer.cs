@@ -59,14 +59,14 @@ public class FramePlayer : MonoBehaviour
         if (timer >= deltaTime)
         {
             currIndex++;
-            // The last sprite stays shown; OnFinish runs before isPlaying clears, so calling Play
-            // inside it gets overridden.
+            // The last sprite stays shown; isPlaying clears before OnFinish runs, so calling Play
+            // inside it restarts the animation.
             if (currIndex >= sprites.Length)
             {
+                isPlaying = false;
                 if (OnFinish != null)
                     OnFinish();
 
-                isPlaying = false;
                 return;
             }
             else

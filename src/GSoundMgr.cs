@@ -94,9 +94,8 @@ public class GSoundMgr
             {
                 audioSource.clip = null;
             }
-            // The slot is marked busy before the load; if the clip fails to load, soundLength
-            // stays -1, Update never counts it down, and the slot stays busy until Dispose.
-            isValid = false;
+            // The slot is marked busy only once its clip has loaded, so a sound that fails to load
+            // leaves it free.
             soundLength = -1f;
 
             AudioClip audioClip;
@@ -113,6 +112,7 @@ public class GSoundMgr
             }
             if (null != audioClip && null != audioSource)
             {
+                isValid = false;
                 audioSource.clip = audioClip;
                 audioSource.volume = volume;
 
@@ -200,8 +200,8 @@ public class GSoundMgr
         {
             return;
         }
-        // ONLY_ONE_EXIT is skipped when the first playing slot already plays it, so that sound
-        // does not stack.
+        // ONLY_ONE_EXIT is skipped when a playing slot already plays it, so that sound does not
+        // stack.
         if (soundName.Equals(ONLY_ONE_EXIT))
         {
             if (HasOnlySound())
@@ -266,11 +266,10 @@ public class GSoundMgr
         {
             for (int i = 0; i < soundSources.Count; ++i)
             {
-                if (soundSources[i].audioSource.isPlaying)
+                // True when any playing slot holds ONLY_ONE_EXIT.
+                if (soundSources[i].audioSource.isPlaying && soundSources[i].SoundName.Equals(ONLY_ONE_EXIT))
                 {
-                    // Only the first slot found playing is checked, so the result says whether
-                    // that one slot holds ONLY_ONE_EXIT, not whether any slot does.
-                    return soundSources[i].SoundName.Equals(ONLY_ONE_EXIT);
+                    return true;
                 }
             }
         }
@@ -489,7 +488,8 @@ public class GSoundMgr
         // Each new track starts at curBgVolume, so the level set through SetBgVolume carries over
         // to later tracks.
         backgroundMusicPlayer.volume = curBgVolume;
-        curBackgroundMusicLength = audioClip.length;
+        // A track that fails to load leaves the length at 0, so no next track is timed.
+        curBackgroundMusicLength = null != audioClip ? audioClip.length : 0;
 
         backgroundMusicPlayer.Play();
     }

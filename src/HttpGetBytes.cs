@@ -54,11 +54,12 @@ public class HttpGetBytes : IEnumerator
 #else
                 request.Dispose();
 #endif
+                Error = new TimeoutException();
                 IsDone = true;
                 yield break;
             }
         }
-        if (request.isNetworkError)
+        if (request.isNetworkError || request.isHttpError)
         {
             Error = new Exception(request.error);
         }
@@ -68,6 +69,7 @@ public class HttpGetBytes : IEnumerator
             if (ProcessReceivedData != null)
                 Bytes = ProcessReceivedData(this, Bytes);
         }
+        request.Dispose();
         IsDone = true;
     }
 
@@ -110,7 +112,7 @@ public class HttpGetBytes : IEnumerator
         public float LastProgress = 0;
         protected override float GetProgress()
         {
-            return -1f;
+            return _contentLength > 0 ? (float)receivedLength / _contentLength : 0f;
         }
 
         protected override void CompleteContent()

@@ -77,6 +77,8 @@ public class HttpGetFile : IEnumerator
 #else
                 www.Dispose();
 #endif
+                tmpFs.Close();
+                Error = new TimeoutException();
                 IsDone = true;
                 if (File.Exists(saveFileTmp))
                     File.Delete(saveFileTmp);
@@ -93,9 +95,10 @@ public class HttpGetFile : IEnumerator
             tmpFs.Flush();
             tmpFs.Close();
         }
-        if (www.isNetworkError)
+        if (www.isNetworkError || www.isHttpError)
         {
             Error = new Exception(www.error);
+            www.Dispose();
             IsDone = true;
             if (File.Exists(saveFileTmp))
                 File.Delete(saveFileTmp);
@@ -107,6 +110,7 @@ public class HttpGetFile : IEnumerator
             if (File.Exists(saveFile))
                 File.Delete(saveFile);
             File.Move(saveFileTmp, saveFile);
+            www.Dispose();
             IsDone = true;
         }
     }

@@ -29,11 +29,10 @@ public partial class ILRootBehaviour : UnityBehaviour
                 {
                     continue;
                 }
-                // The cast assumes every loaded type that reaches this line is an ILType; a CLR
-                // type would give null and throw on the next line.
+                // Host types that the app domain has looked up are not ILTypes and are skipped.
                 var iltype = t.Value as ILRuntime.CLR.TypeSystem.ILType;
                 // Abstract types are dropped only in interpreted mode; the JIT branch keeps them.
-                if (!iltype.CLRType.IsAbstract && t.Value.TypeForCLR.BaseType == parentType)
+                if (iltype != null && !iltype.CLRType.IsAbstract && t.Value.TypeForCLR.BaseType == parentType)
                 { 
                     list.Add(iltype.CLRType.TypeForCLR);
                 }

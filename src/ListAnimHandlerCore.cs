@@ -35,6 +35,7 @@ public class ListAnimHandlerCore {
     /// </summary>
     public static void DoEnterFromLeft2(bool vertical, RectTransform parent, Action onStart, Action onFinish) {
         if (onStart != null) { onStart(); }
+        if (parent.childCount == 0 && onFinish != null) { onFinish(); }
         for (var i = 0; i < parent.childCount; i++) {
             var tf = parent.GetChild(i) as RectTransform;
             if (vertical) {
@@ -47,7 +48,7 @@ public class ListAnimHandlerCore {
                 tf.localPosition = new Vector2(posStartX, tfLocalPos.y);
                 var tweener = tf.DOLocalMove(tfLocalPos, 0.0008f * intervalTime);
                 // Only the last child reports completion, so onFinish relies on the last child
-                // also taking the longest. With no children, onStart runs but onFinish never does.
+                // also taking the longest. With no children, onFinish runs right after onStart.
                 if (i == parent.childCount - 1) {
                     tweener.OnComplete(() => {
                         if (onFinish != null) { onFinish(); }
@@ -90,6 +91,7 @@ public class ListAnimHandlerCore {
     }
     public static void EnterFromBottom2(RectTransform parent, Action onStart, Action onEnd) {
         if (onStart != null) { onStart(); }
+        if (parent.childCount == 0 && onEnd != null) { onEnd(); }
         for (var i = 0; i < parent.childCount; i++) {
             var tf = parent.GetChild(i) as RectTransform;
             var childHeight = tf.rect.height;
@@ -137,6 +139,7 @@ public class ListAnimHandlerCore {
     
     private static void DoShortIntervalScale(List<RectTransform> tfs, Action onStart, Action onFinish) {
         if (onStart != null) { onStart(); }
+        if (tfs.Count == 0 && onFinish != null) { onFinish(); }
         for (var i = 0; i < tfs.Count; i++) {
             var tf = tfs[i];
             Sequence seq = DOTween.Sequence();
@@ -146,8 +149,7 @@ public class ListAnimHandlerCore {
                .AppendInterval(0.01f * i)
                .Append(tf.DOScale(new Vector3(1.1f, 1.1f, 1), 0.25f))
                .Append(tf.DOScale(new Vector3(1, 1, 1), 0.1f));
-            // The last item has the largest delay and the same durations, so it finishes last. An
-            // empty list leaves scrolling disabled because onFinish never runs.
+            // The last item has the largest delay and the same durations, so it finishes last.
             if (i == tfs.Count - 1) {
                 seq.OnComplete(() => {
                     if (onFinish != null) { onFinish(); }
@@ -165,6 +167,7 @@ public class ListAnimHandlerCore {
     /// </summary>
     private static void DoEnterFromRight(bool vertical, List<RectTransform> tfs, Action onStart, Action onFinish) {
         if (onStart != null) { onStart(); }
+        if (tfs.Count == 0 && onFinish != null) { onFinish(); }
         for (var i = 0; i < tfs.Count; i++) {
             var tf = tfs[i];
             if (vertical) {
@@ -174,8 +177,7 @@ public class ListAnimHandlerCore {
                 var posStartX = tfLocalPos.x + intervalTime;
                 tf.localPosition = new Vector2(posStartX, tfLocalPos.y);
                 var tweener = tf.DOLocalMove(tfLocalPos, 0.0008f * intervalTime);
-                // onFinish is attached only to the last tween; an empty tfs leaves the list
-                // unscrollable.
+                // onFinish is attached only to the last tween; an empty tfs calls it at once.
                 if (i == tfs.Count - 1) {
                     tweener.OnComplete(() => {
                         if (onFinish != null) { onFinish(); }
@@ -201,6 +203,7 @@ public class ListAnimHandlerCore {
 
     private static void DoEnterFromLeft(bool vertical, List<RectTransform> tfs, Action onStart, Action onFinish) {
         if (onStart != null) { onStart(); }
+        if (tfs.Count == 0 && onFinish != null) { onFinish(); }
         for (var i = 0; i < tfs.Count; i++) {
             var tf = tfs[i];
             if (vertical) {
@@ -239,6 +242,7 @@ public class ListAnimHandlerCore {
     
     private static void DoLongIntervalScale(List<RectTransform> tfs, Action onStart, Action onFinish) {
         if (onStart != null) { onStart(); }
+        if (tfs.Count == 0 && onFinish != null) { onFinish(); }
         for (var i = 0; i < tfs.Count; i++) {
             var tf = tfs[i];
             Sequence seq = DOTween.Sequence();
@@ -257,6 +261,7 @@ public class ListAnimHandlerCore {
     
     private static void DoEnterFromBottom(List<RectTransform> tfs, Action onStart, Action onFinish) {
         if (onStart != null) { onStart(); }
+        if (tfs.Count == 0 && onFinish != null) { onFinish(); }
         for (var i = 0; i < tfs.Count; i++) {
             var tf = tfs[i];
             var childHeight = tf.rect.height;

@@ -137,10 +137,10 @@ public class ListViewEx : MonoBehaviour {
         }
     }
     public GameObject Last {
-        // itemList.Count - 1 is used as a data index, not as a position in the pool.
+        // The item of the last data entry, null while it is scrolled out of the pooled range.
         get {
-            if (null != itemList) {
-                return GetItemByIndex(itemList.Count - 1);
+            if (null != datas) {
+                return GetItemByIndex(datas.Count - 1);
             }
             return null;
         }
@@ -238,7 +238,7 @@ public class ListViewEx : MonoBehaviour {
 
         // Passing an empty list with doRemove removes the old entries one by one. Each RemoveItem
         // call triggers its own refresh.
-        if (doRemove && null != datas && value.Count == 0) {
+        if (doRemove && null != datas && null != value && value.Count == 0) {
             while (datas.Count > 0) {
                 RemoveItem(datas[0]);
             }
@@ -772,7 +772,7 @@ public class ListViewEx : MonoBehaviour {
     /// returns null.
     /// </summary>
     public GameObject GetItemByIndex(int index) {
-        if (index < 0 || index >= Data.Count) {
+        if (null == Data || index < 0 || index >= Data.Count) {
             return null;
         }
         var node = itemList.First;

@@ -401,7 +401,7 @@ public class MsgDesUtils
     }
 
     /// <summary>
-    /// A length outside 0 to 100 returns null without reading the entries that follow.
+    /// A length outside 0 to 100 returns null; the entries of a longer path are still read past.
     /// </summary>
     public static List<int> ReadPathList(PacketReader reader)
     {
@@ -409,6 +409,10 @@ public class MsgDesUtils
         int n = reader.ReadInt8();
         if (n < 0 || n > 100)
         {
+            for (int i = 0; i < n; i++)
+            {
+                reader.ReadVarLenInt32();
+            }
             return null;
         }
 

@@ -253,7 +253,8 @@ public static class RectTransformUtils
     static public void SetButtonText2(this UnityEngine.UI.Button btn, string txt)
     {
         // Find looks only for a direct child named exactly "Text", not for deeper descendants.
-        UnityEngine.UI.Text text = btn.transform.Find("Text").GetComponent<UnityEngine.UI.Text>();
+        UnityEngine.Transform child = btn.transform.Find("Text");
+        UnityEngine.UI.Text text = child != null ? child.GetComponent<UnityEngine.UI.Text>() : null;
         if (text == null)
             return;
 

@@ -79,9 +79,15 @@ public class SpriteMgr{
             // does nothing.
             if(go == null){
                 LogMgr.I.Error("Can't find {0} from ab:{1}",assetName,abName);
+                rr.Dispose();
                 return;
             }
             var spriteAtlas = go.GetComponent<USpriteAtlas>();
+            if(spriteAtlas == null){
+                LogMgr.I.Error("It is not bind USpriteAtlas");
+                rr.Dispose();
+                return;
+            }
             spriteAtlas.UpdateSprite();
             info = new SpriteAtlasInfo();
             info.atlas = spriteAtlas;
@@ -125,11 +131,13 @@ public class SpriteMgr{
             var go = rr.Load<GameObject>(assetName);
             if(go == null){
                 LogMgr.I.Error("Can't find {0} from ab:{1}",assetName,abName);
+                rr.Dispose();
                 return null;
             }
             var spriteAtlas = go.GetComponent<USpriteAtlas>();
             if(spriteAtlas == null){
                 LogMgr.I.Error("It is not bind USpriteAtlas");
+                rr.Dispose();
                 return null;
             }
             spriteAtlas.UpdateSprite();

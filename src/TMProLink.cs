@@ -9,7 +9,7 @@ public class TMProLink : MonoBehaviour, IPointerDownHandler , IPointerClickHandl
 		if (callback == null)
 			return;
 		var mousePos = new Vector3(eventData.position.x, eventData.position.y, 0f);
-		var linkIndex = TMP_TextUtilities.FindIntersectingLink(text, mousePos, Camera.current);
+		var linkIndex = TMP_TextUtilities.FindIntersectingLink(text, mousePos, eventData.pressEventCamera);
 		// FindIntersectingLink returns -1 when the point is over no link, so taps on plain text
 		// are ignored.
 		if (linkIndex > -1) {

@@ -32,11 +32,14 @@ public static class Utils2
     public static bool IsValidNumber(string str)
     {
         char[] chs = str.ToCharArray();
+        if (chs.Length == 0)
+        {
+            return false;
+        }
         for (int i = 0; i < chs.Length; i++)
         {
             char ch = chs[i];
-            // char.IsNumber also accepts non-ASCII numerals, and an empty string returns true.
-            if (!char.IsNumber(ch))
+            if (ch < '0' || ch > '9')
             {
                 return false;
             }

@@ -84,12 +84,11 @@ public class VirtualScreen : MonoBehaviour
         if(MaxHeight != 0 && originHeight > MaxHeight)
         {
             // Example: originHeight 2000 and MaxHeight 1600 give y = -1000 + 1600 + 200 = 800 and
-            // height 400. U spans 600 to 1000, the top strip. Its width is MaxWidth, not
-            // originWidth.
+            // height 400. U spans 600 to 1000, the top strip, as wide as the play area.
             U.gameObject.SetActive2(true);
 
             (U.transform as RectTransform).anchoredPosition = new Vector2(0, -originHeight / 2 + MaxHeight + (originHeight - MaxHeight) / 2);
-            (U.transform as RectTransform).sizeDelta = new Vector2(MaxWidth, originHeight - MaxHeight);
+            (U.transform as RectTransform).sizeDelta = new Vector2(NormalizeRectSize(sizeDelta).x, originHeight - MaxHeight);
         }
         else
         {

@@ -100,6 +100,11 @@ public class AssetClosureTests
         Assert.True(finished);
         Assert.Equal(0f, music.volume);
 
+        // A track that can't be loaded plays nothing, then and on later frames.
+        mgr.SetBackgroundMusic("missing");
+        Run(0.1f);
+        Assert.False(music.isPlaying);
+
         mgr.Cleanup();
         Assert.False(music.isPlaying);
         mgr.PlaySound("sound_btn_touch");

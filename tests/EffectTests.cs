@@ -134,7 +134,8 @@ public class EffectTests
         player.playTime = 0.3f;
         player.sprites = new[] { new Sprite { name = "f0" }, new Sprite { name = "f1" }, new Sprite { name = "f2" } };
         int finished = 0;
-        player.OnFinish = () => finished++;
+        // The first finish plays the frames again.
+        player.OnFinish = () => { if (++finished == 1) player.Play(); };
         Time.timeScale = 0;
 
         player.Play();
@@ -144,9 +145,14 @@ public class EffectTests
         EngineLoop.Tick(0.1f);
         Assert.Equal("f2", image.sprite.name);
         EngineLoop.Tick(0.1f);
+        Assert.Equal("f0", image.sprite.name);
+        EngineLoop.Tick(0.1f);
+        Assert.Equal("f1", image.sprite.name);
+        EngineLoop.Tick(0.1f);
+        EngineLoop.Tick(0.1f);
         EngineLoop.Tick(0.1f);
         Assert.Equal("f2", image.sprite.name);
-        Assert.Equal(1, finished);
+        Assert.Equal(2, finished);
     }
 
     static List<UIVertex> Mesh(Graphic graphic)

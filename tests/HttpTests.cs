@@ -45,11 +45,11 @@ public class HttpTests : IDisposable
     }
 
     /// <summary>
-    /// Answers one request with Content-Length of the whole body, sending `sent` bytes of it in
-    /// `pieces` writes apart in time; when that is short of the body it waits for the client to
-    /// close.
+    /// Answers one request with the status and Content-Length of the whole body, sending `sent`
+    /// bytes of it in `pieces` writes apart in time; when that is short of the body it waits for
+    /// the client to close.
     /// </summary>
-    Thread Serve(int sent, int pieces)
+    Thread Serve(int sent, int pieces, string status = "200 OK")
     {
         var t = new Thread(() =>
         {
@@ -61,7 +61,7 @@ public class HttpTests : IDisposable
                     var head = new StringBuilder();
                     while (!head.ToString().EndsWith("\r\n\r\n"))
                         head.Append((char)s.ReadByte());
-                    byte[] h = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
+                    byte[] h = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
                     s.Write(h, 0, h.Length);
                     for (int i = 0; i < pieces; i++)
                     {
@@ -108,6 +108,17 @@ public class HttpTests : IDisposable
     }
 
     [Fact]
+    public void ADownloadLongerThanTheTimeoutEndsWholeWhileDataFlows()
+    {
+        Thread server = Serve(body.Length, 100);
+        var get = new HttpGetBytes(Url, 1);
+        Frames(() => get.IsDone);
+        Assert.Null(get.Error);
+        Assert.Equal(body, get.Bytes);
+        server.Join(5000);
+    }
+
+    [Fact]
     public void FileLandsWholeAndTheTemporaryFileIsGone()
     {
         string dir = Directory.CreateTempSubdirectory().FullName;
@@ -137,6 +148,25 @@ public class HttpTests : IDisposable
     }
 
     [Fact]
+    public void ErrorStatusIsAnErrorAndNothingIsSaved()
+    {
+        string dir = Directory.CreateTempSubdirectory().FullName;
+        Thread server = Serve(body.Length, 1, "404 Not Found");
+        var bytes = new HttpGetBytes(Url);
+        Frames(() => bytes.IsDone);
+        server.Join(5000);
+        server = Serve(body.Length, 1, "404 Not Found");
+        var file = new HttpGetFile(Url, Path.Combine(dir, "f.bin"), Path.Combine(dir, "f.tmp"));
+        Frames(() => file.IsDone);
+        Assert.Contains("404", bytes.Error.Message);
+        Assert.Null(bytes.Bytes);
+        Assert.Contains("404", file.Error.Message);
+        Assert.Empty(Directory.GetFiles(dir));
+        server.Join(5000);
+        Directory.Delete(dir, true);
+    }
+
+    [Fact]
     public void StalledServerTimesOutAndTheDownloadStops()
     {
         Thread server = Serve(1000, 1);
@@ -145,9 +175,18 @@ public class HttpTests : IDisposable
         Assert.False(get.IsDone);
         Frames(() => get.IsDone);
         Assert.True(get.IsDone);
-        Assert.Null(get.Error);
+        Assert.IsType<TimeoutException>(get.Error);
         Assert.Null(get.Bytes);
         Assert.True(server.Join(5000));
         Assert.True(closedByClient);
+
+        string dir = Directory.CreateTempSubdirectory().FullName;
+        server = Serve(1000, 1);
+        var file = new HttpGetFile(Url, Path.Combine(dir, "f.bin"), Path.Combine(dir, "f.tmp"), 1);
+        Frames(() => file.IsDone);
+        Assert.IsType<TimeoutException>(file.Error);
+        Assert.Empty(Directory.GetFiles(dir));
+        Assert.True(server.Join(5000));
+        Directory.Delete(dir, true);
     }
 }

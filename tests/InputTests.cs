@@ -135,10 +135,11 @@ public class InputTests
         obj.SetDragArea(area);
         var drags = 0;
         obj.onDrag.AddListener(e => drags++);
-        EngineLoop.Tick(0.02f);
-
         var centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
         Vector2 local;
+        Assert.True(area.GetPosition(centre, out local));
+        EngineLoop.Tick(0.02f);
+
         Assert.True(area.GetPosition(centre + new Vector2(30, -40), out local));
         Assert.Equal(30f, local.x, 2);
         Assert.Equal(-40f, local.y, 2);

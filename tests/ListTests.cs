@@ -165,6 +165,8 @@ public class ListTests
         });
         var scroll = list.GetComponent<ScrollRect>();
         var data = new List<string> { "a", "b" };
+        Assert.Null(list.First);
+        Assert.Null(list.Last);
         list.SetData(data);
         Assert.Equal(2, list.ContentTrans.Cast<Transform>().Count(t => t.gameObject.activeSelf));
 
@@ -187,7 +189,7 @@ public class ListTests
         Assert.True(scroll.vertical);
         Assert.False(scroll.horizontal);
 
-        list.ClearAll();
+        list.SetData(null);
         Assert.Equal(Vector2.zero, ((RectTransform)list.ContentTrans).sizeDelta);
         Assert.Equal(0, list.ContentTrans.Cast<Transform>().Count(t => t.gameObject.activeSelf));
         list.PreDestroy();
@@ -560,5 +562,6 @@ public class ListTests
         button.onClick.Invoke();
         Assert.Equal(11, clicks);
         Rect("Plain", null, 1, 1).gameObject.AddComponent<Image>().BindImageButtonCallback(() => clicks++);
+        Rect("Bare", null, 1, 1).gameObject.AddComponent<Button>().SetButtonText2("none");
     }
 }

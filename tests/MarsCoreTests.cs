@@ -119,11 +119,12 @@ public class MarsCoreTests
     }
 
     [Fact]
-    public void EncryptIntThrowsOnTampering()
+    public void EncryptIntEqualsItsValueAndThrowsOnTampering()
     {
         EncryptInt v = 41;
         v = v + 1;
         Assert.True(v == 42);
+        Assert.Contains((EncryptInt)42, new HashSet<EncryptInt> { v });
         string reported = null;
         EncryptInt.ValueCheckAbnormal = s => reported = s;
         object boxed = v;
@@ -139,10 +140,11 @@ public class MarsCoreTests
     public void PropertiesLoadsTextAndCommandLine()
     {
         var p = new Properties();
-        p.LoadFromText(new StringReader("# comment\n  name = x\\ty\nA\\=b:c\nport 80\n"));
+        p.LoadFromText(new StringReader("# comment\n  name = x\\ty\nA\\=b:c\nport 80\ndir = cache\\\n"));
         p.LoadFromCommandLine("run -Dport=81 -Dis_test=TRUE -Durl=a=b");
         Assert.Equal("x\ty", p.GetProperty("NAME", null));
         Assert.Equal("c", p.GetProperty("a=b", null));
+        Assert.Equal("cache\\", p.GetProperty("dir", null));
         Assert.Equal(81, p.GetPropertyInt("port", 0));
         Assert.Equal("a=b", p.GetProperty("url", null));
         Assert.True(p.IsTest());

@@ -191,7 +191,7 @@ public class NetworkTests : IDisposable
         w.WriteUint16(60000);
         w.WriteUint32(4000000000);
         w.WriteUint64(ulong.MaxValue);
-        w.WriteDouble(3);
+        w.WriteDouble(2.5);
         w.WriteString("héllo");
         w.WriteString2(new string('a', 300));
         w.WriteString4("four");
@@ -209,7 +209,7 @@ public class NetworkTests : IDisposable
         Assert.Equal(60000, r.ReadUint16());
         Assert.Equal(4000000000, r.ReadUint32());
         Assert.Equal(ulong.MaxValue, r.ReadUint64());
-        Assert.Equal(3.0, r.ReadDouble());
+        Assert.Equal(2.5, r.ReadDouble());
         Assert.Equal("héllo", r.ReadString());
         Assert.Equal(300, r.ReadString2().Length);
         Assert.Equal("four", r.ReadString4());
@@ -218,6 +218,7 @@ public class NetworkTests : IDisposable
         Assert.Equal(9, r.ReadUint8());
         Assert.Equal("{n: 1, s: \"t\"}", r.ReadDbase().ToString());
         Assert.Equal(r.Length, r.Seek);
+        Assert.Equal(-0.1, new PacketReader(BitConverter.GetBytes(-0.1)).ReadDouble());
         Assert.Throws<ArgumentException>(() => new PacketWriter().WriteString(new string('a', 256)));
     }
 

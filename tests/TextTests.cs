@@ -234,6 +234,21 @@ public class TextTests : IDisposable
     }
 
     [Fact]
+    public void DropText_WithoutACanvasShowsOnTheRootUICanvas()
+    {
+        var canvas = CameraCanvas();
+        var root = new GameObject("root");
+        root.SetActive(false);
+        GameRootBehaviour.I = root.AddComponent<GameRootBehaviour>();
+        GameRootBehaviour.I.UICanvas = canvas;
+        DropText.CreateWithoutOutline("7", new Vector3(1, 2, 0), DropTextPopUpType.POPUP_UP, false, null);
+        GameRootBehaviour.I = null;
+        var go = GameObject.Find("DropText");
+        Assert.Same(canvas.transform, go.transform.parent);
+        Assert.Equal(108f, go.transform.localPosition.x, 2);
+    }
+
+    [Fact]
     public void DropText_ArtNumberDamagePopsRecoveryDriftsUp()
     {
         var canvas = CameraCanvas();
@@ -317,5 +332,13 @@ public class TextTests : IDisposable
             ExecuteEvents.Execute(go, data, ExecuteEvents.pointerClickHandler);
         }
         Assert.Equal(new[] { "shop", "bag" }, got);
+
+        // On a canvas drawn by a camera the tap is mapped through the press camera.
+        var cam = CameraCanvas().worldCamera;
+        go.transform.position = Vector3.zero;
+        tmp.textInfo.linkInfo[1].area = new Rect(0.5f, -0.5f, 1, 1);
+        var press = new PointerEventData(es) { position = new Vector2(Screen.width / 2f + 108, Screen.height / 2f), pressEventCamera = cam };
+        ExecuteEvents.Execute(go, press, ExecuteEvents.pointerClickHandler);
+        Assert.Equal(new[] { "shop", "bag", "bag" }, got);
     }
 }

@@ -38,7 +38,7 @@ namespace ILRuntime.Runtime.Enviorment
 
         public DelegateManager DelegateManager { get; private set; }
 
-        /// <summary>The script assembly's types by full name.</summary>
+        /// <summary>The script assembly's types, and the host types looked up, by full name.</summary>
         public Dictionary<string, IType> LoadedTypes { get { return mapType; } }
 
         public void LoadAssembly(Stream stream)
@@ -66,7 +66,7 @@ namespace ILRuntime.Runtime.Enviorment
             if (mapType.TryGetValue(t.FullName, out res) && res.TypeForCLR == t)
                 return res;
             if (!clrTypes.TryGetValue(t, out res))
-                clrTypes[t] = res = new CLRType(t, this);
+                clrTypes[t] = mapType[t.FullName] = res = new CLRType(t, this);
             return res;
         }
 

@@ -37,6 +37,12 @@ public partial class Object
             EngineLoop.ScheduleDestroy(obj, t);
     }
 
+    public static void DestroyImmediate(Object obj)
+    {
+        if (!IsNull(obj))
+            EngineLoop.DestroyNow(obj);
+    }
+
     public static void DontDestroyOnLoad(Object target)
     {
         GameObject go = target as GameObject ?? (target as Component)?.gameObject;

@@ -178,9 +178,8 @@ namespace Mars.Core
 
         public override bool Equals(object obj)
         {
-            // This compares the unmasked int with obj. It is true only when obj holds an equal
-            // boxed int.
-            return ((int) this).Equals(obj);
+            // This compares the unmasked int with obj, a boxed int or EncryptInt.
+            return obj is EncryptInt ? this == (EncryptInt) obj : ((int) this).Equals(obj);
         }
 
         public override int GetHashCode()

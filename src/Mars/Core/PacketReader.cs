@@ -134,9 +134,8 @@ namespace Mars.Core
         public double ReadDouble()
         {
             var result = ReadUint64();
-            // This is a numeric conversion of the integer value, not a reinterpretation of IEEE
-            // bits. An input of 3 yields 3.0.
-            return (double)result;
+            // The eight bytes are the IEEE bits of the double.
+            return BitConverter.Int64BitsToDouble((long)result);
         }
 
         public byte[] ReadBuffer()

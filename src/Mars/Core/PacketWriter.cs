@@ -65,12 +65,9 @@ namespace Mars.Core
             WriteLittleEndian(value, 8);
         }
 
-        /// <summary>
-        /// PacketReader.ReadDouble converts a 64-bit integer, so the fraction is dropped here.
-        /// </summary>
         public void WriteDouble(double value)
         {
-            WriteUint64((ulong)value);
+            WriteUint64((ulong)BitConverter.DoubleToInt64Bits(value));
         }
 
         public void WriteBuffer(byte[] value)

@@ -234,7 +234,8 @@ namespace Mars.Core
             while (off < end)
             {
                 aChar = inChars[off++];
-                if (aChar == '\\')
+                // A backslash that ends the slice is kept as it is.
+                if (aChar == '\\' && off < end)
                 {
                     aChar = inChars[off++];
                     if (aChar == 'u')
@@ -358,8 +359,10 @@ namespace Mars.Core
         /// <returns></returns>
         public bool Contains(string key)
         {
-            // This read does not take the lock that writes use.
-            return Props.ContainsKey(key);
+            lock (Props)
+            {
+                return Props.ContainsKey(key);
+            }
         }
 
         /// <summary>

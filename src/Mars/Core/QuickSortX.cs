@@ -132,7 +132,8 @@ namespace Mars.Core
 
         public static void _QuickSortX(ValueInfo[] values, int left, int right, bool ascend = true)
         {
-            _SortX(values, ValueInfo.Compare, left, right, ascend);
+            // Descending order turns the index tie-break round too, so equal scores keep their order.
+            _SortX(values, ascend ? ValueInfo.Compare : (lhs, rhs) => lhs.compareValue == rhs.compareValue ? rhs.index - lhs.index : ValueInfo.Compare(lhs, rhs), left, right, ascend);
         }
 
         /// <summary>

@@ -37,6 +37,8 @@ public class RingBuffer {
     /// </summary>
     public void Write(byte[] src, int offset, int count)
     {
+        if (count == 0)
+            return;
         lock (cs) {
             // Must run before windex is read. Growing resets rindex to 0, which moves the write
             // position.

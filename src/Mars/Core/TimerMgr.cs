@@ -45,7 +45,10 @@ namespace Mars.Core
 
         public bool GetTimer(int timerId)
         {
-            return this.timerDic.ContainsKey((long) timerId);
+            lock (this.timerDic)
+            {
+                return this.timerDic.ContainsKey((long) timerId);
+            }
         }
 
         /// <summary>
@@ -167,20 +170,19 @@ namespace Mars.Core
                         list = new List<IntTimer>();
                     }
                     list.Add(byIndex);
-                    if (!byIndex.isDisposed)
-                    {
-                        this.timerDic.Remove((long) timerId);
-                    }
                 }
             }
             // Callbacks run after the lock is released. A callback can call SetTimer or
-            // DeleteTimer without holding up other threads that use the lock.
+            // DeleteTimer without holding up other threads that use the lock. Each timer leaves
+            // the table just before its callback, so one deleted by an earlier callback of this
+            // pass does not fire.
             if (list != null)
             {
                 foreach (IntTimer timer2 in list)
                 {
-                    if (timer2 != null)
+                    if (timer2 != null && !timer2.isDisposed)
                     {
+                        this.DeleteTimer(timer2.timerId);
                         timer2.OnTimer();
                     }
                 }

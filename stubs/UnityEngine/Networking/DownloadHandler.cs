@@ -13,11 +13,11 @@ namespace UnityEngine.Networking
         }
 
         /// <summary>
-        /// A negative value lets UnityWebRequest work the progress out from the bytes received.
+        /// What UnityWebRequest.downloadProgress returns while the request runs.
         /// </summary>
         protected virtual float GetProgress()
         {
-            return -1f;
+            return 0f;
         }
 
         protected virtual void CompleteContent()

@@ -17,6 +17,7 @@ namespace UnityEngine.Networking
         public DownloadHandler downloadHandler { get; set; }
         public bool isDone { get; private set; }
         public bool isNetworkError { get; private set; }
+        public bool isHttpError { get; private set; }
         public string error { get; private set; }
 
         CancellationTokenSource cancel = new CancellationTokenSource();
@@ -38,8 +39,8 @@ namespace UnityEngine.Networking
         }
 
         /// <summary>
-        /// The handler's own progress when it gives one (not negative), else the share of the
-        /// announced length received so far (0 while unknown); 1 once done.
+        /// What the script handler reports, or with no handler the share of the announced length
+        /// received so far (0 while unknown); 1 once done.
         /// </summary>
         public float downloadProgress
         {
@@ -47,9 +48,8 @@ namespace UnityEngine.Networking
             {
                 if (isDone)
                     return 1f;
-                float p = downloadHandler != null ? downloadHandler.Progress() : -1f;
-                if (p >= 0f)
-                    return p;
+                if (downloadHandler != null)
+                    return downloadHandler.Progress();
                 long length = Interlocked.Read(ref contentLength);
                 return length > 0 ? (float)received / length : 0f;
             }
@@ -75,7 +75,10 @@ namespace UnityEngine.Networking
                     while ((n = await body.ReadAsync(buffer, 0, buffer.Length, cancel.Token)) > 0)
                         chunks.Enqueue(buffer[..n]);
                     if (!response.IsSuccessStatusCode)
+                    {
+                        isHttpError = true;
                         error = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
+                    }
                 }
             }
             catch (Exception e)
