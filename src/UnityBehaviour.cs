@@ -154,7 +154,7 @@ public class UnityBehaviour : MonoBehaviour
 		for (int i = 0; i < this.mixedInvoker.Length; i++) {
 			// Delegates are compared by equality and the first match wins. An action scheduled
 			// twice is cancelled one slot per call.
-			if (null != this.mixedInvoker[i] && (System.Delegate)this.mixedInvoker[i].Action == (System.Delegate)action) {
+			if (null != this.mixedInvoker[i] && this.mixedInvoker[i].Action == action) {
 				return this.mixedInvoker[i];
 			}
 		}

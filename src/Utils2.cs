@@ -129,7 +129,7 @@ public static class Utils2
 
     public static int GetIntValue(Int64 basic, int percent, int ratio = 100)
     {
-        Int64 result = basic * (Int64)percent;
+        Int64 result = basic * percent;
         return (int)(result / ratio);
     }
 

@@ -47,7 +47,7 @@ namespace Mars.Core
         {
             lock (this.timerDic)
             {
-                return this.timerDic.ContainsKey((long) timerId);
+                return this.timerDic.ContainsKey(timerId);
             }
         }
 
@@ -60,9 +60,9 @@ namespace Mars.Core
             lock (this.timerDic)
             {
                 IntTimer timer;
-                if (this.timerDic.TryGetValue((long) timerId, out timer))
+                if (this.timerDic.TryGetValue(timerId, out timer))
                 {
-                    this.timerDic.Remove((long) timerId);
+                    this.timerDic.Remove(timerId);
                     this.schedList.Remove(timer);
                     timer.isDisposed = true;
                 }
@@ -134,7 +134,7 @@ namespace Mars.Core
                     state = _state,
                     timeDebugger = this.timerDebugger
                 };
-                this.timerDic.Add((long) timer2.timerId, timer2);
+                this.timerDic.Add(timer2.timerId, timer2);
                 this.schedList.Add(timer2, timer2);
                 return timer2.timerId;
             }
