@@ -245,10 +245,9 @@ public static class Utils2
     public static SpeedUpData GetSpeedUpValue(Int64 lastTime, Int64 now, Int64 period, SpeedUpData[] datas)
     {
         //计算之前的可以操作时间和操作总时间
-        Int64 p = period;
         int result = 0;
         //第一个经过的节点
-        Int64 clacNodeTime = lastTime + p;
+        Int64 clacNodeTime = lastTime + period;
         //第一个节点以后没有经过任何固定节点
         if (clacNodeTime > now)
         {
@@ -291,7 +290,7 @@ public static class Utils2
 
         // Rounds down to whole periods after lastTime. Example: lastTime 100, period 30, end 175:
         // 75/30 = 2, so 160.
-        Int64 c = lastTime + (lastEfectNodeTime - lastTime) / p * p;
+        Int64 c = lastTime + (lastEfectNodeTime - lastTime) / period * period;
         return new SpeedUpData("result", c, result);
     }
 

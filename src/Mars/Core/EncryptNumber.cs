@@ -220,8 +220,7 @@ namespace Mars.Core
 
         public static void Encrypt(double srcValue, out long encryptValue, out long checkValue)
         {
-            long num = BitConverter.DoubleToInt64Bits(srcValue);
-            Encrypt(num, out encryptValue, out checkValue);
+            Encrypt(BitConverter.DoubleToInt64Bits(srcValue), out encryptValue, out checkValue);
         }
 
         public static void Encrypt(int srcValue, out int encryptValue, out int checkValue)
@@ -278,8 +277,7 @@ namespace Mars.Core
 
         public static double DecryptDouble(long encryptValue, long checkValue)
         {
-            long num = DecryptLong(encryptValue, checkValue);
-            return BitConverter.Int64BitsToDouble(num);
+            return BitConverter.Int64BitsToDouble(DecryptLong(encryptValue, checkValue));
         }
 
         public static float DecryptFloat(int encryptValue, int checkValue)

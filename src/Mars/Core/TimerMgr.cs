@@ -19,7 +19,6 @@ namespace Mars.Core
 
         public TimerMgr(Func<long> callback = null)
         {
-            this.timerDic = new Dictionary<long, IntTimer>();
             this.callback = callback;
             this.schedList = new SortedList(new IntComparer());
             this.timerDic = new Dictionary<long, IntTimer>();
@@ -164,7 +163,6 @@ namespace Mars.Core
                         break;
                     }
                     this.schedList.RemoveAt(0);
-                    int timerId = byIndex.timerId;
                     if (list == null)
                     {
                         list = new List<IntTimer>();
