@@ -38,19 +38,19 @@ public class TimeMgr
     public long GetMicroSecond()
     {
         long now = LocalDateMgr.GetMicroSecond();
-        long e = now - clientStartTick;
+        long elapsed = now - clientStartTick;
 
-        long s = this.serverStartTick + e + DateMgr.Game.ShiftTimeValue * 1000;
-        // With a time scale above 1, time after the scale start runs faster. Example: start 100, s
-        // 110, scale 3 gives 100 + 10*3 = 130 (both in the same unit).
+        long serverTime = this.serverStartTick + elapsed + DateMgr.Game.ShiftTimeValue * 1000;
+        // With a time scale above 1, time after the scale start runs faster. Example: start 100,
+        // serverTime 110, scale 3 gives 100 + 10*3 = 130 (both in the same unit).
         if (DateMgr.Game.TimeScale <= 1)
-            return s;
+            return serverTime;
 
-        if (s <= DateMgr.Game.StartTimeOfSetScale * 1000)
-            return s;
+        if (serverTime <= DateMgr.Game.StartTimeOfSetScale * 1000)
+            return serverTime;
 
 
-        return (s - DateMgr.Game.StartTimeOfSetScale * 1000) * DateMgr.Game.TimeScale + DateMgr.Game.StartTimeOfSetScale * 1000;
+        return (serverTime - DateMgr.Game.StartTimeOfSetScale * 1000) * DateMgr.Game.TimeScale + DateMgr.Game.StartTimeOfSetScale * 1000;
     }
 
     public void SetServerTimeInfo(long time)

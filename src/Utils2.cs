@@ -178,20 +178,20 @@ public static class Utils2
 
         if (total + value > limit)
         {
-            int _1 = limit - total;
-            int _2 = total % step;
+            int added = limit - total;
+            int progress = total % step;
 
-            output += (_1 + _2) / step * unit;
-            total += _1;
-            value -= _1;
+            output += (added + progress) / step * unit;
+            total += added;
+            value -= added;
             return true;
         }
 
         // Example: step 10, unit 5, total 7, value 15: (15+7)/10 = 2 boundaries (10 and 20),
         // output += 10, total 22.
-        int _3 = total % step;
+        int stepProgress = total % step;
 
-        output += (value + _3) / step * unit;
+        output += (value + stepProgress) / step * unit;
         total += value;
         value = 0;
         return total >= limit;
@@ -214,18 +214,18 @@ public static class Utils2
 
         if (total + value > limit)
         {
-            Int64 _1 = limit - total;
-            int _2 = (int)(total % step);
+            Int64 added = limit - total;
+            int progress = (int)(total % step);
 
-            output += (_1 + _2) / step * unit;
-            total += _1;
-            value -= _1;
+            output += (added + progress) / step * unit;
+            total += added;
+            value -= added;
             return true;
         }
 
-        int _3 = (int)(total % step);
+        int stepProgress = (int)(total % step);
 
-        output += (value + _3) / step * unit;
+        output += (value + stepProgress) / step * unit;
         total += value;
         value = 0;
         return total >= limit;

@@ -283,19 +283,19 @@ namespace Mars.Core
         public static float DecryptFloat(int encryptValue, int checkValue)
         {
             // This reinterprets the bits as a float rather than converting numerically.
-            float num = BitConverter.ToSingle(BitConverter.GetBytes(encryptValue ^ valueSeed), 0);
-            float num2 = BitConverter.ToSingle(BitConverter.GetBytes(checkValue ^ checkValueSeed), 0);
+            float value = BitConverter.ToSingle(BitConverter.GetBytes(encryptValue ^ valueSeed), 0);
+            float check = BitConverter.ToSingle(BitConverter.GetBytes(checkValue ^ checkValueSeed), 0);
             // NaN never equals itself, so a pair where both copies unmask to NaN passes. A
             // mismatch where only one side is NaN still throws.
-            if (num != num2)
+            if (value != check)
             {
-                if (!Single.IsNaN(num) || !Single.IsNaN(num2))
+                if (!Single.IsNaN(value) || !Single.IsNaN(check))
                 {
                     EncryptValueUtils.ThrowException();
                 }
             }
 
-            return num;
+            return value;
         }
     }
 

@@ -76,9 +76,9 @@ namespace Mars.Core
                 // enumeration of the live dictionary. Re-entering the same lock inside DeleteTimer
                 // is allowed.
                 List<long> list = new List<long>(this.timerDic.Keys);
-                foreach (long num in list)
+                foreach (long timerId in list)
                 {
-                    this.DeleteTimer((int) num);
+                    this.DeleteTimer((int) timerId);
                 }
             }
         }
@@ -123,7 +123,7 @@ namespace Mars.Core
                 // Creation time comes from the same clock Schedule reads, so due times and the
                 // current time are comparable.
                 long now = this.GetMicroSecond();
-                IntTimer timer2 = new IntTimer {
+                IntTimer timer = new IntTimer {
                     timerId = BuildTimerId(),
                     timerName = _timerName,
                     crTime = now,
@@ -133,9 +133,9 @@ namespace Mars.Core
                     state = _state,
                     timeDebugger = this.timerDebugger
                 };
-                this.timerDic.Add(timer2.timerId, timer2);
-                this.schedList.Add(timer2, timer2);
-                return timer2.timerId;
+                this.timerDic.Add(timer.timerId, timer);
+                this.schedList.Add(timer, timer);
+                return timer.timerId;
             }
         }
 
@@ -157,8 +157,8 @@ namespace Mars.Core
                     {
                         break;
                     }
-                    IntTimer byIndex = (IntTimer) this.schedList.GetByIndex(0);
-                    if (byIndex.nextTime > now)
+                    IntTimer timer = (IntTimer) this.schedList.GetByIndex(0);
+                    if (timer.nextTime > now)
                     {
                         break;
                     }
@@ -167,7 +167,7 @@ namespace Mars.Core
                     {
                         list = new List<IntTimer>();
                     }
-                    list.Add(byIndex);
+                    list.Add(timer);
                 }
             }
             // Callbacks run after the lock is released. A callback can call SetTimer or
@@ -176,12 +176,12 @@ namespace Mars.Core
             // pass does not fire.
             if (list != null)
             {
-                foreach (IntTimer timer2 in list)
+                foreach (IntTimer timer in list)
                 {
-                    if (timer2 != null && !timer2.isDisposed)
+                    if (timer != null && !timer.isDisposed)
                     {
-                        this.DeleteTimer(timer2.timerId);
-                        timer2.OnTimer();
+                        this.DeleteTimer(timer.timerId);
+                        timer.OnTimer();
                     }
                 }
             }
@@ -211,36 +211,36 @@ namespace Mars.Core
         {
             public int Compare(object x, object y)
             {
-                IntTimer timer = x as IntTimer;
-                IntTimer timer2 = y as IntTimer;
-                if (timer == null)
+                IntTimer lhs = x as IntTimer;
+                IntTimer rhs = y as IntTimer;
+                if (lhs == null)
                 {
                     return -1;
                 }
-                if (timer2 == null)
+                if (rhs == null)
                 {
                     return 1;
                 }
-                if (timer == timer2)
+                if (lhs == rhs)
                 {
                     return 0;
                 }
                 // Comparing the sign of the difference keeps results within -1..1; e.g. due 5200
                 // vs 5100 gives 100, so 1.
-                long num = timer.nextTime - timer2.nextTime;
-                if (num != 0L)
+                long diff = lhs.nextTime - rhs.nextTime;
+                if (diff != 0L)
                 {
-                    return ((num <= 0L) ? -1 : 1);
+                    return ((diff <= 0L) ? -1 : 1);
                 }
-                num = timer.crTime - timer2.crTime;
-                if (num != 0L)
+                diff = lhs.crTime - rhs.crTime;
+                if (diff != 0L)
                 {
-                    return ((num <= 0L) ? -1 : 1);
+                    return ((diff <= 0L) ? -1 : 1);
                 }
-                num = timer.timerId - timer2.timerId;
-                if (num != 0L)
+                diff = lhs.timerId - rhs.timerId;
+                if (diff != 0L)
                 {
-                    return ((num <= 0L) ? -1 : 1);
+                    return ((diff <= 0L) ? -1 : 1);
                 }
                 return 0;
             }

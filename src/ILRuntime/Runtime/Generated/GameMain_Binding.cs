@@ -181,16 +181,16 @@ namespace ILRuntime.Runtime.Generated
         {
             AppDomain domain = __intp.AppDomain;
             StackObject* ptr;
-            // Slot order mirrors the script-side call StartBuyly(zone_id, zone_key): zone_key was
-            // pushed last, so it is at __esp-1 and zone_id at __esp-2.
+            // Slot order mirrors the script-side call StartBuyly(localVersion, remoteVersion):
+            // remoteVersion was pushed last, so it is at __esp-1 and localVersion at __esp-2.
             StackObject* ret = ILIntepreter.Minus(__esp, 3);
 
             ptr = ILIntepreter.Minus(__esp, 1);
-            string zone_key = (string)typeof(string).CheckCLRTypes(StackObject.ToObject(ptr, domain, __mStack));
+            string remoteVersion = (string)typeof(string).CheckCLRTypes(StackObject.ToObject(ptr, domain, __mStack));
             __intp.Free(ptr);
 
             ptr = ILIntepreter.Minus(__esp, 2);
-            string zone_id = (string)typeof(string).CheckCLRTypes(StackObject.ToObject(ptr, domain, __mStack));
+            string localVersion = (string)typeof(string).CheckCLRTypes(StackObject.ToObject(ptr, domain, __mStack));
             __intp.Free(ptr);
 
             ptr = ILIntepreter.Minus(__esp, 3);
@@ -199,7 +199,7 @@ namespace ILRuntime.Runtime.Generated
 
             // Arguments are passed in declared order even though they were read in reverse; keep
             // the names matched to their slots when editing.
-            instance.StartBuyly(zone_id, zone_key);
+            instance.StartBuyly(localVersion, remoteVersion);
             return ret;
         }
 
