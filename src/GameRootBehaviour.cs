@@ -114,7 +114,7 @@ public class GameRootBehaviour : ILRootBehaviour
     /// </summary>
     protected override void Start()
     {
-        global::Mars.Core.TimerMgr.I = new global::Mars.Core.TimerMgr(() => (long)(Time.realtimeSinceStartup * 1000));
+        global::Mars.Core.TimerMgr.I = new global::Mars.Core.TimerMgr(() => (long)(Time.realtimeSinceStartup * TimeMgr.ONE_SEC));
 
         // These paths and the script name are set before base.Start runs.
         AssemblyPath = "cfg2/cfg2.bytes";

@@ -28,7 +28,7 @@ public class TimeMgr
 
     public long GetTime()
     {
-        return this.GetMicroSecond() / 1000;
+        return this.GetMicroSecond() / ONE_SEC;
     }
 
     /// <summary>
@@ -40,17 +40,17 @@ public class TimeMgr
         long now = LocalDateMgr.GetMicroSecond();
         long elapsed = now - clientStartTick;
 
-        long serverTime = this.serverStartTick + elapsed + DateMgr.Game.ShiftTimeValue * 1000;
+        long serverTime = this.serverStartTick + elapsed + DateMgr.Game.ShiftTimeValue * ONE_SEC;
         // With a time scale above 1, time after the scale start runs faster. Example: start 100,
         // serverTime 110, scale 3 gives 100 + 10*3 = 130 (both in the same unit).
         if (DateMgr.Game.TimeScale <= 1)
             return serverTime;
 
-        if (serverTime <= DateMgr.Game.StartTimeOfSetScale * 1000)
+        if (serverTime <= DateMgr.Game.StartTimeOfSetScale * ONE_SEC)
             return serverTime;
 
 
-        return (serverTime - DateMgr.Game.StartTimeOfSetScale * 1000) * DateMgr.Game.TimeScale + DateMgr.Game.StartTimeOfSetScale * 1000;
+        return (serverTime - DateMgr.Game.StartTimeOfSetScale * ONE_SEC) * DateMgr.Game.TimeScale + DateMgr.Game.StartTimeOfSetScale * ONE_SEC;
     }
 
     public void SetServerTimeInfo(long time)

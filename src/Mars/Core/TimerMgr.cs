@@ -283,7 +283,7 @@ namespace Mars.Core
                     {
                         LogMgr.I.Exception(exception);
                     }
-                    this.timeDebugger.End(this.onTimer, timerName, 0x3e8);
+                    this.timeDebugger.End(this.onTimer, timerName, 1000);
                 }
             }
         }
