@@ -69,7 +69,7 @@ namespace NetLib
         private void RemoveTimeoutRequest()
         {
             int tick = TickMgr.NowInSecs;
-            LinkedList<int> timerCts = null;
+            LinkedList<int> timedOutCookies = null;
             // Expired cookies are collected first and removed afterwards, because RequestTimeout
             // removes from requestDic and that cannot be done while enumerating it.
             foreach (KeyValuePair<int, RpcRequestInfo> kvp in requestDic)
@@ -77,15 +77,15 @@ namespace NetLib
                 RpcRequestInfo info = kvp.Value;
                 if (info.Deadline < tick)
                 {
-                    if (timerCts == null)
-                        timerCts = new LinkedList<int>();
-                    timerCts.AddLast(kvp.Key);
+                    if (timedOutCookies == null)
+                        timedOutCookies = new LinkedList<int>();
+                    timedOutCookies.AddLast(kvp.Key);
                 }
             }
 
-            if (null != timerCts)
+            if (null != timedOutCookies)
             {
-                foreach (int cookie in timerCts)
+                foreach (int cookie in timedOutCookies)
                 {
                     RequestTimeout(cookie);
                 }
