@@ -191,7 +191,7 @@ public class MsgDesUtils
 
         // The count is one unsigned byte, so one list holds at most 255 entries. Entries are
         // packed back to back and must be decoded in order.
-        int count = (int)reader.ReadUint8();
+        int count = reader.ReadUint8();
         Dbase[] arr = new Dbase[count];
         for (int i = 0; i < count; i++)
         {
@@ -233,7 +233,7 @@ public class MsgDesUtils
             return null;
         }
 
-        int count = (int)reader.ReadUint8();
+        int count = reader.ReadUint8();
         // An empty disappear list yields null, the same as an empty packet, so callers cannot tell
         // the two apart.
         if (count == 0)

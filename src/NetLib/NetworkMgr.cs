@@ -156,7 +156,7 @@ namespace NetLib
             info.Callback = callback;
             info.RequestArgs = args;
             info.Cookie = BuildCookie();
-            info.Deadline = (int)(timeout + Mars.Core.TickMgr.NowInSecs);
+            info.Deadline = timeout + Mars.Core.TickMgr.NowInSecs;
 
             // Add throws if the cookie is still pending, which can happen only after the counter
             // wraps around.
