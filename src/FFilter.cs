@@ -571,8 +571,7 @@ public class RegexFilter
 
     public static ThreadingRegex CreateThreadingRegex(RegexFilter filter)
     {
-        var c = CurrThreadingRegexName;
-        if (c == "default")
+        if (CurrThreadingRegexName == "default")
         {
             return new ThreadingRegex(filter);
         }

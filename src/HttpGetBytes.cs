@@ -84,8 +84,7 @@ public class HttpGetBytes : IEnumerator
 
         public static ResponseHandler Create() 
         {
-            ResponseHandler ret = new ResponseHandler();
-            return ret;
+            return new ResponseHandler();
         }
 
         public byte[] data = null;

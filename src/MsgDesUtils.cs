@@ -174,9 +174,7 @@ public class MsgDesUtils
             return null;
         }
 
-        Dbase args = ReadMsgAppearData(reader);
-
-        return args;
+        return ReadMsgAppearData(reader);
     }
 
     /// <summary>
@@ -221,9 +219,7 @@ public class MsgDesUtils
             return null;
         }
 
-        Dbase args = ReadDisappearData(reader);
-
-        return args;
+        return ReadDisappearData(reader);
     }
 
     public static Dbase MSG_DISAPPEAR_LIST_DESER(PacketReader reader)
