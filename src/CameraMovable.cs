@@ -293,7 +293,7 @@ public class CameraMovable
         // which is also height over width.
         float standard = 16.0f / 9;
         //这个是就是实际比例
-        float now_apsect = 1.0f * screenSize.y / screenSize.x;
+        float now_apsect = screenSize.y / screenSize.x;
 
         //根据美术标准原画 16：9 进行相机orthographicSize的调整。   保持原画角度的完整显示。
         //当原画比例大于16：9的比例的时候。   当前屏幕的width=720（基准）；   根据比例  height同比例缩放

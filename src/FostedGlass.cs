@@ -88,7 +88,7 @@ public class FostedGlass : MonoBehaviour
         }
         // Scales spread to the reduced resolution, e.g. DownSampleNum 2 gives 1/4, so spread 2.5
         // becomes 0.625.
-        float widthMod = 1.0f / (1.0f * (1 << DownSampleNum));
+        float widthMod = 1.0f / (1 << DownSampleNum);
         material.SetFloat("_DownSampleValue", BlurSpreadSize * widthMod);
         sourceTexture.filterMode = FilterMode.Bilinear;         //设置过滤模式为双线性插值
 
@@ -105,7 +105,7 @@ public class FostedGlass : MonoBehaviour
         // iterations only the downsampled image is output.
         for (int i = 0; i < BlurIterations; i++)
         {
-            float iterationOffs = (i * 1.0f);
+            float iterationOffs = i;
             material.SetFloat("_DownSampleValue", BlurSpreadSize * widthMod + iterationOffs);   //在原有基础上加上迭代偏移量
 
             // vertical blur

@@ -863,7 +863,7 @@ public class ListViewEx : MonoBehaviour {
                 } else {
                     int size = totalRow - ShowRow;
                     for (int i = 0; i <= size; i++) {
-                        verticalNormalizedSteps.Add(((float)(size - i)) / (float)size);
+                        verticalNormalizedSteps.Add((float)(size - i) / size);
                     }
                 }
             } else {
@@ -887,7 +887,7 @@ public class ListViewEx : MonoBehaviour {
                 } else {
                     int size = totalCol - ShowCol;
                     for (int i = 0; i <= size; i++) {
-                        horizontalNormalizedSteps.Add(((float)i) / (float)size);
+                        horizontalNormalizedSteps.Add((float)i / size);
                     }
                 }
             } else {

@@ -41,7 +41,7 @@ public class SceenMatchExtendMode : MonoBehaviour
 			screnSize = new Vector2(VirtualScreen.I.width, VirtualScreen.I.height);
 		}
 		
-		float sceenRatio = ((float)screnSize.y) / ((float)screnSize.x);
+		float sceenRatio = screnSize.y / screnSize.x;
 		if (sceenRatio >= standardPhoneNumberRatio)
 		{
 			// With refSize 6.4 the half-width is 3.6; on a 1080x2400 screen the half-height
