@@ -93,8 +93,7 @@ public class DropText
 
     IEnumerator PopUpDropTextDamage(DropAttribute dropAttribute)
     {       
-        bool isWarning = dropAttribute.isWarning;
-        float maxScale = isWarning ? 0.5f : 0.3f;
+        float maxScale = dropAttribute.isWarning ? 0.5f : 0.3f;
         float f = 0;
         while (f < maxScale)
         {
@@ -130,21 +129,19 @@ public class DropText
     #region Create DropText
     public static DropText CreateWithOutline(string amount, Vector3 worldPosition, int dropType, Color outlineColor, bool warning,Transform parent, Canvas canvas)
     {
-        var position = worldPosition;
         GameObject gameObject = GameObject.Instantiate(ResourceEx.LoadMainAssetPermanent("Prefabs/UI/DropLifeOutlineRichText") as GameObject);
         gameObject.name = "DropText";
         DropText dropText = new DropText(gameObject, canvas);
-        dropText.Init(amount, position, dropType, true, outlineColor, warning, parent);
+        dropText.Init(amount, worldPosition, dropType, true, outlineColor, warning, parent);
         return dropText;
     }
 
     public static DropText CreateWithoutOutline(string amount, Vector3 worldPosition, int dropType, bool warning, Transform parent, Canvas canvas = null)
     {
-        var position = worldPosition;
         GameObject gameObject = GameObject.Instantiate(ResourceEx.LoadMainAssetPermanent("Prefabs/UI/DropLifeRichText") as GameObject);
         gameObject.name = "DropText";
         DropText dropText = new DropText(gameObject, canvas);
-        dropText.Init(amount, position, dropType, false, Color.red, warning, parent);
+        dropText.Init(amount, worldPosition, dropType, false, Color.red, warning, parent);
         return dropText;
     }
 
@@ -175,23 +172,21 @@ public class DropText
 
     private static DropText CreateArtDamageNumber(long amount, Vector3 worldPosition, int dropType, Color outlineColor, bool warning, Transform parent, Canvas canvas)
     {
-        var position = worldPosition;
         GameObject gameObject = GameObject.Instantiate(ResourceEx.LoadMainAssetPermanent("Prefabs/UI/DropArtDamageNumber") as GameObject);
         gameObject.name = "DropText";
         DropText dropText = new DropText(gameObject, canvas);
         // The minus sign comes from the number itself, since amount is negative here.
-        dropText.Init(amount + string.Empty, position, dropType, false, outlineColor, warning, parent);
+        dropText.Init(amount + string.Empty, worldPosition, dropType, false, outlineColor, warning, parent);
         return dropText;
     }
 
     //创建回复数字
     private static DropText CreateArtRecoverNumber(long amount, Vector3 worldPosition, int dropType, Color outlineColor, bool warning, Transform parent, Canvas canvas = null)
     {
-        var position = worldPosition;
         GameObject gameObject = GameObject.Instantiate(ResourceEx.LoadMainAssetPermanent("Prefabs/UI/DropArtRecoverNumber") as GameObject);
         gameObject.name = "DropText";
         DropText dropText = new DropText(gameObject, canvas);
-        dropText.Init("+" + amount, position, dropType, false, outlineColor, warning, parent);
+        dropText.Init("+" + amount, worldPosition, dropType, false, outlineColor, warning, parent);
         return dropText;
     }
     #endregion

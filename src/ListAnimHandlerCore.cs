@@ -39,7 +39,6 @@ public class ListAnimHandlerCore {
         for (var i = 0; i < parent.childCount; i++) {
             var tf = parent.GetChild(i) as RectTransform;
             if (vertical) {
-                var childWidth = tf.rect.width;
                 var tfLocalPos = tf.localPosition;
                 // Vertical lists stagger by index only: item 3 starts 300 units off and takes 0.24
                 // s; item 0 has zero offset and zero duration.
@@ -171,7 +170,6 @@ public class ListAnimHandlerCore {
         for (var i = 0; i < tfs.Count; i++) {
             var tf = tfs[i];
             if (vertical) {
-                var childWidth = tf.rect.width;
                 var tfLocalPos = tf.localPosition;
                 var intervalTime = 100 * i;
                 var posStartX = tfLocalPos.x + intervalTime;
@@ -207,7 +205,6 @@ public class ListAnimHandlerCore {
         for (var i = 0; i < tfs.Count; i++) {
             var tf = tfs[i];
             if (vertical) {
-                var childWidth = tf.rect.width;
                 var tfLocalPos = tf.localPosition;
                 var intervalTime = 100 * i;
                 var posStartX = tfLocalPos.x - intervalTime;

@@ -51,8 +51,7 @@ public class UIPointerDown : MonoBehaviour, IPointerDownHandler
         var progress = 0.0f;
         while (true)
         {
-            var deltaTime = Time.deltaTime;
-            progress = progress + deltaTime / 0.3f;
+            progress = progress + Time.deltaTime / 0.3f;
             transform.localScale = localScale * (1 + (Scaler - 1) * (1 - progress));
             if (progress >= 1)
             {

@@ -133,10 +133,9 @@ public class UIText : MonoBehaviour
         // Null or empty localText keeps whatever text the component already shows.
         if (localText != null && localText != "")
         {
-            string str = localText;
-            if (str != text.text)
+            if (localText != text.text)
             {
-                text.text = str;
+                text.text = localText;
             }
         }
     }
