@@ -42,10 +42,10 @@ public class ListAnimHandlerCore {
                 var tfLocalPos = tf.localPosition;
                 // Vertical lists stagger by index only: item 3 starts 300 units off and takes 0.24
                 // s; item 0 has zero offset and zero duration.
-                var intervalTime = 100 * i;
-                var posStartX = tfLocalPos.x - intervalTime;
+                var intervalDistance = 100 * i;
+                var posStartX = tfLocalPos.x - intervalDistance;
                 tf.localPosition = new Vector2(posStartX, tfLocalPos.y);
-                var tweener = tf.DOLocalMove(tfLocalPos, 0.0008f * intervalTime);
+                var tweener = tf.DOLocalMove(tfLocalPos, 0.0008f * intervalDistance);
                 // Only the last child reports completion, so onFinish relies on the last child
                 // also taking the longest. With no children, onFinish runs right after onStart.
                 if (i == parent.childCount - 1) {
@@ -59,10 +59,10 @@ public class ListAnimHandlerCore {
                 var tfLocalPos = tf.localPosition;
                 // Horizontal lists add a 400-unit base so every item moves. With a width of 200,
                 // item 2 starts 800 units away and takes 0.64 s.
-                var intervalDisance = 400f + childWidth * i;
-                var posStartX = tfLocalPos.x - intervalDisance;
+                var intervalDistance = 400f + childWidth * i;
+                var posStartX = tfLocalPos.x - intervalDistance;
                 tf.localPosition = new Vector2(posStartX, tfLocalPos.y);
-                var tweener = tf.DOLocalMove(tfLocalPos, 0.0008f * intervalDisance);
+                var tweener = tf.DOLocalMove(tfLocalPos, 0.0008f * intervalDistance);
                 if (i == parent.childCount - 1) {
                     tweener.OnComplete(() => {
                         if (onFinish != null) { onFinish(); }
@@ -171,10 +171,10 @@ public class ListAnimHandlerCore {
             var tf = tfs[i];
             if (vertical) {
                 var tfLocalPos = tf.localPosition;
-                var intervalTime = 100 * i;
-                var posStartX = tfLocalPos.x + intervalTime;
+                var intervalDistance = 100 * i;
+                var posStartX = tfLocalPos.x + intervalDistance;
                 tf.localPosition = new Vector2(posStartX, tfLocalPos.y);
-                var tweener = tf.DOLocalMove(tfLocalPos, 0.0008f * intervalTime);
+                var tweener = tf.DOLocalMove(tfLocalPos, 0.0008f * intervalDistance);
                 // onFinish is attached only to the last tween; an empty tfs calls it at once.
                 if (i == tfs.Count - 1) {
                     tweener.OnComplete(() => {
@@ -185,10 +185,10 @@ public class ListAnimHandlerCore {
             } else {
                 var childWidth = tf.rect.width;
                 var tfLocalPos = tf.localPosition;
-                var intervalDisance = 400f + childWidth * i;
-                var posStartX = tfLocalPos.x + intervalDisance; 
+                var intervalDistance = 400f + childWidth * i;
+                var posStartX = tfLocalPos.x + intervalDistance; 
                 tf.localPosition = new Vector2(posStartX, tfLocalPos.y);
-                var tweener = tf.DOLocalMove(tfLocalPos, 0.0008f * intervalDisance);
+                var tweener = tf.DOLocalMove(tfLocalPos, 0.0008f * intervalDistance);
                 if (i == tfs.Count - 1) {
                     tweener.OnComplete(() => {
                         if (onFinish != null) { onFinish(); }
@@ -206,10 +206,10 @@ public class ListAnimHandlerCore {
             var tf = tfs[i];
             if (vertical) {
                 var tfLocalPos = tf.localPosition;
-                var intervalTime = 100 * i;
-                var posStartX = tfLocalPos.x - intervalTime;
+                var intervalDistance = 100 * i;
+                var posStartX = tfLocalPos.x - intervalDistance;
                 tf.localPosition = new Vector2(posStartX, tfLocalPos.y);
-                var tweener = tf.DOLocalMove(tfLocalPos, 0.0008f * intervalTime);
+                var tweener = tf.DOLocalMove(tfLocalPos, 0.0008f * intervalDistance);
                 if (i == tfs.Count - 1) {
                     tweener.OnComplete(() => {
                         if (onFinish != null) { onFinish(); }
@@ -219,10 +219,10 @@ public class ListAnimHandlerCore {
             } else {
                 var childWidth = tf.rect.width;
                 var tfLocalPos = tf.localPosition;
-                var intervalDisance = 400f + childWidth * i;
-                var posStartX = tfLocalPos.x - intervalDisance;
+                var intervalDistance = 400f + childWidth * i;
+                var posStartX = tfLocalPos.x - intervalDistance;
                 tf.localPosition = new Vector2(posStartX, tfLocalPos.y);
-                var tweener = tf.DOLocalMove(tfLocalPos, 0.0008f * intervalDisance);
+                var tweener = tf.DOLocalMove(tfLocalPos, 0.0008f * intervalDistance);
                 if (i == tfs.Count - 1) {
                     tweener.OnComplete(() => {
                         if (onFinish != null) { onFinish(); }

@@ -407,39 +407,39 @@ public class ListViewEx : MonoBehaviour {
 
     /// for smooth slide between items
     public void AdjustVerticalNormalizedPosition(float rawValue) {
-        int healthyValueIndex = 0;
+        int nearestIndex = 0;
         if (verticalNormalizedSteps.Count == 0) {
             return;
         }
-        float gap = Mathf.Abs(rawValue - verticalNormalizedSteps[healthyValueIndex]);
+        float gap = Mathf.Abs(rawValue - verticalNormalizedSteps[nearestIndex]);
         for (int i = 0; i < verticalNormalizedSteps.Count; i++) {
             float newGap = Mathf.Abs(rawValue - verticalNormalizedSteps[i]);
             if (newGap < gap) {
-                healthyValueIndex = i;
+                nearestIndex = i;
                 gap = newGap;
             }
         }
 
-        scroll.verticalNormalizedPosition = verticalNormalizedSteps[healthyValueIndex];
+        scroll.verticalNormalizedPosition = verticalNormalizedSteps[nearestIndex];
         OnScrollValueChange(default(Vector2));
     }
 
     /// for smooth slide between items
     public void AdjustHorizontalNormalizedPosition(float rawValue) {
-        int healthyValueIndex = 0;
+        int nearestIndex = 0;
         if (horizontalNormalizedSteps.Count == 0) {
             return;
         }
-        float gap = Mathf.Abs(rawValue - horizontalNormalizedSteps[healthyValueIndex]);
+        float gap = Mathf.Abs(rawValue - horizontalNormalizedSteps[nearestIndex]);
         for (int i = 0; i < horizontalNormalizedSteps.Count; i++) {
             float newGap = Mathf.Abs(rawValue - horizontalNormalizedSteps[i]);
             if (newGap < gap) {
-                healthyValueIndex = i;
+                nearestIndex = i;
                 gap = newGap;
             }
         }
 
-        scroll.horizontalNormalizedPosition = horizontalNormalizedSteps[healthyValueIndex];
+        scroll.horizontalNormalizedPosition = horizontalNormalizedSteps[nearestIndex];
         OnScrollValueChange(default(Vector2));
     }
 
