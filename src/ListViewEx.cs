@@ -407,39 +407,39 @@ public class ListViewEx : MonoBehaviour {
 
     /// for smooth slide between items
     public void AdjustVerticalNormalizedPosition(float rawValue) {
-        int healthyValueIndex = 0;
+        int nearestIndex = 0;
         if (verticalNormalizedSteps.Count == 0) {
             return;
         }
-        float gap = Mathf.Abs(rawValue - verticalNormalizedSteps[healthyValueIndex]);
+        float gap = Mathf.Abs(rawValue - verticalNormalizedSteps[nearestIndex]);
         for (int i = 0; i < verticalNormalizedSteps.Count; i++) {
             float newGap = Mathf.Abs(rawValue - verticalNormalizedSteps[i]);
             if (newGap < gap) {
-                healthyValueIndex = i;
+                nearestIndex = i;
                 gap = newGap;
             }
         }
 
-        scroll.verticalNormalizedPosition = verticalNormalizedSteps[healthyValueIndex];
+        scroll.verticalNormalizedPosition = verticalNormalizedSteps[nearestIndex];
         OnScrollValueChange(default(Vector2));
     }
 
     /// for smooth slide between items
     public void AdjustHorizontalNormalizedPosition(float rawValue) {
-        int healthyValueIndex = 0;
+        int nearestIndex = 0;
         if (horizontalNormalizedSteps.Count == 0) {
             return;
         }
-        float gap = Mathf.Abs(rawValue - horizontalNormalizedSteps[healthyValueIndex]);
+        float gap = Mathf.Abs(rawValue - horizontalNormalizedSteps[nearestIndex]);
         for (int i = 0; i < horizontalNormalizedSteps.Count; i++) {
             float newGap = Mathf.Abs(rawValue - horizontalNormalizedSteps[i]);
             if (newGap < gap) {
-                healthyValueIndex = i;
+                nearestIndex = i;
                 gap = newGap;
             }
         }
 
-        scroll.horizontalNormalizedPosition = horizontalNormalizedSteps[healthyValueIndex];
+        scroll.horizontalNormalizedPosition = horizontalNormalizedSteps[nearestIndex];
         OnScrollValueChange(default(Vector2));
     }
 
@@ -863,7 +863,7 @@ public class ListViewEx : MonoBehaviour {
                 } else {
                     int size = totalRow - ShowRow;
                     for (int i = 0; i <= size; i++) {
-                        verticalNormalizedSteps.Add(((float)(size - i)) / (float)size);
+                        verticalNormalizedSteps.Add((float)(size - i) / size);
                     }
                 }
             } else {
@@ -887,7 +887,7 @@ public class ListViewEx : MonoBehaviour {
                 } else {
                     int size = totalCol - ShowCol;
                     for (int i = 0; i <= size; i++) {
-                        horizontalNormalizedSteps.Add(((float)i) / (float)size);
+                        horizontalNormalizedSteps.Add((float)i / size);
                     }
                 }
             } else {
