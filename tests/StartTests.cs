@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 [Collection("Engine")]
-public class StartClosureTests : System.IDisposable
+public class StartTests : System.IDisposable
 {
     bool launched;
 

@@ -10,7 +10,7 @@ using UnityEngine.UI;
 using Xunit;
 
 [Collection("Engine")]
-public class HostClosureTests
+public class HostTests
 {
     class ScriptHost : ILRootBehaviour
     {
