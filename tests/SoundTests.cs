@@ -3,10 +3,16 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// GSoundMgr runs on GameRootBehaviour's update event, so these need the whole closure.
+// GSoundMgr runs on GameRootBehaviour's update event.
 [Collection("Engine")]
-public class AssetClosureTests
+public class SoundTests : IDisposable
 {
+    // The script root's network manager joins the connection's static events at each start.
+    public void Dispose()
+    {
+        NetLib.NetworkMgr.I.Dispose();
+    }
+
     static GSoundMgr StartSound(int sources)
     {
         EngineLoop.Reset();

@@ -13,13 +13,13 @@ using Xunit;
 // NetworkMgr as GameRoot starts it, against the GameServer stand-in on 127.0.0.1; frames through
 // the engine stand-in, so GameRootBehaviour.Update runs MainLooper.OnFrame and NetworkMgr.OnUpdate.
 [Collection("Engine")]
-public class NetworkClosureTests : IDisposable
+public class NetworkMgrTests : IDisposable
 {
     GameServer server = new GameServer(0);
     NetworkMgr mgr = NetworkMgr.I;
     RpcConnection conn;
 
-    public NetworkClosureTests()
+    public NetworkMgrTests()
     {
         EngineLoop.Reset();
         new GameObject("UILowestCanvas").AddComponent<Canvas>();

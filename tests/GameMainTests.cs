@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 [Collection("Engine")]
-public class SdkClosureTests
+public class GameMainTests
 {
     [Fact]
     public void BezierMovesOverPeakToEndThenCallsBack()
