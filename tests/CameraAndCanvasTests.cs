@@ -3,9 +3,9 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-// Needs GameRootBehaviour (the compile closure).
+// Needs GameRootBehaviour.
 [Collection("Engine")]
-public class InputClosureTests
+public class CameraAndCanvasTests
 {
     // A script root that never wakes (its object is inactive); its LateUpdate is raised by hand.
     static GameRootBehaviour Root()
